@@ -1,0 +1,14 @@
+using Calnorex.Commons.Models.Billing.Products;
+using Calnorex.Commons.Models.Billing.Videos;
+using Calnorex.Commons.Utils.Threading;
+
+namespace Calnorex.Commons.Services.Billing.Videos {
+    /// <summary>
+    /// A single ad-video source, set up from its info, that offers a reward product when a video is
+    /// available.
+    /// </summary>
+    public interface IAdVideoProvider {
+        void InitProvider(AdVideoInfo info);
+        AsyncResult<IBillingProduct> GetAvailableProduct();
+    }
+}

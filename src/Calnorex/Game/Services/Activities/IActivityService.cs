@@ -1,0 +1,14 @@
+using System.Collections.Generic;
+using Calnorex.Commons.Contexts;
+using Calnorex.Game.Models.Activities;
+
+namespace Calnorex.Game.Services.Activities {
+    /// <summary>
+    /// Starts or resumes a play session and lists the come-back impulses.
+    /// </summary>
+    public interface IActivityService {   
+         void StartSession(BasicOperationContext context);
+         void ResumeSession(BasicOperationContext context);
+         IEnumerable<ComeBackImpulse> GetComeBackImpulses();
+    }
+}

@@ -1,0 +1,92 @@
+using System.Collections.Generic;
+using Commons.Models.Social;
+using Commons.Preferences;
+
+namespace Commons.Daos.Social
+{
+	/// <summary>
+	/// Non-persistent cache Credentials dao
+	/// </summary>
+	public class CacheCredentialsDao : ICredentialsDao
+	{
+		/// <summary>
+		/// Holds a single credentials object; every id and query maps to it.
+		/// </summary>
+		protected Credentials c;
+
+		/// <summary>
+		/// Constructor
+		/// </summary>
+		public CacheCredentialsDao()
+		{
+		}
+
+		/// <summary>
+		/// Get the specified Credentials object.
+		/// </summary>
+		/// <param name='id'>
+		/// Credentials ID for the Credentials to retrieve.
+		/// </param>
+		public Credentials Get (int id)
+		{
+			// The id is ignored; this returns the one stored value, null before Save or after
+			// Delete.
+			return c;
+		}
+
+		/// <summary>
+		/// Gets Credentials by network and social id.
+		/// </summary>
+		/// <param name="cred">Credentials</param>
+		public KeyValuePair<int, Credentials>? Get (Credentials cred)
+		{
+			// The result is never null, even when no credentials are stored; the value is then
+			// null and the key is the current user id.
+			return new KeyValuePair<int, Credentials> ((int)GamePrefs.UserId, c);
+		}
+
+		/// <summary>
+		/// Gets a collection of Credentials.
+		/// </summary>
+		/// <param name="net">The network</param>
+		public IDictionary<int, Credentials> GetAll (SocialNetwork net)
+		{
+			return GetAll ();
+		}
+		
+		/// <summary>
+		/// Gets a collection of Credentials.
+		/// </summary>
+		public IDictionary<int, Credentials> GetAll ()
+		{
+			IDictionary<int, Credentials> credentials = new Dictionary<int, Credentials> ();
+			// Always returns one entry keyed by the current user id, even when c is null.
+			credentials.Add ((int)GamePrefs.UserId, c);
+			return credentials;
+		}
+		
+		/// <summary>
+		/// Saves the credentials.
+		/// </summary>
+		/// <param name='id'>Appid of the saved credentials.
+		/// <param name='credentials'>
+		/// Credentials object to be persisted.
+		/// </param>
+		public void Save (int id, Credentials credentials)
+		{
+			// Replaces any earlier credentials regardless of id.
+			c = credentials;
+		}
+		
+		/// <summary>
+		/// Deletes the specified credentials.
+		/// </summary>
+		/// <param name='id'>
+		/// The ID of the cred dentials to delete.
+		/// </param>
+		public void Delete (int id)
+		{
+			c = null;
+		}
+	}
+}

@@ -1,0 +1,20 @@
+using System.Xml.Serialization;
+
+namespace Commons.Injector.Dtos {
+
+    /// <summary>
+    /// An entry gives either a literal value or a ref to another object id.
+    /// </summary>
+    public class EntryDto {
+
+        [XmlAttribute( AttributeName = "key", Type = typeof(string) )]
+        public string Key { get; set; }
+
+        [XmlAttribute( AttributeName = "value", Type = typeof(string) )]
+        public string Value { get; set; }
+
+        [XmlAttribute( AttributeName = "ref", Type = typeof(string) )]
+        public string Ref { get; set; }
+
+    }
+}

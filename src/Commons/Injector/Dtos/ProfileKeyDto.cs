@@ -1,0 +1,17 @@
+using System;
+using System.Xml.Serialization;
+
+namespace Commons.Injector.Dtos 
+{
+    /// <summary>
+    /// One name and value pair from a settings file.
+    /// </summary>
+    public class ProfileKeyDto {
+
+        [XmlAttribute( AttributeName = "name", Type = typeof(string) )]
+        public string Name{ get; set; }
+
+        [XmlAttribute( AttributeName = "value", Type = typeof(string) )]
+        public string Value{ get; set; }
+    }
+}

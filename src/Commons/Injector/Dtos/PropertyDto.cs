@@ -1,0 +1,37 @@
+using System;
+using System.Collections.Generic;
+using System.Xml.Serialization;
+
+namespace Commons.Injector.Dtos 
+{
+
+    /// <summary>
+    /// A nested dictionary or list replaces ref, value and type, which are then ignored.
+    /// </summary>
+    public class PropertyDto 
+    {
+        [XmlAttribute( AttributeName = "name", Type = typeof(string) )]
+        public string Name{ get; set; }
+
+        [XmlAttribute( AttributeName = "type", Type = typeof(string) )]
+        public string Type{ get; set; }
+
+        [XmlAttribute( AttributeName = "value", Type = typeof(string) )]
+        public string Value{ get; set; }
+
+        [XmlAttribute( AttributeName = "ref", Type = typeof(string) )]
+        public string Ref{ get; set; }
+
+        [XmlAttribute( AttributeName = "lazy", Type = typeof(bool) )]
+        public bool Lazy { get; set; }
+
+        /// <summary>
+        /// Checked before List when both are present.
+        /// </summary>
+        [XmlElement( ElementName = "dictionary" )]
+        public DictionaryDto Dictionary { get; set; }
+
+        [XmlElement( ElementName = "list" )]
+        public ListDto List { get; set; }
+    }
+}

@@ -1,0 +1,10 @@
+namespace Commons.Models.Grids {
+	/// <summary>
+	/// Read only view of tiles, walkability and grid size.
+	/// </summary>
+	public interface IGridData {
+		ITile GetTileAt( int x, int y );
+		bool IsWalkable( int c, int y );
+		Dimension Dimension { get; }
+	}
+}

@@ -1,0 +1,14 @@
+using System;
+using System.Xml.Serialization;
+
+namespace Commons.Models.Settings.Dtos.Locks {
+	/// <summary>
+	/// A condition keyed by one string. Key is null when the attribute is absent.
+	/// </summary>
+	public class ClientSwitchUnlockConditionDto:IUnlockConditionDto {
+
+		[XmlAttribute(AttributeName="key", Type=typeof(String))]
+        public String Key{get;set;}
+        
+	}
+}

@@ -1,0 +1,19 @@
+using System;
+using System.Xml.Serialization;
+
+namespace Commons.Models.Settings.Dtos.Locks {
+    /// <summary>
+    /// Each attribute is optional. A missing platform, profile or deviceLanguage stays null.
+    /// </summary>
+    public class EnvironmentUnlockConditionDto:IUnlockConditionDto
+    {
+		[XmlAttribute(AttributeName = "platform", Type = typeof(String))]
+        public String Platform { get; set;}
+        
+		[XmlAttribute(AttributeName = "profile", Type = typeof(String))]
+        public String Profile { get; set;}
+
+		[XmlAttribute(AttributeName = "deviceLanguage", Type = typeof(String))]
+        public String DeviceLanguage { get; set;}
+    }
+}

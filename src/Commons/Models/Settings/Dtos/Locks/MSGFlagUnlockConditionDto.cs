@@ -1,0 +1,13 @@
+using System;
+using System.Xml.Serialization;
+
+namespace Commons.Models.Settings.Dtos.Locks {
+    /// <summary>
+    /// Id here is a string, not an int as in LockedUnlockConditionDto.
+    /// </summary>
+    public class MSGFlagUnlockConditionDto:IUnlockConditionDto
+    {
+        [XmlAttribute(AttributeName = "id", Type = typeof(String))]
+        public String Id { get; set; }
+    }
+}

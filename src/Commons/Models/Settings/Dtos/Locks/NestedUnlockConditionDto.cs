@@ -1,0 +1,15 @@
+using System;
+using System.Xml.Serialization;
+
+namespace Commons.Models.Settings.Dtos.Locks {
+	/// <summary>
+	/// This is both a condition and a list of conditions, so conditions can nest. The type
+	/// attribute fills OperatorId.
+	/// </summary>
+	public class NestedUnlockConditionDto : UnlockConditionsDto, IUnlockConditionDto {
+
+		[XmlAttribute(AttributeName = "type", Type = typeof(String))]
+        public String OperatorId { get; set; }
+
+	}
+}

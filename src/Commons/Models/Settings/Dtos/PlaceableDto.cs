@@ -1,0 +1,62 @@
+using System.Collections.Generic;
+using System.Xml.Serialization;
+
+namespace Commons.Models.Settings.Dtos
+{
+    public class PlaceableDto
+    {
+        /// <summary>
+        /// The backing fields carry the defaults. Absent moveable or rotatable attributes mean
+        /// true, and absent multiplace or clientIgnoreNPC mean false.
+        /// </summary>
+        protected bool moveable = true,
+                                  rotatable = true,
+                                  multiplace,
+                                  clientIgnoreNPC;
+
+        [XmlAttribute(AttributeName = "collision", Type = typeof (string))]
+        public string Collision { get; set; }
+
+        [XmlAttribute(AttributeName = "length", Type = typeof (int))]
+        public int Length { get; set; }
+
+        [XmlAttribute(AttributeName = "width", Type = typeof (int))]
+        public int Width { get; set; }
+
+        [XmlAttribute(AttributeName = "moveable", Type = typeof (bool))]
+        public bool Moveable
+        {
+            get{ return moveable;} 
+            set { moveable = value;}
+        }
+
+        [XmlAttribute(AttributeName = "rotatable", Type = typeof (bool))]
+        public bool Rotatable
+        {
+            get { return rotatable; }
+            set { rotatable = value; }
+        }
+
+        [XmlAttribute(AttributeName = "multiplace", Type = typeof (bool))]
+        public bool Multiplace
+        {
+            get { return multiplace; }
+                set { multiplace = value; }
+        }
+
+        [XmlAttribute(AttributeName = "clientIgnoreNPC", Type = typeof(bool))]
+        public bool ClientIgnoreNPC
+        {
+            get { return clientIgnoreNPC; }
+            set { clientIgnoreNPC = value; }
+        }
+
+        /// <summary>
+        /// Stack limits come from the grid namespace. Children with other namespaces are not
+        /// collected.
+        /// </summary>
+        [XmlElement(ElementName = "stackLimit", Namespace = "http://www.calnorex.com/schema/game/grid")]
+        public List<StackLimitDto> StackLimits;
+    }
+
+}

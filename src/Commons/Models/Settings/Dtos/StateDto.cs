@@ -1,0 +1,45 @@
+using System.Collections.Generic;
+using System.Xml.Serialization;
+
+namespace Commons.Models.Settings.Dtos
+{
+    /// <summary>
+    /// One state of an item. Steps, actions and transitions each repeat unwrapped and keep document
+    /// order.
+    /// </summary>
+    public class StateDto
+    {
+        public StateDto()
+        {
+            TransformTo = null;
+        }
+
+        [XmlAttribute(AttributeName = "id", Type = typeof(int))]
+        public int Id { get; set; }
+
+        /// <summary>
+        /// Null when transformTo is absent, which keeps it apart from a transform to state 0.
+        /// </summary>
+        [XmlAttribute(AttributeName = "transformTo", Type = typeof(int?))]
+        public int? TransformTo { get; set; }
+
+        [XmlAttribute(AttributeName = "name", Type = typeof(string))]
+        public string Name { get; set; }
+
+        [XmlElement(ElementName = "step", Namespace = "http://www.calnorex.com/schema/game/stateful")]
+        public List<StateStepDto> Steps;
+
+        [XmlElement(ElementName = "action", Namespace = "http://www.calnorex.com/schema/game/stateful")]
+        public List<StateActionDto> Actions;
+
+        [XmlElement(ElementName = "transition", Namespace = "http://www.calnorex.com/schema/game/stateful")]
+        public List<StateTransitionDto> Transitions;
+
+        /// <summary>
+        /// Kept as a raw string.
+        /// </summary>
+        [XmlAttribute(AttributeName = "keep", Type = typeof(string))]
+        public string Keep { get; set; }
+
+    }
+}

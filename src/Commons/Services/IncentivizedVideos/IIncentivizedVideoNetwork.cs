@@ -1,0 +1,28 @@
+using Commons.Events;
+using System;
+using System.Collections.Generic;
+
+using Calnorex.Commons.Utils.Threading;
+using UnityEngine.Advertisements;
+
+namespace Commons.Services.IncentivizedVideos
+{
+	public interface IIncentivizedVideoNetwork
+	{
+		event EventHandler<HeyzapEventArgs> OnChanged;
+
+		void Init();
+
+		bool IsEnabled();
+
+		AsyncResult<bool> Show(string videoTag);
+
+		bool HasVideoLoaded(string videoTag);
+
+		/// <summary>
+		/// Takes a list of tags, while Load takes a single tag.
+		/// </summary>
+		void LoadAll(List<string> videoTag);
+		void Load(string videoTag);
+	}
+}

@@ -1,0 +1,10 @@
+namespace Commons.Utils
+{
+	/// <summary>
+	/// Tells a caller whether to repeat a step or stop it.
+	/// </summary>
+	public enum FlowDirective
+	{
+		Retry, Abort 
+	}
+}

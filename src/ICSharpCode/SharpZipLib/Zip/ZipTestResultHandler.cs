@@ -1,0 +1,7 @@
+namespace ICSharpCode.SharpZipLib.Zip
+{
+	/// <summary>
+	/// Gets the test status together with a readable message.
+	/// </summary>
+	public delegate void ZipTestResultHandler(TestStatus status, string message);
+}
