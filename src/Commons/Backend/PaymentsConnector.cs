@@ -8,7 +8,7 @@ using Commons.Models.Settings;
 using Commons.Services.Billing;
 using Commons.Services.Unity;
 using Commons.Utils;
-using Debug=Commons.Utils.Debug;
+using Debug=Commons.Debug;
 
 namespace Commons.Backend
 {

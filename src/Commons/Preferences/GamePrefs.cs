@@ -208,7 +208,7 @@ namespace Commons.Preferences
             get {
                 // The OS-derived language is cached in memory but not saved. It is derived again
                 // on each launch until the setter stores a choice.
-                if (language == LangEnum.None) {
+                if (language == LangEnum.UNDEFINED) {
                     language = Lang.GetLanguageBySystemLanguage ();
                     Debug.LogFormat ("Language selection. OS={0} -> current={1}", Application.systemLanguage, language);
                 }

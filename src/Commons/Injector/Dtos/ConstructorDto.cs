@@ -12,10 +12,10 @@ namespace Commons.Injector.Dtos
         [XmlElement( ElementName = "param" )]
         public List<ParameterDto> Parameters;
 
-        [XmlAttribute( AttributeName = "var-args", Type = typeof(bool) )]
+        [XmlAttribute( AttributeName = "var-args" )]
         public bool VarArgs { get; set; }
 
-        [XmlAttribute( AttributeName = "type", Type = typeof(string) )]
+        [XmlAttribute( AttributeName = "type" )]
         public string Type { get; set; }
     }
 }

@@ -13,7 +13,7 @@ namespace Commons.Injector.Dtos
         [XmlElement( ElementName = "entry" )]
         public List<EntryDto> Entries;
 
-        [XmlAttribute( AttributeName = "type", Type = typeof(string) )]
+        [XmlAttribute( AttributeName = "type" )]
         public string Type { get; set; }
     }
 }

@@ -7,13 +7,13 @@ namespace Commons.Injector.Dtos {
     /// </summary>
     public class EntryDto {
 
-        [XmlAttribute( AttributeName = "key", Type = typeof(string) )]
+        [XmlAttribute( AttributeName = "key" )]
         public string Key { get; set; }
 
-        [XmlAttribute( AttributeName = "value", Type = typeof(string) )]
+        [XmlAttribute( AttributeName = "value" )]
         public string Value { get; set; }
 
-        [XmlAttribute( AttributeName = "ref", Type = typeof(string) )]
+        [XmlAttribute( AttributeName = "ref" )]
         public string Ref { get; set; }
 
     }

@@ -21,16 +21,16 @@ namespace Commons.Injector.Dtos
             Singleton = true;
         }
 
-        [XmlAttribute( AttributeName = "id", Type = typeof(string) )]
+        [XmlAttribute( AttributeName = "id" )]
         public string Id{ get; set; }
 
-        [XmlAttribute( AttributeName = "class", Type = typeof(string) )]
+        [XmlAttribute( AttributeName = "class" )]
         public string Class{ get; set; }
 
-        [XmlAttribute( AttributeName = "factory-class", Type = typeof(string) )]
+        [XmlAttribute( AttributeName = "factory-class" )]
         public string FactoryClass{ get; set; }
 
-        [XmlAttribute( AttributeName = "factory-method", Type = typeof(string) )]
+        [XmlAttribute( AttributeName = "factory-method" )]
         public string FactoryMethod{ get; set; }
 
         /// <summary>
@@ -38,16 +38,16 @@ namespace Commons.Injector.Dtos
         /// E.g. FactoryMethodGenerics="GameObject" or FactoryMethodGenerics="GameObject, System.Int"
         /// Requires full namespace if a type in System namespace is defined.
         /// </summary>
-        [XmlAttribute( AttributeName = "factory-method-generics", Type = typeof(string) )]
+        [XmlAttribute( AttributeName = "factory-method-generics" )]
         public string FactoryMethodGenerics{ get; set; }
 
-        [XmlAttribute( AttributeName = "init-method", Type = typeof(string) )]
+        [XmlAttribute( AttributeName = "init-method" )]
         public string InitMethod{ get; set; }
 
-        [XmlAttribute( AttributeName = "scope", Type = typeof(string) )]
+        [XmlAttribute( AttributeName = "scope" )]
         public string Scope{ get; set; }
 
-        [XmlAttribute( AttributeName = "singleton", Type = typeof(bool) )]
+        [XmlAttribute( AttributeName = "singleton" )]
         public bool Singleton{ get; set; }
 
         [XmlElement( ElementName = "constructor" )]

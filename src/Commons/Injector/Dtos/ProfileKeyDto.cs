@@ -8,10 +8,10 @@ namespace Commons.Injector.Dtos
     /// </summary>
     public class ProfileKeyDto {
 
-        [XmlAttribute( AttributeName = "name", Type = typeof(string) )]
+        [XmlAttribute( AttributeName = "name" )]
         public string Name{ get; set; }
 
-        [XmlAttribute( AttributeName = "value", Type = typeof(string) )]
+        [XmlAttribute( AttributeName = "value" )]
         public string Value{ get; set; }
     }
 }

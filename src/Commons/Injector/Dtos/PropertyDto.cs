@@ -10,19 +10,19 @@ namespace Commons.Injector.Dtos
     /// </summary>
     public class PropertyDto 
     {
-        [XmlAttribute( AttributeName = "name", Type = typeof(string) )]
+        [XmlAttribute( AttributeName = "name" )]
         public string Name{ get; set; }
 
-        [XmlAttribute( AttributeName = "type", Type = typeof(string) )]
+        [XmlAttribute( AttributeName = "type" )]
         public string Type{ get; set; }
 
-        [XmlAttribute( AttributeName = "value", Type = typeof(string) )]
+        [XmlAttribute( AttributeName = "value" )]
         public string Value{ get; set; }
 
-        [XmlAttribute( AttributeName = "ref", Type = typeof(string) )]
+        [XmlAttribute( AttributeName = "ref" )]
         public string Ref{ get; set; }
 
-        [XmlAttribute( AttributeName = "lazy", Type = typeof(bool) )]
+        [XmlAttribute( AttributeName = "lazy" )]
         public bool Lazy { get; set; }
 
         /// <summary>

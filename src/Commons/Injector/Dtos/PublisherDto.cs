@@ -8,10 +8,10 @@ namespace Commons.Injector.Dtos
     /// </summary>
     public class PublisherDto
     {
-        [XmlAttribute( AttributeName = "ref", Type = typeof(string) )]
+        [XmlAttribute( AttributeName = "ref" )]
         public string Ref{ get; set; }
 
-        [XmlAttribute( AttributeName = "event", Type = typeof(string) )]
+        [XmlAttribute( AttributeName = "event" )]
         public string Event{ get; set; }
     }
 }

@@ -8,7 +8,7 @@ namespace Commons.Injector.Dtos
     /// </summary>
     public class ReferenceDto
     {
-        [XmlAttribute( AttributeName = "id", Type = typeof(string) )]
+        [XmlAttribute( AttributeName = "id" )]
         public string Id{ get; set; }
         
     }

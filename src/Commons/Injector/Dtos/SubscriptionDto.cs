@@ -15,13 +15,13 @@ namespace Commons.Injector.Dtos
         /// 
         /// E.g. "public void NextButtonClick( object obj, System.EventArgs args )"
         /// </summary>
-        [XmlAttribute( AttributeName = "handler", Type = typeof(string) )]
+        [XmlAttribute( AttributeName = "handler" )]
         public string Handler{ get; set; }
 
         /// <summary>
         /// Defines the type of args passed in, default is System.EventArgs.
         /// </summary>
-        [XmlAttribute( AttributeName = "args", Type = typeof(string) )]
+        [XmlAttribute( AttributeName = "args" )]
         public string Args{ get; set; }
 
         /// <summary>

@@ -4,6 +4,7 @@ namespace Commons.Models.Billing
 {
     /// <summary>
     /// Shared shape of an order from any payment channel.
+    /// Store order: order id, product and how it was paid.
     /// </summary>
     public interface IMarketOrder
     {

@@ -3,6 +3,7 @@ using System;
 using System.Collections.Generic;
 using System.Runtime.CompilerServices;
 using Calnorex.Commons.Utils.Threading;
+using Commons.Utils;
 
 namespace Commons.Services.Gamers
 {

@@ -3,6 +3,7 @@ using System;
 using System.Collections.Generic;
 
 using Calnorex.Commons.Utils.Threading;
+using Commons.Utils;
 using UnityEngine.Advertisements;
 
 namespace Commons.Services.IncentivizedVideos

@@ -1,5 +1,6 @@
 using System;
 using Calnorex.Commons.Utils.Threading;
+using Commons.Utils;
 
 namespace Calnorex.Commons.Services.Ads
 {

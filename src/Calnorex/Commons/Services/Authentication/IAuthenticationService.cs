@@ -2,6 +2,7 @@ using Calnorex.Commons.Backend.Communication.Login.Actions;
 using Calnorex.Commons.Models.Authentication;
 using Calnorex.Commons.Models.Socials;
 using Calnorex.Commons.Utils.Threading;
+using Commons.Utils;
 
 namespace Calnorex.Commons.Services.Authentication {
     /// <summary>

@@ -1,5 +1,6 @@
 using Calnorex.Commons.Models.Gaming;
 using Calnorex.Commons.Utils.Threading;
+using Commons.Utils;
 
 namespace Calnorex.Commons.Services.Gaming {
     /// <summary>

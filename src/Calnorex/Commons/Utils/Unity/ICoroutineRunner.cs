@@ -2,6 +2,7 @@ using System;
 using System.Collections;
 using UnityEngine;
 using Calnorex.Commons.Utils.Threading;
+using Commons.Utils;
 
 namespace Calnorex.Commons.Utils.Unity {
 

@@ -5,6 +5,7 @@ using System.Collections.Generic;
 using Calnorex.Commons.Models.Preferences;
 
 using Calnorex.Commons.Utils;
+using Commons.Utils;
 
 namespace Commons.Models.Billing.Utils
 {

@@ -1,4 +1,5 @@
 using Calnorex.Commons.Utils.Threading;
+using Commons.Utils;
 
 namespace Calnorex.Commons.Services.Ads.Adapters
 {

@@ -1,6 +1,7 @@
 using Calnorex.Commons.Models.Billing.Products;
 using Calnorex.Commons.Models.Billing.Videos;
 using Calnorex.Commons.Utils.Threading;
+using Commons.Utils;
 
 namespace Calnorex.Commons.Services.Billing.Videos {
     /// <summary>

@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using Calnorex.Commons.Models.Billing.Products;
 using Calnorex.Commons.Models.Billing.Videos;
 using Calnorex.Commons.Utils.Threading;
+using Commons.Utils;
 
 namespace Calnorex.Commons.Services.Billing.Videos {
     /// <summary>

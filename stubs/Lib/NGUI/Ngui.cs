@@ -1,0 +1,167 @@
+// Stand-in for NGUI (global namespace): widgets, sprites, labels, atlas, slider, button message,
+// event listener, UI camera, grid and the alpha tween. Nothing is drawn; a click is simulated by
+// go.SendMessage("OnClick"), which UIButtonMessage and UIEventListener answer.
+using UnityEngine;
+
+public class UIWidget : MonoBehaviour
+{
+	public Color color = Color.white;
+
+	public float alpha
+	{
+		get => color.a;
+		set { var c = color; c.a = value; color = c; }
+	}
+
+	/// <summary>Would snap the widget to its native pixel size; nothing to do here.</summary>
+	public virtual void MakePixelPerfect() { }
+}
+
+public class UISprite : UIWidget
+{
+	public UIAtlas atlas;
+	public string spriteName;
+}
+
+public class UILabel : UIWidget
+{
+	public string text;
+}
+
+/// <summary>A label extension the game's prefabs use; behaves as UILabel.</summary>
+public class UIMagicLabel : UILabel { }
+
+public class UIAtlas : MonoBehaviour { }
+
+public class UISlider : MonoBehaviour
+{
+	public float sliderValue;
+}
+
+/// <summary>On a click sends functionName(gameObject) to target (or to its own GameObject).</summary>
+public class UIButtonMessage : MonoBehaviour
+{
+	public GameObject target;
+	public string functionName;
+
+	void OnClick()
+	{
+		if (!enabled || string.IsNullOrEmpty(functionName)) return;
+		(target != null ? target : gameObject).SendMessage(functionName, gameObject);
+	}
+}
+
+/// <summary>A button that can be shown enabled or disabled.</summary>
+public class UIButtonDisbale : MonoBehaviour
+{
+	public bool isEnabled = true;
+
+	public void Enable(bool enable) { isEnabled = enable; }
+}
+
+public class UIEventListener : MonoBehaviour
+{
+	public delegate void VoidDelegate(GameObject go);
+
+	public VoidDelegate onClick;
+
+	void OnClick() { if (onClick != null) onClick(gameObject); }
+
+	public static UIEventListener Get(GameObject go)
+	{
+		var l = go.GetComponent<UIEventListener>();
+		return l != null ? l : go.AddComponent<UIEventListener>();
+	}
+}
+
+public class UICamera : MonoBehaviour
+{
+	static Camera _mainCamera;
+
+	/// <summary>Settable; else the Camera beside the first live UICamera.</summary>
+	public static Camera mainCamera
+	{
+		get
+		{
+			if (_mainCamera != null) return _mainCamera;
+			var ui = FindObjectOfType<UICamera>();
+			return ui != null ? ui.GetComponent<Camera>() : null;
+		}
+		set => _mainCamera = value;
+	}
+
+	public static GameObject hoveredObject;
+}
+
+public class UIGrid : MonoBehaviour
+{
+	/// <summary>Would lay the children out in cells; the layout is not simulated.</summary>
+	public void Reposition() { }
+}
+
+/// <summary>Runs from 0 to 1 over duration (after delay) on Time.deltaTime, then disables itself and sends callWhenFinished to eventReceiver.</summary>
+public abstract class UITweener : MonoBehaviour
+{
+	public enum Method { Linear, EaseIn, EaseOut, EaseInOut }
+
+	public Method method = Method.Linear;
+	public float delay;
+	public float duration = 1f;
+	public GameObject eventReceiver;
+	public string callWhenFinished;
+	float elapsed;
+
+	public void Reset() { elapsed = 0; }
+
+	void Update()
+	{
+		elapsed += Time.deltaTime;
+		if (elapsed < delay) return;
+		float t = duration > 0 ? Mathf.Clamp01((elapsed - delay) / duration) : 1f;
+		OnUpdate(Ease(t));
+		if (t < 1f) return;
+		enabled = false;
+		if (eventReceiver != null && !string.IsNullOrEmpty(callWhenFinished)) eventReceiver.SendMessage(callWhenFinished, this);
+	}
+
+	float Ease(float t)
+	{
+		switch (method)
+		{
+			case Method.EaseIn: return 1f - Mathf.Cos(t * Mathf.PI * 0.5f);
+			case Method.EaseOut: return Mathf.Sin(t * Mathf.PI * 0.5f);
+			case Method.EaseInOut: return t - Mathf.Sin(t * 2f * Mathf.PI) / (2f * Mathf.PI);
+			default: return t;
+		}
+	}
+
+	protected abstract void OnUpdate(float factor);
+}
+
+/// <summary>Fades the UIWidget on its GameObject from its alpha to a target alpha.</summary>
+public class TweenAlpha : UITweener
+{
+	public float from = 1f, to = 1f;
+
+	UIWidget Widget => GetComponent<UIWidget>();
+
+	public float alpha
+	{
+		get { var w = Widget; return w != null ? w.alpha : 1f; }
+		set { var w = Widget; if (w != null) w.alpha = value; }
+	}
+
+	protected override void OnUpdate(float factor) { alpha = from + (to - from) * factor; }
+
+	public static TweenAlpha Begin(GameObject go, float duration, float alpha)
+	{
+		var t = go.GetComponent<TweenAlpha>();
+		if (t == null) t = go.AddComponent<TweenAlpha>();
+		t.from = t.alpha;
+		t.to = alpha;
+		t.duration = duration;
+		t.Reset();
+		t.enabled = true;
+		return t;
+	}
+}
