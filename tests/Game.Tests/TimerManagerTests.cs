@@ -11,7 +11,6 @@ namespace Game.Tests
 	{
 		static TimerManager Host()
 		{
-			PlayerLoop.Reset();
 			return new GameObject("timers").AddComponent<TimerManager>();
 		}
 
