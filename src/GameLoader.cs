@@ -1,9 +1,13 @@
 using System.Collections;
 using Commons.Injector;
+using Commons.Models.Social;
+using Commons.Preferences;
+using Commons.Services.Social;
+using Commons.Utils;
 using UnityEngine;
 
 /// <summary>
-/// The start of LoadingScene. Builds the context the first time only, since the scene is loaded
+/// The start of LoadingScene. Builds the context and signs in the first time only, since the scene is loaded
 /// again after a user switch, then marks itself done.
 /// </summary>
 public class GameLoader : MonoBehaviour
@@ -21,6 +25,7 @@ public class GameLoader : MonoBehaviour
 			GameObject managers = new GameObject("Managers");
 			DontDestroyOnLoad(managers);
 			managers.AddComponent<TimerManager>();
+			managers.AddComponent<TelrilorConnector>();
 		}
 	}
 
@@ -32,7 +37,39 @@ public class GameLoader : MonoBehaviour
 			yield return StartCoroutine(new ContextParser().Parse());
 			yield return StartCoroutine(Context.Instance.Initialize());
 			Debug.LogFormat("Context built: {0} definitions", Context.Instance.definitions.Count);
+			yield return StartCoroutine(SignIn());
+		}
+		else if (GamePrefs.UserId == 0)
+		{
+			yield return StartCoroutine(SignIn());
 		}
 		Done = true;
+	}
+
+	/// <summary>
+	/// Logs in again with the current user's credentials, or with a new or stored anonymous
+	/// account when there is no current user. A failure is logged and the start goes on.
+	/// </summary>
+	IEnumerator SignIn()
+	{
+		IAuthenticationService auth = Context.Instance.GetObject<IAuthenticationService>("authenticationService");
+		Credentials current = auth.GetCurrentCredentials();
+		AsyncResult<Credentials> signIn = current != null ? new AsyncResult<Credentials>(current) : auth.Authenticate(SocialNetwork.Anonymous);
+		while (signIn.HasPendingResult)
+		{
+			yield return null;
+		}
+		if (signIn.HasData)
+		{
+			signIn = auth.AuthenticateWithCredentials(signIn.Data);
+			while (signIn.HasPendingResult)
+			{
+				yield return null;
+			}
+		}
+		if (signIn.HasError)
+		{
+			Debug.LogWarningFormat("Sign-in failed: {0}", signIn.Error);
+		}
 	}
 }

@@ -39,11 +39,6 @@ namespace Commons.Atlases
 
 namespace Commons.Backend
 {
-    public interface ILoginAction
-    {
-        Commons.Utils.JSONObject RequestJSON { get; }
-    }
-
     /// <summary>
     /// Every call takes secure, defaulting to true, so turning it off must be explicit.
     /// </summary>

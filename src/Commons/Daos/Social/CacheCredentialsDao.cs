@@ -60,8 +60,8 @@ namespace Commons.Daos.Social
 		public IDictionary<int, Credentials> GetAll ()
 		{
 			IDictionary<int, Credentials> credentials = new Dictionary<int, Credentials> ();
-			// Always returns one entry keyed by the current user id, even when c is null.
-			credentials.Add ((int)GamePrefs.UserId, c);
+			// One entry keyed by the current user id, none while nothing is stored.
+			if (c != null) credentials.Add ((int)GamePrefs.UserId, c);
 			return credentials;
 		}
 		

@@ -52,6 +52,11 @@ namespace Commons.Models.Settings
             get { return Url("telrilor.anonymous.path"); }
         }
 
+        public static string LoginUrl
+        {
+            get { return Url("telrilor.login.path"); }
+        }
+
         public static string ToTelrilorIdsUrl
         {
             get { return Url("telrilor.to.telrilor.ids.path"); }

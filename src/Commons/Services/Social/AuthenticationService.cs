@@ -14,10 +14,7 @@ using Commons.Models.Settings;
 using Commons.Models.Stats;
 using Commons.Models.Users;
 using Commons.Preferences;
-using Commons.Services.ExternalApplications;
 using Commons.Services.Incidents;
-using Commons.Services.Messages;
-using Commons.Services.Settings;
 using Commons.Services.Social;
 using Commons.Services.Stats;
 using Commons.Services.Timers;
@@ -471,7 +468,7 @@ namespace Commons.Services.Social {
 			foreach (SocialUser sUser in socialResult.Data) {
 				socialIds.Add(sUser.SocialId);
 			}
-	        TelrilorSocialConverter.ToTelrilorId(socialIds, telrilorIds => {
+	        TelrilorSocialConverter.ToTelrilorId(socialService.SocialNetwork, socialIds, telrilorIds => {
 				// The id conversion answers later, so the network is checked again. A reply for a
 				// network the player has since left is dropped, and LastFriends keeps its old
 				// value.

@@ -1,0 +1,7 @@
+namespace Commons.Backend
+{
+    public interface ILoginAction
+    {
+        Commons.Utils.JSONObject RequestJSON { get; }
+    }
+}
