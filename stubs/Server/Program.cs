@@ -4,6 +4,7 @@
 // batch, picture, achievements). A plain HttpListener on 127.0.0.1, port from the command line. State is
 // kept in memory; its data files (settings.json, products.json, pins.json, i18n/) sit beside this file.
 // The paths are the ones in src/Resources/Data/config.xml; payments answer under /pmts and /pmts/secure.
+// A request with Accept-Encoding: gzip gets a 200 body gzipped, marked X-Calnorex-Content-Encoding: gzip.
 using System.IO.Compression;
 using System.Net;
 using System.Security.Cryptography;
@@ -43,6 +44,14 @@ void Serve(HttpListenerContext ctx)
     try { lock (st) r = Route(req, body); }
     catch (Exception e) { r = Json(500, new JsonObject { ["error"] = e.Message }); }
     Console.WriteLine($"{req.HttpMethod} {req.Url.PathAndQuery} -> {r.Status}");
+    if (r.Status == 200 && (req.Headers["Accept-Encoding"] ?? "").Contains("gzip"))
+    {
+        // A client that accepts gzip gets the body packed, marked with the game's own header.
+        using var packed = new MemoryStream();
+        using (var gz = new GZipStream(packed, CompressionLevel.Optimal, true)) gz.Write(r.Body);
+        r = r with { Body = packed.ToArray() };
+        ctx.Response.AddHeader("X-Calnorex-Content-Encoding", "gzip");
+    }
     ctx.Response.StatusCode = r.Status;
     ctx.Response.ContentType = r.Type;
     ctx.Response.ContentLength64 = r.Body.Length;
