@@ -1,13 +1,21 @@
 using System.Collections;
 using Commons.Injector;
+using Commons.Loading;
+using Commons.Preferences;
+using Commons.Services.Unity;
 using UnityEngine;
 
 /// <summary>
 /// The start of LoadingScene. Builds the context the first time only, since the scene is loaded
-/// again after a user switch, then marks itself done.
+/// again after a user switch, runs the loading tasks, then marks itself done.
 /// </summary>
 public class GameLoader : MonoBehaviour
 {
+	/// <summary>
+	/// The translations version this build expects; an older download is fetched again.
+	/// </summary>
+	public const int I18nVersion = 2;
+
 	public static bool Done { get; private set; }
 
 	/// <summary>
@@ -21,6 +29,7 @@ public class GameLoader : MonoBehaviour
 			GameObject managers = new GameObject("Managers");
 			DontDestroyOnLoad(managers);
 			managers.AddComponent<TimerManager>();
+			managers.AddComponent<CoroutineRunner>();
 		}
 	}
 
@@ -32,6 +41,20 @@ public class GameLoader : MonoBehaviour
 			yield return StartCoroutine(new ContextParser().Parse());
 			yield return StartCoroutine(Context.Instance.Initialize());
 			Debug.LogFormat("Context built: {0} definitions", Context.Instance.definitions.Count);
+		}
+		LoadingContainerTask loading = new LoadingContainerTask();
+		loading.CoroutineRunner = Context.Instance.GetObject<ICoroutineRunner>("coroutineRunner");
+		if (GamePrefs.I18nVersion < I18nVersion)
+		{
+			// A failed download leaves upgradeVersion at 0, so it is tried again on the next start.
+			loading.AddTask("i18n", new UpgradeI18nTask()).OnComplete(() => GamePrefs.I18nVersion = UpgradeI18nTask.upgradeVersion);
+		}
+		bool loaded = false;
+		loading.Complete += (sender, e) => loaded = true;
+		loading.Start();
+		while (!loaded)
+		{
+			yield return null;
 		}
 		Done = true;
 	}

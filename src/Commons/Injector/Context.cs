@@ -227,9 +227,9 @@ namespace Commons.Injector {
 			}
 
 			foreach (string objRef in definitions.Keys) {
-				if (definitions[objRef].scope == scope) {
-					// Assumes every definition of this scope now has an instance; a failed
-					// creation or a non-singleton here throws KeyNotFoundException.
+				if (definitions[objRef].scope == scope && _instances.ContainsKey(objRef)) {
+					// Definitions with no instance (non-singletons such as the generated list
+					// and dictionary definitions, or a failed creation) are skipped.
 					Inject(definitions[objRef], _instances[objRef], localInstances);
 				}
 				NumLoadSteps++;
@@ -237,7 +237,7 @@ namespace Commons.Injector {
 			}
 
 			foreach (string objRef in definitions.Keys) {
-				if (definitions[objRef].scope == scope) {
+				if (definitions[objRef].scope == scope && _instances.ContainsKey(objRef)) {
 					Init(definitions[objRef], _instances[objRef]);
 				}
 				NumLoadSteps++;
@@ -245,7 +245,7 @@ namespace Commons.Injector {
 			}
 
 			foreach (string objRef in definitions.Keys) {
-				if (definitions[objRef].scope == scope) {
+				if (definitions[objRef].scope == scope && _instances.ContainsKey(objRef)) {
 					AddEventHandlers(definitions[objRef], _instances[objRef], true);
 				}
 				NumLoadSteps++;
@@ -318,8 +318,7 @@ namespace Commons.Injector {
 									  
 		/// <summary>
 		/// A reference to a definition with no instance yet creates it on demand and injects it
-		/// recursively; a singleton created this way lands in _instances, so the local lookup stays
-		/// null and the injected value is null.
+		/// recursively.
 		/// </summary>
 		private void Inject (ObjectDefinition objDef, object target, Dictionary<string, object> localInstances)
 		{
@@ -333,8 +332,7 @@ namespace Commons.Injector {
 				    	localInstances.TryGetValue(propDef.refId, out o);
                     }
 					if (o == null) {
-						CreateObject(definitions[propDef.refId], localInstances);
-						localInstances.TryGetValue(propDef.refId, out o);
+						o = CreateObject(definitions[propDef.refId], localInstances);
 						Inject (definitions[propDef.refId], o, localInstances);
 					}
 					Commons.Utils.ReflectionHelper.SetProperty(target, propDef.name, o);
@@ -363,6 +361,8 @@ namespace Commons.Injector {
 					} else {
 						localInstances[objDef.id] =	obj;
 					}
+					// A non-singleton goes back to NotCreated: each request makes a new one.
+					objDef.state = objDef.singleton ? ObjectCreationState.Created : ObjectCreationState.NotCreated;
 				} else {
 					UnityEngine.Debug.LogErrorFormat("cant create a singleton named '{0}'.", objDef.id);
 					UnityEngine.Debug.Break();
@@ -390,8 +390,10 @@ namespace Commons.Injector {
 				if (obj != null) {
 					if (objDef.singleton) {
 						_instances[objDef.id] = obj;
+					} else {
+						localInstances[objDef.id] = obj;
 					}
-					objDef.state = ObjectCreationState.Created;
+					objDef.state = objDef.singleton ? ObjectCreationState.Created : ObjectCreationState.NotCreated;
 				} else {
 					UnityEngine.Debug.LogErrorFormat("cant create a singleton named '{0}'.", objDef.id);
 					UnityEngine.Debug.Break();

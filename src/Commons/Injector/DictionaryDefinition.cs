@@ -66,7 +66,7 @@ namespace Commons.Injector
                     {
                         // For Type values, the value string is resolved as a type name instead of
                         // being converted.
-                        obj = Type.GetType( entry.value.ToString() );
+                        obj = ReflectionHelper.GetCustomType( entry.value.ToString() );
                     }
                     else
                     {

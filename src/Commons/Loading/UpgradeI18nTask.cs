@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using System.IO;
 using System.Net;
 
-using SmartLocalization;
 using ICSharpCode.SharpZipLib.Core;
 using ICSharpCode.SharpZipLib.Zip;
 
@@ -58,8 +57,12 @@ namespace Commons.Loading
                         Filename)))
                 {
                     Stream requestBodyStream = request.SendRequest();
+                    // Checked before anything is written, so a failed download leaves the files as
+                    // they were.
+                    if(request.StatusCode != HttpStatusCode.OK) {
+                        throw new Exception("Failed to load");
+                    }
                     var resourcesDir = Path.GetFullPath(Application.persistentDataPath + "/resources/");
-                    using(var zipFile = new ZipFile(requestBodyStream))
                     using (var zis = new ZipInputStream(requestBodyStream)) {
                         var entry = zis.GetNextEntry();
                         while (entry != null)
@@ -95,11 +98,6 @@ namespace Commons.Loading
                         }
                     }
 
-                    // The status is read only after every entry has been extracted, so files are
-                    // already written when this throws.
-                    if(request.StatusCode != HttpStatusCode.OK) {
-                        throw new Exception("Failed to load");
-                    }
                     Logger.Debug("Loaded zip file {0}", Filename);
                 }
 

@@ -4,7 +4,8 @@ using Commons.Models.Profiles;
 
 namespace Commons.Native {
     /// <summary>
-    /// Wraps AndroidNativeAccess and caches each value after its first successful read.
+    /// Wraps AndroidNativeAccess on Android, NullNativeAccess elsewhere, and caches each value
+    /// after its first successful read.
     /// </summary>
     public class NativeAccess : INativeAccess {
         INativeAccess client;
@@ -15,7 +16,7 @@ namespace Commons.Native {
         Profile? currentProfile;
 
         public NativeAccess() {
-            client = new AndroidNativeAccess();
+            client = UnityEngine.Application.platform == UnityEngine.RuntimePlatform.Android ? (INativeAccess) new AndroidNativeAccess() : new NullNativeAccess();
         }
 
         public bool HasVersion {

@@ -52,9 +52,11 @@ namespace Commons.Loading.Sequencer
 						if (!_completed && !_skipped && !_halted) {
 								_pending = false;
 								_completed = true;
+								_container.SequenceComplete (this);
 								// The step reference is dropped once finished. Calls that go
 								// through it, like Trigger, need an unfinished completion.
 								_container = null;
+								Cleanup ();
 						}
 				}
 
@@ -63,7 +65,9 @@ namespace Commons.Loading.Sequencer
 						if (!_completed && !_skipped && !_halted) {
 								_pending = false;
 								_skipped = true;
+								_container.SequenceComplete (this);
 								_container = null;
+								Cleanup ();
 						}
 				}
 
@@ -76,6 +80,7 @@ namespace Commons.Loading.Sequencer
 								// the halt has to reach the sequence through it.
 								_container.SequenceHalt (this);
 								_container = null;
+								Cleanup ();
 						}
 				}
 
@@ -91,6 +96,7 @@ namespace Commons.Loading.Sequencer
 
 				public void Unlock (List<string> args)
 				{
+						_container.seq.UnlockWithArgs (args);
 				}
 
 				/// <summary>
@@ -105,8 +111,13 @@ namespace Commons.Loading.Sequencer
 						}
 				}
 
+				/// <summary>
+				/// func (a System.Action) runs once the completion is finished.
+				/// </summary>
 				public void SchedCleanup (object func)
 				{
+						_cleanup = _cleanup == null ? new List<object> () : _cleanup;
+						_cleanup.Add (func);
 				}
 
 				public void Hold (string key, object data)
@@ -118,6 +129,9 @@ namespace Commons.Loading.Sequencer
 				{
 						if (_cleanup == null) {
 								return;
+						}
+						foreach (object func in _cleanup) {
+								((System.Action) func) ();
 						}
 						_hold = null;
 				}

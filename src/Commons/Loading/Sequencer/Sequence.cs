@@ -1,6 +1,9 @@
 using System.Collections.Generic;
 using Commons.Loading.Sequencer.Responders;
 using Commons.Loading.Sequencer.Runners;
+using Commons.Models.Timers;
+using Commons.Services.Timers;
+using Commons.Utils;
 
 namespace Commons.Loading.Sequencer
 {
@@ -24,6 +27,12 @@ namespace Commons.Loading.Sequencer
         private bool _halt = false;
         private bool _completed = false;
         private bool _starting = false;
+        private static int _timerCount;
+
+        /// <summary>
+        /// Runs the delayed calls and the step timeouts; it must be set before Start.
+        /// </summary>
+        public ITimerManager TimerManager { get; set; }
         
 
         public SequenceStep Add (string name, params object[] args)
@@ -68,6 +77,8 @@ namespace Commons.Loading.Sequencer
 
         public void Start (object callback)
         {
+            _callback = GetSequenceResponder (callback);
+            StartStartable ();
         }
 
         public void Trigger (List<string> args)
@@ -111,10 +122,23 @@ namespace Commons.Loading.Sequencer
                     step.unlocked = true;
                 }
             }
+            DelayStartStartable ();
         }
 
         protected void DelayStartStartable ()
         {
+            Schedule (0, (timer, late) => StartStartable ());
+        }
+
+        /// <summary>
+        /// Calls action through TimerManager once time milliseconds have passed, on a later frame.
+        /// </summary>
+        internal Timer Schedule (int time, TimerHandler action)
+        {
+            Timer timer = new Timer ("sequence-" + (++_timerCount), DateTimeHelper.Current ().AddMilliseconds (time));
+            timer.Completed += action;
+            TimerManager.Add (timer);
+            return timer;
         }
 
         /// <summary>
@@ -197,9 +221,10 @@ namespace Commons.Loading.Sequencer
                 }
                 if (step.required != null) {
                     foreach (string dname in step.required) {
-                        SequenceStep reqStep = _steps [dname];
-                        if (reqStep == null) {
+                        SequenceStep reqStep;
+                        if (!_steps.TryGetValue (dname, out reqStep)) {
                             Debug.LogWarning ("Cannot find dependency '" + dname + "' of step '" + name + "'");
+                            continue;
                         }
                         if (!(reqStep.completed || reqStep.unlocked)) {
                             complete = true;

@@ -13,14 +13,23 @@ namespace Commons.Loading.Sequencer
 		
 		public string step;
 		public int result;
+		public readonly string type;
+		public readonly bool bubbles;
+		public readonly bool cancelable;
 		
 		public SequenceEvent (string type, bool bubbles, bool cancelable)
 		{
+			this.type = type;
+			this.bubbles = bubbles;
+			this.cancelable = cancelable;
 		}
 		
 		public EventArgs Clone ()
 		{
-			return null;
+			SequenceEvent clone = new SequenceEvent (type, bubbles, cancelable);
+			clone.step = step;
+			clone.result = result;
+			return clone;
 		}
 	}
 }

@@ -108,6 +108,8 @@ namespace Commons.Loading.Sequencer
 
 		public void AddWithArgs (List<IStepRunner> funcs)
 		{
+			_funcs = _funcs == null ? new List<IStepRunner> () : _funcs;
+			_funcs.AddRange (funcs);
 		}
 		
 		public void Start ()
@@ -120,6 +122,9 @@ namespace Commons.Loading.Sequencer
 			Debug.Log ("starting step " + _name);
 			
 			_started = true;
+			if (_timeout > 0) {
+				_timeoutRef = _seq.Schedule (_timeout, (timer, late) => OnTimeout ());
+			}
 			
 			DelayCallNext ();
 		}
@@ -152,6 +157,10 @@ namespace Commons.Loading.Sequencer
 			if (_delayTimer != null) {
 				return;
 			}
+			_delayTimer = _seq.Schedule (0, (timer, late) => {
+				_delayTimer = null;
+				Wrapped ();
+			});
 		}
 
 		private void Wrapped ()
@@ -262,18 +271,19 @@ namespace Commons.Loading.Sequencer
 
 		public ISequenceStep TimeoutUnlocks (int time, List<string> args)
 		{
+			_timeout = time;
 			_timeoutUnlocks = args;
 			
 			return this;
 		}
 
-		public void SequenceComplete (SequenceStep src)
+		public void SequenceComplete (Completion completion)
 		{
 			if (_completed) {
 				return;
 			}
-			Completion completion = new Completion(src);
 			if (completion.skipped) {
+				_completed = true;
 				_seq.SequenceStepComplete(this, _name, STATUS_SKIPPED);
 				_seq = null;
 				return;
