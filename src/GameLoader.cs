@@ -2,6 +2,7 @@ using System.Collections;
 using Commons.Injector;
 using Commons.Loading;
 using Commons.Preferences;
+using Commons.Services.Events;
 using Commons.Services.Unity;
 using UnityEngine;
 
@@ -44,6 +45,7 @@ public class GameLoader : MonoBehaviour
 		}
 		LoadingContainerTask loading = new LoadingContainerTask();
 		loading.CoroutineRunner = Context.Instance.GetObject<ICoroutineRunner>("coroutineRunner");
+		loading.EventService = Context.Instance.GetObject<IEventService>("eventService");
 		if (GamePrefs.I18nVersion < I18nVersion)
 		{
 			// A failed download leaves upgradeVersion at 0, so it is tried again on the next start.

@@ -172,6 +172,7 @@ namespace Commons.Loading.Sequencer
 		{
 			if (_funcs.Count == 0) {
 				if (_timeoutRef != null) {
+					_seq.TimerManager.Remove (_timeoutRef.Id);
 					_timeoutRef = null;
 				}
 				// The guard keeps triggers, unlocks and the report from firing twice. _seq is
