@@ -200,9 +200,16 @@ namespace Game.Tests
 		{
 			var i18n = Boot.Get<I18n>("i18n");
 			Assert.Equal(GameLoader.I18nVersion, GamePrefs.I18nVersion);
-			Assert.True(File.Exists(Unpacked("es.txt")));
-			Assert.Equal("Welcome to the farm", i18n["welcome"]);
-			Assert.Equal("no.such.key", i18n["no.such.key"]);
+			var language = GamePrefs.Language;
+			try
+			{
+				GamePrefs.Language = LangEnum.ENGLISH;
+				Assert.Equal("Welcome to the farm", i18n["welcome"]);
+				Assert.Equal("no.such.key", i18n["no.such.key"]);
+				GamePrefs.Language = LangEnum.SPANISH;
+				Assert.Equal("Bienvenido a la granja", i18n["welcome"]);
+			}
+			finally { GamePrefs.Language = language; }
 		}
 
 		/// <summary>Answers one request with the given status and body.</summary>
