@@ -21,6 +21,7 @@ public class GameLoader : MonoBehaviour
 			GameObject managers = new GameObject("Managers");
 			DontDestroyOnLoad(managers);
 			managers.AddComponent<TimerManager>();
+			managers.AddComponent<Commons.Services.Stats.UserStatsService>();
 		}
 	}
 

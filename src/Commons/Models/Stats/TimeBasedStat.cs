@@ -3,6 +3,7 @@ using System;
 using UnityEngine;
 
 using Commons.Models.Definitions;
+using Commons.Utils;
 
 namespace Commons.Models.Stats
 {
@@ -66,6 +67,12 @@ namespace Commons.Models.Stats
                     timeElapsed -= seconds;
                     LastUpdate = LastUpdate.AddSeconds( seconds );
                 }
+            }
+            else
+            {
+                // A full stat keeps LastUpdate at the present, so the time it spent full is not
+                // caught up as refills when it is loaded again.
+                LastUpdate = DateTimeHelper.Current();
             }
         }
     }
