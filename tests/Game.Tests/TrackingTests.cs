@@ -1,9 +1,12 @@
 using System;
 using System.Collections.Generic;
 using Commons.Daos.Stats;
+using Commons.Models.Referrer;
 using Commons.Models.Stats;
 using Commons.Preferences;
+using Commons.Services.Referrer;
 using Commons.Services.Stats;
+using Commons.Utils;
 using UnityEngine;
 using Xunit;
 
@@ -105,6 +108,16 @@ namespace Game.Tests
 			Assert.Equal(0, coins.Delta);
 			Assert.Equal(505, coins.Initial);
 			Assert.Equal(505, Boot.Get<UserStatsDao>("userStatsDao").Get().GetStat<SimpleStat>(StatUnit.Coins).Value);
+		}
+
+		[Fact]
+		public void ReferrerOffAndroidIsEmptyPlusThePlatform()
+		{
+			var referrer = Boot.Get<IReferrerService>("referrerService");
+			Assert.Same(ReferrerData.EMPTY, referrer.GetReferrerData());
+			var expected = new Dictionary<string, string> { { "c", "" }, { "t", "" }, { "r", "" }, { "p", "LinuxPlayer" } };
+			Assert.Equal(expected, referrer.GetReferrerTrackingData());
+			Assert.Equal(expected, TrackingReferrerDataExtractor.GetInstallTrackingData());
 		}
 	}
 }

@@ -20,7 +20,8 @@ namespace Commons.Services.Referrer
 
         public ReferrerService()
         {
-            inner = new ReferrerAndroidService();
+            // Off Android the Java helper does not exist: the null service answers empty.
+            inner = Application.platform == RuntimePlatform.Android ? (IReferrerNativeService) new ReferrerAndroidService() : new NullReferrerService();
         }
 
         public string GetReferrer()

@@ -3,6 +3,7 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Text.RegularExpressions;
 using Commons.Models.Capabilities;
+using Commons.Exceptions;
 
 namespace Commons.Utils.Extractors {
   public class DataExtractor : IDataExtractor {

@@ -1,4 +1,4 @@
-using Calnorex.Commons.Models.Stats;
+using Commons.Models.Stats;
 
 namespace Calnorex.Commons.Services.Stats {
     public interface IUserStatsService {

@@ -1,6 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
-using Calnorex.Commons.Models.Actions.Definitions;
+using Commons.Models.Actions.Definitions;
 
 namespace Calnorex.Commons.Services.Tracking {
     /// <summary>

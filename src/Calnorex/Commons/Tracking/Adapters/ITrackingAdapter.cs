@@ -1,4 +1,3 @@
-using Calnorex.Commons.Tracking.Events;
 using Calnorex.Commons.Utils.Threading;
 
 namespace Calnorex.Commons.Tracking.Adapters

@@ -1,4 +1,4 @@
-using Calnorex.Commons.Contexts;
+using Commons.Models.OperationsContext;
 
 namespace Calnorex.Game.Services.DailyBonuses {
     /// <summary>

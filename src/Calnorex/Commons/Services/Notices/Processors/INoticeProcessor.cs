@@ -1,4 +1,4 @@
-using Calnorex.Commons.Models.Notices;
+using Commons.Models.Notices;
 
 namespace Calnorex.Commons.Services.Notices.Processors {
     /// <summary>
