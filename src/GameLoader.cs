@@ -30,6 +30,7 @@ public class GameLoader : MonoBehaviour
 			GameObject managers = new GameObject("Managers");
 			DontDestroyOnLoad(managers);
 			managers.AddComponent<TimerManager>();
+			managers.AddComponent<Commons.Services.Stats.UserStatsService>();
 			managers.AddComponent<CoroutineRunner>();
 		}
 	}
