@@ -14,7 +14,6 @@ using UnityEngine;
 using PaymentMethod = Commons.Models.Billing.PaymentMethod;
 using Commons.Models.Pmts;
 using Commons.Models.Users;
-using Commons.Billing;
 
 namespace Commons.Services.Billing
 {  

@@ -1,6 +1,7 @@
 using Commons.Services.Billing.Adcolony;
 using Commons.Services.Billing.Android;
 using Commons.Services.Billing.Desktop;
+using Commons.Services.Billing.Facebook;
 using Commons.Services.Billing.Pin;
 
 namespace Commons.Services.Billing
@@ -34,7 +35,7 @@ namespace Commons.Services.Billing
 
         public static IBillingServiceAdapter CreateFacebook()
         {
-            return new NullStoreAdapter();
+            return new FacebookStoreAdapter();
         }
 
         public static IBillingServiceAdapter CreatePin()

@@ -102,11 +102,11 @@ namespace Commons.Services.Billing.Facebook
                 {
                     if (string.IsNullOrEmpty(error))
                     {
-                        order = new FacebookMarketOrder(((long)result["order_id"]).ToString(), product);
+                        order = new FacebookMarketOrder(Convert.ToInt64(result["order_id"]).ToString(), product);
                     }
                     else if (result["error_code"] != null)
                     {
-                        error = BillingService.GetErrorFormatted(error, null, (int)result["error_code"]);
+                        error = BillingService.GetErrorFormatted(error, null, Convert.ToInt32(result["error_code"]));
                     }
                     else if (result["status"] != null)
                     {

@@ -121,9 +121,9 @@ namespace Commons.Services.Billing.Pin
         private BillingOrder GetBillingOrder(PmtsPinOrder response, ITradeValue tradeValue)
         {
             var billingProduct = new BillingProduct();
-            if (tradeValue is InternalItemInteractTradeValue)
+            if (tradeValue is ItemInteractTradeValue)
             {
-                var itemInteractTradeValue = (InternalItemInteractTradeValue) tradeValue;
+                var itemInteractTradeValue = (ItemInteractTradeValue) tradeValue;
                 billingProduct.Amount = 0;
                 billingProduct.ProductType = itemInteractTradeValue.Type;
             }

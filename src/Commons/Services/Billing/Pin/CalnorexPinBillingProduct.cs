@@ -10,7 +10,7 @@ namespace Commons.Services.Billing.Pin
         public CalnorexPinBillingProduct(string pin)
         {
             Id = pin;
-            PayMethod = PaymentMethod.Pin.Method;
+            PayMethod = PaymentMethod.Pin.Name;
         }
     }
 }
