@@ -5,7 +5,7 @@ using System.Collections.Generic;
 using Commons.Services.XPromos;
 using Commons.Models.XPromos;
 using Commons.Utils;
-using Calnorex.Commons.Injection;
+using Commons.Injector;
 using Calnorex.Commons.Profiles;
 
 using FruitNinjaDebug = UnityEngine.Debug;
