@@ -35,6 +35,7 @@ public static class GoogleIAB
 	private static string publicKey;
 	private static string armedOrderId;
 	private static string armedSignature;
+	private static Func<string, string> armedSigner;
 	private static readonly Dictionary<string, GoogleSkuInfo> skus = new Dictionary<string, GoogleSkuInfo>();
 	private static readonly List<GooglePurchase> owned = new List<GooglePurchase>();
 
@@ -75,9 +76,11 @@ public static class GoogleIAB
 		}
 		var json = new Dictionary<string, object> {
 			{ "orderId", armedOrderId }, { "productId", sku }, { "purchaseState", 0 }, { "developerPayload", developerPayload } };
-		var purchase = new GooglePurchase { orderId = armedOrderId, productId = sku, originalJson = Prime31.Json.encode(json), signature = armedSignature };
+		var purchase = new GooglePurchase { orderId = armedOrderId, productId = sku, originalJson = Prime31.Json.encode(json) };
+		purchase.signature = armedSigner != null ? armedSigner(purchase.originalJson) : armedSignature;
 		armedOrderId = null;
 		armedSignature = null;
+		armedSigner = null;
 		owned.Add(purchase);
 		GoogleIABManager.RaisePurchaseCompleteAwaitingVerification(purchase.originalJson, purchase.signature);
 		GoogleIABManager.RaisePurchaseSucceeded(purchase);
@@ -102,6 +105,13 @@ public static class GoogleIAB
 		armedSignature = signature;
 	}
 
+	/// <summary>Test only: the next purchase is paid, with this order id, signed by signer over its purchase data.</summary>
+	public static void ArmPurchase(string orderId, Func<string, string> signer)
+	{
+		armedOrderId = orderId;
+		armedSigner = signer;
+	}
+
 	/// <summary>Test only: the store's price for a product, as queryInventory reports it.</summary>
 	public static void ArmSku(string productId, string price, string priceCurrencyCode, long priceAmountMicros)
 	{
@@ -114,6 +124,7 @@ public static class GoogleIAB
 		publicKey = null;
 		armedOrderId = null;
 		armedSignature = null;
+		armedSigner = null;
 		skus.Clear();
 		owned.Clear();
 	}

@@ -12,6 +12,14 @@ namespace Commons.Models.Billing
 
 		public List<string> Zones { get; set; }
 
+		/// <summary>
+		/// Sets Zones from comma-separated ids, as the context gives them.
+		/// </summary>
+		public string ZoneIds
+		{
+			set { Zones = new List<string>(value.Split(',')); }
+		}
+
 		public string Currency { get; set; }
 
 		public bool IsAbsolute { get; set; }
