@@ -319,6 +319,7 @@ Reply Billing(Dictionary<string, string> f)
     return Json(200, Status(200, tx));
 }
 
+// PIN codes: sig2 = md5hex(type|id), unless pins.json gives the code a forged sig2 (a tampered reply).
 Reply Pin(Dictionary<string, string> f)
 {
     string code = Get(f, "code");
@@ -333,7 +334,7 @@ Reply Pin(Dictionary<string, string> f)
     return Json(200, new JsonObject
     {
         ["dat"] = new JsonObject { ["status"] = 200, ["product"] = new JsonObject { ["type"] = type, ["amount"] = (int)pin["amount"], ["id"] = id } },
-        ["sig2"] = Convert.ToHexStringLower(MD5.HashData(Encoding.UTF8.GetBytes(type + "|" + id)))
+        ["sig2"] = (string)pin["sig2"] ?? Convert.ToHexStringLower(MD5.HashData(Encoding.UTF8.GetBytes(type + "|" + id)))
     });
 }
 
