@@ -1,17 +1,25 @@
 using System.Collections;
 using Commons.Injector;
+using Commons.Loading;
 using Commons.Models.Social;
 using Commons.Preferences;
+using Commons.Services.Events;
 using Commons.Services.Social;
+using Commons.Services.Unity;
 using Commons.Utils;
 using UnityEngine;
 
 /// <summary>
-/// The start of LoadingScene. Builds the context and signs in the first time only, since the scene is loaded
-/// again after a user switch, then marks itself done.
+/// The start of LoadingScene. Builds the context and signs in the first time only, since the scene
+/// is loaded again after a user switch, runs the loading tasks, then marks itself done.
 /// </summary>
 public class GameLoader : MonoBehaviour
 {
+	/// <summary>
+	/// The translations version this build expects; an older download is fetched again.
+	/// </summary>
+	public const int I18nVersion = 2;
+
 	public static bool Done { get; private set; }
 
 	/// <summary>
@@ -26,6 +34,8 @@ public class GameLoader : MonoBehaviour
 			DontDestroyOnLoad(managers);
 			managers.AddComponent<TimerManager>();
 			managers.AddComponent<TelrilorConnector>();
+			managers.AddComponent<Commons.Services.Stats.UserStatsService>();
+			managers.AddComponent<CoroutineRunner>();
 		}
 	}
 
@@ -42,6 +52,21 @@ public class GameLoader : MonoBehaviour
 		else if (GamePrefs.UserId == 0)
 		{
 			yield return StartCoroutine(SignIn());
+		}
+		LoadingContainerTask loading = new LoadingContainerTask();
+		loading.CoroutineRunner = Context.Instance.GetObject<ICoroutineRunner>("coroutineRunner");
+		loading.EventService = Context.Instance.GetObject<IEventService>("eventService");
+		if (GamePrefs.I18nVersion < I18nVersion)
+		{
+			// A failed download leaves upgradeVersion at 0, so it is tried again on the next start.
+			loading.AddTask("i18n", new UpgradeI18nTask()).OnComplete(() => GamePrefs.I18nVersion = UpgradeI18nTask.upgradeVersion);
+		}
+		bool loaded = false;
+		loading.Complete += (sender, e) => loaded = true;
+		loading.Start();
+		while (!loaded)
+		{
+			yield return null;
 		}
 		Done = true;
 	}

@@ -33,7 +33,23 @@ namespace Game.Tests
 	[Collection("engine")]
 	public class BackendTests
 	{
-		static AuthenticationService Auth { get { return Boot.Get<AuthenticationService>("authenticationService"); } }
+		/// <summary>
+		/// Tests of other parts set GamePrefs.UserId to users of their own; this puts back a user
+		/// that has signed in.
+		/// </summary>
+		static AuthenticationService Auth
+		{
+			get
+			{
+				var auth = Boot.Get<AuthenticationService>("authenticationService");
+				if (auth.GetCurrentSession() == null)
+				{
+					GamePrefs.UserId = Boot.Get<ICredentialsDao>("credentialsDao").GetAll().Keys.First();
+					Boot.Get<IPersistenceManager>("persistenceManager").ClearCaches();
+				}
+				return auth;
+			}
+		}
 
 		static T Done<T>(T http) where T : Http
 		{
@@ -259,11 +275,11 @@ namespace Game.Tests
 		[Fact]
 		public void CurrentUserIsReadAndUpdated()
 		{
-			Boot.Context();
+			var auth = Auth;
 			var users = Boot.Get<IUserService>("userService");
 			var user = users.GetUser();
 			Assert.Equal(GamePrefs.UserId, user.Id);
-			Assert.Equal(Auth.GetCurrentSession().TelrilorId, user.TelrilorId);
+			Assert.Equal(auth.GetCurrentSession().TelrilorId, user.TelrilorId);
 			user.TxCount += 2;
 			users.UpdateUser(user);
 			Boot.Get<IPersistenceManager>("persistenceManager").ClearCaches();
@@ -273,12 +289,12 @@ namespace Game.Tests
 		[Fact]
 		public void StoredValuesSurviveANewDaoOverTheSameFile()
 		{
-			Boot.Context();
+			var auth = Auth;
 			var support = Boot.Get<DaoSupport>("daoSupport");
 			int me = (int) GamePrefs.UserId;
 			Boot.Get<ISwitchDao>("switchDao").Insert("b4", true);
-			Assert.Equal(Auth.GetCurrentCredentials().SocialId, new CredentialsDao { DaoSupport = support }.Get(me).SocialId);
-			Assert.Equal(Auth.GetCurrentSession().Token, new SessionDao { DaoSupport = support }.Get().Token);
+			Assert.Equal(auth.GetCurrentCredentials().SocialId, new CredentialsDao { DaoSupport = support }.Get(me).SocialId);
+			Assert.Equal(auth.GetCurrentSession().Token, new SessionDao { DaoSupport = support }.Get().Token);
 			Assert.Equal(me, new UserDao { DaoSupport = support }.Get(me).Id);
 			var switches = new SwitchDao { DaoSupport = support };
 			Assert.True(switches.Get("b4"));
