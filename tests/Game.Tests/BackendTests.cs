@@ -74,8 +74,9 @@ namespace Game.Tests
 		{
 			Credentials credentials = Wait(Boot.Get<ITelrilorConnector>("telrilorConnector").Authenticate()).Data;
 			long before = GamePrefs.UserId;
+			var sceneObject = new UnityEngine.GameObject("scene object");
 			Assert.True(Wait(Auth.AuthenticateWithCredentials(credentials)).HasData);
-			Assert.True(Boot.RunUntil(() => GamePrefs.UserId != before && GameLoader.Done));
+			Assert.True(Boot.RunUntil(() => GamePrefs.UserId != before && sceneObject == null && GameLoader.Done));
 			return credentials;
 		}
 
