@@ -31,12 +31,14 @@ namespace Commons.PathFinding {
         }
 
         /// <summary>
-        /// A non-null map replaces the stored one and stays in use for later calls. The destination
-        /// becomes a 1x1 rectangle with no desired position.
+        /// A non-null map replaces the stored one and stays in use for later calls; a map that is
+        /// also an adjacency replaces the adjacency too. The destination becomes a 1x1 rectangle
+        /// with no desired position.
         /// </summary>
         public List<TilePosition> FindPath(TilePosition orig, TilePosition dest, IAStarMap map) {
             if (map != null) {
                 _map = map;
+                _adjacency = map as IAStarAdjacency ?? _adjacency;
             }
             return FindPathToItemRectangle(orig, new Rectangle(dest.x, dest.y, 1, 1), null, false);
         }
@@ -316,9 +318,9 @@ namespace Commons.PathFinding {
             } else if (dx < 0 && dy == 0) {
                 ret = Orientation.West;
             } else if (dx > 0 && dy > 0) {
-                ret = Orientation.SouthWest;
-            } else if (dx < 0 && dy > 0) {
                 ret = Orientation.SouthEast;
+            } else if (dx < 0 && dy > 0) {
+                ret = Orientation.SouthWest;
             } else if (dx > 0 && dy < 0) {
                 ret = Orientation.NorthEast;
             } else if (dx < 0 && dy < 0) {

@@ -1,4 +1,3 @@
-using Commons.Translations;
 using Commons.Events;
 
 namespace Commons.Services.Commerce

@@ -3,7 +3,7 @@ using Commons.Models.Helps;
 using Commons.Models.Items;
 using System;
 using System.Runtime.CompilerServices;
-using Calnorex.Commons.Contexts;
+using Commons.Models.OperationsContext;
 
 namespace Commons.Services.Helps
 {

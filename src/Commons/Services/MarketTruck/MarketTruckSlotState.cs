@@ -1,7 +1,8 @@
 namespace Commons.Services.MarketTruck
 {
     /// <summary>
-    /// State of one slot in a market truck.
+    /// State of one slot in a market truck. Selling and Purchased are the user's own slots; the
+    /// Neighbor states are the same on a neighbour's truck.
     /// </summary>
     public enum MarketTruckSlotState
     {
@@ -10,6 +11,9 @@ namespace Commons.Services.MarketTruck
         Sold,
         ToPurchase,
         Purchased,
-        Blocked
+        Blocked,
+        Selling,
+        SellingNeighbor,
+        PurchasedNeighbor
     }
 }

@@ -1,0 +1,11 @@
+using System;
+
+namespace Commons.Events
+{
+	/// <summary>
+	/// Raised when a placed item is removed.
+	/// </summary>
+	public class RemovePlacedItemEventArgs : EventArgs
+	{
+	}
+}

@@ -1,0 +1,11 @@
+using System;
+
+namespace Commons.Events
+{
+	/// <summary>
+	/// Raised when the skin changes.
+	/// </summary>
+	public class SkinChangedEventArgs : EventArgs
+	{
+	}
+}

@@ -1,0 +1,11 @@
+using System;
+
+namespace Commons.Events
+{
+	/// <summary>
+	/// Raised when a time-spawnable item appears.
+	/// </summary>
+	public class TimeSpawnableEventArgs : EventArgs
+	{
+	}
+}
