@@ -24,8 +24,7 @@ namespace Commons.Commands
 		}
 
 		/// <summary>
-		/// Only the first entry of "data" is read, so at most one visitor is returned even when
-		/// Amount asks for more.
+		/// Every entry of "data" is one visitor, so up to Amount visitors are returned.
 		/// </summary>
 		protected override OperationResult ProcessResponse(JSONValue response)
 		{
@@ -35,7 +34,8 @@ namespace Commons.Commands
 			if (data != null && data.Length > 0)
 			{
 				visitors = new List<MarketVisitor>();
-				JSONValue visitorData = data [0];
+				foreach (JSONValue visitorData in data)
+				{
 				JSONObject seller = visitorData.Obj.GetObject("seller");
 				int userLevel = visitorData.Obj.GetInteger("userLevel");
 				string bond = visitorData.Obj.GetString("bond");
@@ -57,9 +57,9 @@ namespace Commons.Commands
 				// Holds the last parsed offer after the loop; its dwell time becomes the
 				// visitor's.
 				MarketOffer marketOffer = new MarketOffer();
-				// With an empty offers array the placeholder offer stays, and its DwellTime.Value
-				// is read below with no value set.
-				for (int i = 0; i < offers.Length; i++)
+				// With an empty or missing offers array the placeholder offer stays, and the visitor
+				// gets its unset dwell time as the default (already gone).
+				for (int i = 0; offers != null && i < offers.Length; i++)
 				{
 					JSONValue offerData = offers[i];
 					marketOffer = new MarketOffer();
@@ -78,8 +78,9 @@ namespace Commons.Commands
 				}
 				// Visitor dwell time comes from the last offer in the array, not the earliest or
 				// latest time.
-				MarketVisitor visitor = new MarketVisitor(telrilorId, sellerId, userLevel, relationship, offerList, marketOffer.DwellTime.Value);
+				MarketVisitor visitor = new MarketVisitor(telrilorId, sellerId, userLevel, relationship, offerList, marketOffer.DwellTime.GetValueOrDefault());
 				visitors.Add(visitor);
+				}
 			}
 			else
 			{

@@ -21,13 +21,13 @@ namespace Commons.Services.TradeValues
         {
         }
 
-        public IStateService StateService { get; protected set; }
+        public IStateService StateService { protected get; set; }
 
-        public IGridService GridService { get; protected set; }
+        public IGridService GridService { protected get; set; }
 
-        public ILockService LockService { get; protected set; }
+        public ILockService LockService { protected get; set; }
 
-        public IRandomService RandomService { get; protected set; }
+        public IRandomService RandomService { protected get; set; }
 
         public IEnumerable<ITradeValue> PreProcessReward(ITradeValue value, IOperationContext context)
         {
