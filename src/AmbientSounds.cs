@@ -123,7 +123,7 @@ public class AmbientSounds : MonoBehaviour
 				currentTimeDelay -= updateTime;
 			}else if(AnimalsQuantity > 0){ // play a random animal sound
 
-				var nextAnimalIndex = random.Next(AnimalsQuantity);
+				var nextAnimalIndex = random.Next(1, AnimalsQuantity + 1);
 				var animalCode = placedAnimals.Get(nextAnimalIndex);
 				var itemDef = ItemSettings.GetItemDefinition(animalCode);
 

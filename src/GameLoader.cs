@@ -21,6 +21,16 @@ public class GameLoader : MonoBehaviour
 			GameObject managers = new GameObject("Managers");
 			DontDestroyOnLoad(managers);
 			managers.AddComponent<TimerManager>();
+			managers.AddComponent<Commons.Cam.CameraManager>();
+			managers.AddComponent<Commons.Managers.LayerManager>();
+			new GameObject("PopupHolder", typeof(PopupHolder)).transform.parent = managers.transform;
+			managers.AddComponent<PopupManager>();
+			managers.AddComponent<Commons.Controllers.ScreenController>();
+			managers.AddComponent<MarketController>();
+			managers.AddComponent<HudController>();
+			managers.AddComponent<SoundManager>();
+			managers.AddComponent<Commons.Managers.EffectsManager>();
+			managers.AddComponent<TutorialManager>();
 		}
 	}
 

@@ -120,7 +120,7 @@ public class LandClearingTooltip : MonoBehaviour {
 	private void OnApplicationPause(bool paused) {
 		if(paused){
 			lastPause = Time.realtimeSinceStartup;
-		}else{
+		}else if(lastPause.HasValue){
 			// Resuming adds the wall-clock time spent paused, since Time.deltaTime does not
 			// advance while the app is paused; the result is clamped at zero.
 			this._currentTime = Mathf.Max (0, this._currentTime - (Time.realtimeSinceStartup - lastPause.Value));

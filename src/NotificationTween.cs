@@ -23,6 +23,8 @@ public class NotificationTween : MonoBehaviour {
 	/// </summary>
 	public virtual IEnumerator Start() {
 		enabled = startEnabled;
+		// The jump base LaunchJump would take, for a jump that starts enabled without it.
+		startPosition = new Vector3(transform.localPosition.x, 0, transform.localPosition.z);
 		yield return null;
 	}	
 	

@@ -4,12 +4,8 @@ using System.Collections.Generic;
 using System;
 using Commons.Utils;
 using Commons.Controllers;
-using Commons.Identifiers;
-using Commons.Messages.Events;
 using Commons.Services.Events;
 using Commons.Injector;
-using Commons.Models.Internals;
-using Commons.Models.Resources;
 
 /// <summary>
 /// Queues popups and shows them one at a time: Update shows the next one only when none is current
@@ -40,7 +36,7 @@ public class PopupManager : MonoBehaviour
 	
 	public bool IsShowingPopup	{ get { return _currentPopup != null; } }
 
-	public EventService EventService { protected get; set; }
+	public IEventService EventService { protected get; set; }
 
 	private MarketController marketController 
 	{ 
@@ -189,6 +185,7 @@ public class PopupManager : MonoBehaviour
 			popup.gameObject.layer 			= holder.gameObject.layer;
 			
 			popup.Closed += OnPopupClosed;
+			popup.Closing -= HandleClosing;
 			popup.Closing += HandleClosing;
 			popup.Init();
 			
@@ -487,7 +484,7 @@ public class PopupManager : MonoBehaviour
 		}
 		else if (_popupStack.Count > 0)
 		{
-			_popupStack.Peek().ForceClose();
+			_popupStack.Dequeue().ForceClose();
 			
 			if (closeAll != null)
 			{

@@ -181,7 +181,7 @@ public class RewardEffect : MonoBehaviour {
 		HudController hud = Context.Instance.GetObject<HudController>("hudController");
 		Transform layer = worldCoords ? LayerManager.instance.layerTooltips.transform : LayerManager.instance.layerPopups.transform;
 
-			Show(credits.ToString(), center, hud.credits.gameObject, cameraManager.main, layer, EffectId.REWARD_COINS, worldCoords);
+			Show(credits.ToString(), center, hud.coins.gameObject, cameraManager.main, layer, EffectId.REWARD_COINS, worldCoords);
 	}
 
 	public static void DisplayCreditsRewards(int credits, Vector3 center, bool worldCoords = true){

@@ -28,9 +28,6 @@ public class UILabel : UIWidget
 	public string text;
 }
 
-/// <summary>A label extension the game's prefabs use; behaves as UILabel.</summary>
-public class UIMagicLabel : UILabel { }
-
 public class UIAtlas : MonoBehaviour { }
 
 public class UISlider : MonoBehaviour
@@ -49,14 +46,6 @@ public class UIButtonMessage : MonoBehaviour
 		if (!enabled || string.IsNullOrEmpty(functionName)) return;
 		(target != null ? target : gameObject).SendMessage(functionName, gameObject);
 	}
-}
-
-/// <summary>A button that can be shown enabled or disabled.</summary>
-public class UIButtonDisbale : MonoBehaviour
-{
-	public bool isEnabled = true;
-
-	public void Enable(bool enable) { isEnabled = enable; }
 }
 
 public class UIEventListener : MonoBehaviour

@@ -65,7 +65,8 @@ namespace UnityEngine
 
 		/// <summary>
 		/// "&lt;path&gt;.prefab" gives a template GameObject (not in the scene) named after the file, with the
-		/// component types its lines name; any other "&lt;path&gt;.*" file gives a TextAsset (or a blank
+		/// component types its lines name; a line "field: Type, Type" adds a child named field with those
+		/// components and sets the root components' field of that name to it; any other "&lt;path&gt;.*" file gives a TextAsset (or a blank
 		/// asset of the asked type, e.g. Texture2D, AudioClip). Missing: null. Names ignore case.
 		/// </summary>
 		public static Object Load(string path, Type type)
@@ -79,9 +80,20 @@ namespace UnityEngine
 				var go = new GameObject(name, false);
 				foreach (var line in File.ReadAllLines(prefab).Select(l => l.Trim()).Where(l => l.Length > 0 && !l.StartsWith("#")))
 				{
-					var t = FindType(line);
-					if (t == null) Debug.LogWarning("Prefab " + path + ": unknown component type " + line);
-					else go.AddComponent(t);
+					int colon = line.IndexOf(':');
+					var target = go;
+					if (colon > 0)
+					{
+						target = new GameObject(line.Substring(0, colon).Trim(), false);
+						target.transform.SetParentRaw(go.transform);
+					}
+					foreach (var typeName in line.Substring(colon + 1).Split(',').Select(x => x.Trim()).Where(x => x.Length > 0 && x != "GameObject"))
+					{
+						var t = FindType(typeName);
+						if (t == null) Debug.LogWarning("Prefab " + path + ": unknown component type " + typeName);
+						else target.AddComponent(t);
+					}
+					if (target != go) Wire(go, target);
 				}
 				return type == typeof(Object) || type == typeof(GameObject) ? go : (Object)go.GetComponent(type);
 			}
@@ -93,6 +105,19 @@ namespace UnityEngine
 			var asset = (Object)Activator.CreateInstance(type);
 			asset.name = name;
 			return asset;
+		}
+
+		// Sets the root components' fields named after the child to the child (GameObject) or its component.
+		static void Wire(GameObject root, GameObject child)
+		{
+			foreach (var c in root.components)
+				for (var t = c.GetType(); t != null && t != typeof(Component); t = t.BaseType)
+				{
+					var f = t.GetField(child.name, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.DeclaredOnly);
+					if (f == null) continue;
+					object v = f.FieldType == typeof(GameObject) ? child : (object)child.GetComponent(f.FieldType);
+					if (v != null) f.SetValue(c, v);
+				}
 		}
 
 		static readonly string[] textFirst = { ".xml", ".txt", ".json", ".csv", ".bytes" };

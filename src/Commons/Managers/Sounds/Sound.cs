@@ -89,7 +89,8 @@ namespace Commons.Managers.Sounds
 				// stops it.
 				GetComponent<AudioSource>().loop = repeatSound.CanReplay();
 				GetComponent<AudioSource>().Play();
-				StartCoroutine(DoCoroutines());
+				// Started by name, so Complete's StopCoroutine("DoCoroutines") reaches it.
+				StartCoroutine("DoCoroutines");
 				return true;
 			}
 			else
@@ -106,6 +107,8 @@ namespace Commons.Managers.Sounds
 			if (!IsPlaying())
 				return;
 			currentState = SoundState.Stopped;
+			// Halts the repeat loop; Play starts a new one.
+			StopCoroutine("DoCoroutines");
 			SetVolume(0.0f);
 			GetComponent<AudioSource>().Stop();
 		}
@@ -115,6 +118,8 @@ namespace Commons.Managers.Sounds
 			if (!IsPlaying())
 				return;
 			currentState = SoundState.Pausing;
+			// Halts the repeat loop; Play starts a new one.
+			StopCoroutine("DoCoroutines");
 			SetVolume(0.0f);
 			GetComponent<AudioSource>().Pause();
 		}
@@ -144,7 +149,7 @@ namespace Commons.Managers.Sounds
 			{
 				if (IsPausing() || IsStopped())
 				{
-					yield return null;
+					yield break;
 				}
 
 				if (definition.Delay != null)
@@ -166,6 +171,7 @@ namespace Commons.Managers.Sounds
 				{
 					Debug.LogWarning("AudioClip is null");
 					Complete();
+					yield break;
 				}
 			
 				if (!Play(true))

@@ -1,5 +1,4 @@
 using Commons.Injector;
-using Commons.Markets;
 
 namespace Commons.Managers.Tutorial
 {

@@ -1,0 +1,6 @@
+/// <summary>
+/// Base of the data a panel inside a popup is filled with.
+/// </summary>
+public class PanelData
+{
+}

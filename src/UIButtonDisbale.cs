@@ -1,0 +1,19 @@
+using UnityEngine;
+
+/// <summary>
+/// A button that can be shown enabled or disabled; a disabled one ignores clicks.
+/// </summary>
+public class UIButtonDisbale : MonoBehaviour
+{
+	public bool isEnabled = true;
+
+	public void Enable(bool enable)
+	{
+		isEnabled = enable;
+		UIButtonMessage message = GetComponent<UIButtonMessage>();
+		if (message != null)
+		{
+			message.enabled = enable;
+		}
+	}
+}
