@@ -1,10 +1,11 @@
 using System.Collections;
 using Commons.Injector;
+using Commons.Models.Settings.Parsers;
 using UnityEngine;
 
 /// <summary>
-/// The start of LoadingScene. Builds the context the first time only, since the scene is loaded
-/// again after a user switch, then marks itself done.
+/// The start of LoadingScene. Loads the settings and builds the context the first time only,
+/// since the scene is loaded again after a user switch, then marks itself done.
 /// </summary>
 public class GameLoader : MonoBehaviour
 {
@@ -29,6 +30,7 @@ public class GameLoader : MonoBehaviour
 		Done = false;
 		if (!Context.Instance.Initialized)
 		{
+			yield return StartCoroutine(new SettingsParser().Parse());
 			yield return StartCoroutine(new ContextParser().Parse());
 			yield return StartCoroutine(Context.Instance.Initialize());
 			Debug.LogFormat("Context built: {0} definitions", Context.Instance.definitions.Count);

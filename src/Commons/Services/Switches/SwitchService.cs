@@ -12,7 +12,7 @@ namespace Commons.Services.Switches
 	/// Resolves switches in order of precedence: local property, then server value, then settings
 	/// definition.
 	/// </summary>
-	public class SwitchService : ISwitchService
+	public class SwitchService : ISwitchService, Calnorex.Commons.Services.Switches.ISwitchService
 	{
 		public ISwitchDao SwitchDao { protected get; set; }
 

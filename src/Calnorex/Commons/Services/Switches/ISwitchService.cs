@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using Commons.Services.Switches;
 
 namespace Calnorex.Commons.Services.Switches {
 

@@ -7,10 +7,10 @@ namespace Commons.Models.Settings.Dtos.Locks {
     /// </summary>
     public class CanBuyUnlockConditionDto:IUnlockConditionDto
     {
-		[XmlAttribute(AttributeName = "type", Type = typeof(String))]
+		[XmlAttribute(AttributeName = "type")]
 		public String Type { get; set; }
 
-		[XmlAttribute(AttributeName = "codes", Type = typeof(String))]
+		[XmlAttribute(AttributeName = "codes")]
 		public String Codes { get; set; }
 
     }

@@ -7,16 +7,16 @@ namespace Commons.Models.Settings.Dtos.Locks {
 	/// </summary>
 	public class CanInteractUnlockConditionDto : IUnlockConditionDto {
 
-        [XmlAttribute(AttributeName = "type", Type = typeof(String))]
+        [XmlAttribute(AttributeName = "type")]
         public String Type { get; set; }
 
-		[XmlAttribute(AttributeName="codes", Type=typeof(String))]
+		[XmlAttribute(AttributeName="codes")]
 		public String Codes{get;set;}
 		
-		[XmlAttribute(AttributeName="state", Type=typeof(String))]
+		[XmlAttribute(AttributeName="state")]
 		public String State{get;set;}
 		
-		[XmlAttribute(AttributeName="action", Type=typeof(String))]
+		[XmlAttribute(AttributeName="action")]
 		public String Action{get;set;}
 		
 	}

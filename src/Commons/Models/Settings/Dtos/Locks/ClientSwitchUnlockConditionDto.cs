@@ -7,7 +7,7 @@ namespace Commons.Models.Settings.Dtos.Locks {
 	/// </summary>
 	public class ClientSwitchUnlockConditionDto:IUnlockConditionDto {
 
-		[XmlAttribute(AttributeName="key", Type=typeof(String))]
+		[XmlAttribute(AttributeName="key")]
         public String Key{get;set;}
         
 	}

@@ -7,10 +7,10 @@ namespace Commons.Models.Settings.Dtos.Locks {
 	/// </summary>
 	public class DateUnlockConditionDto : IUnlockConditionDto {
 
-		[XmlAttribute(AttributeName="from", Type=typeof(String))]
+		[XmlAttribute(AttributeName="from")]
 		public String From { get; set; }
 
-		[XmlAttribute(AttributeName="to", Type=typeof(String))]
+		[XmlAttribute(AttributeName="to")]
 		public String To { get; set; }
 
 	}

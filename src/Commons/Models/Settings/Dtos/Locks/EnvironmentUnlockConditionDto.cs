@@ -7,13 +7,13 @@ namespace Commons.Models.Settings.Dtos.Locks {
     /// </summary>
     public class EnvironmentUnlockConditionDto:IUnlockConditionDto
     {
-		[XmlAttribute(AttributeName = "platform", Type = typeof(String))]
+		[XmlAttribute(AttributeName = "platform")]
         public String Platform { get; set;}
         
-		[XmlAttribute(AttributeName = "profile", Type = typeof(String))]
+		[XmlAttribute(AttributeName = "profile")]
         public String Profile { get; set;}
 
-		[XmlAttribute(AttributeName = "deviceLanguage", Type = typeof(String))]
+		[XmlAttribute(AttributeName = "deviceLanguage")]
         public String DeviceLanguage { get; set;}
     }
 }

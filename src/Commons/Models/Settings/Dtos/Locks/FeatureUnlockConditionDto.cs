@@ -7,7 +7,7 @@ namespace Commons.Models.Settings.Dtos.Locks {
 	/// </summary>
 	public class FeatureUnlockConditionDto : IUnlockConditionDto {
 
-        [XmlAttribute(AttributeName = "code", Type = typeof(String))]
+        [XmlAttribute(AttributeName = "code")]
         public String Code { get; set; }
 
 	}

@@ -7,10 +7,10 @@ namespace Commons.Models.Settings.Dtos.Locks {
 	/// </summary>
 	public class GoalUnlockConditionDto : IUnlockConditionDto {
 
-        [XmlAttribute(AttributeName = "code", Type = typeof(long))]
+        [XmlAttribute(AttributeName = "code")]
         public int Code { get; set; }
 
-        [XmlAttribute(AttributeName = "state", Type = typeof(String))]
+        [XmlAttribute(AttributeName = "state")]
         public String State { get; set; }
 
 	}

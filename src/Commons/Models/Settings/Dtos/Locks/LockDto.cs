@@ -3,10 +3,10 @@ using System.Xml.Serialization;
 namespace Commons.Models.Settings.Dtos.Locks {
 	public class LockDto : UnlockConditionsDto {
 
-		[XmlAttribute(AttributeName="id", Type=typeof(long))]
+		[XmlAttribute(AttributeName="id")]
 		public int Id {get; set;}
 
-		[XmlAttribute(AttributeName="id-ref", Type=typeof(long))]
+		[XmlAttribute(AttributeName="id-ref")]
 		public int IdRef {get; set;}
 
         [XmlElement(ElementName="buyable", Namespace="http://www.calnorex.com/schema/game/commerce")]

@@ -7,7 +7,7 @@ namespace Commons.Models.Settings.Dtos.Locks {
 	/// </summary>
 	public class LockedUnlockConditionDto : IUnlockConditionDto {
 
-        [XmlAttribute(AttributeName = "id", Type = typeof(int))]
+        [XmlAttribute(AttributeName = "id")]
         public int Id { get; set;}
 
 	}

@@ -7,7 +7,7 @@ namespace Commons.Models.Settings.Dtos.Locks {
     /// </summary>
     public class MSGFlagUnlockConditionDto:IUnlockConditionDto
     {
-        [XmlAttribute(AttributeName = "id", Type = typeof(String))]
+        [XmlAttribute(AttributeName = "id")]
         public String Id { get; set; }
     }
 }

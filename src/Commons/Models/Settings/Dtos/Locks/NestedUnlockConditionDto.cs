@@ -8,7 +8,7 @@ namespace Commons.Models.Settings.Dtos.Locks {
 	/// </summary>
 	public class NestedUnlockConditionDto : UnlockConditionsDto, IUnlockConditionDto {
 
-		[XmlAttribute(AttributeName = "type", Type = typeof(String))]
+		[XmlAttribute(AttributeName = "type")]
         public String OperatorId { get; set; }
 
 	}

@@ -6,10 +6,10 @@ namespace Commons.Models.Settings.Dtos.Locks {
 
 	public class PayingUserUnlockConditionDto : IUnlockConditionDto {
 
-        [XmlAttribute(AttributeName = "txCount", Type = typeof(int))]
+        [XmlAttribute(AttributeName = "txCount")]
 		public int TxCount{get;set;}
 		
-        [XmlAttribute(AttributeName = "operator", Type = typeof(String))]
+        [XmlAttribute(AttributeName = "operator")]
         public String Operator { get; set;}
 
 		/// <summary>

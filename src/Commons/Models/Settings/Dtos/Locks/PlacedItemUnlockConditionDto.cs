@@ -9,16 +9,16 @@ namespace Commons.Models.Settings.Dtos.Locks {
     /// </summary>
     public class PlacedItemUnlockConditionDto:IUnlockConditionDto
     {
-        [XmlAttribute(AttributeName = "codes", Type = typeof(String))]
+        [XmlAttribute(AttributeName = "codes")]
         public String Codes { get; set;}
         
-        [XmlAttribute(AttributeName = "quantity", Type = typeof(int))]
+        [XmlAttribute(AttributeName = "quantity")]
         public int Quantity { get; set;}
  
- 		[XmlAttribute(AttributeName = "gridCode", Type = typeof(int))]
+ 		[XmlAttribute(AttributeName = "gridCode")]
         public int GridCode { get; set; }
                
-         [XmlAttribute(AttributeName = "operator", Type = typeof(String))]
+         [XmlAttribute(AttributeName = "operator")]
          public string Operator { get; set;}
 
     }

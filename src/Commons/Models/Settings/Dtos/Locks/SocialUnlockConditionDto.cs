@@ -8,7 +8,7 @@ namespace Commons.Models.Settings.Dtos.Locks {
 	/// </summary>
 	public class SocialUnlockConditionDto : IUnlockConditionDto {
 
-		[XmlAttribute(AttributeName = "network", Type = typeof(String))]
+		[XmlAttribute(AttributeName = "network")]
         public String Networks { get; set;}
 
     }

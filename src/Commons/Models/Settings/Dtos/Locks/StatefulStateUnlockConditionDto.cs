@@ -16,16 +16,16 @@ namespace Commons.Models.Settings.Dtos.Locks {
 		    Operator = OperatorType.Eq.ToString();
 		}
 
-        [XmlAttribute(AttributeName = "code", Type = typeof(int))]
+        [XmlAttribute(AttributeName = "code")]
         public int Code{get;set;}
         
-        [XmlAttribute(AttributeName = "tag", Type = typeof(String))]
+        [XmlAttribute(AttributeName = "tag")]
         public String Tag{get;set;}
         
-        [XmlAttribute(AttributeName = "state", Type = typeof(int))]
+        [XmlAttribute(AttributeName = "state")]
         public int State { get; set;}
         
-         [XmlAttribute(AttributeName = "operator", Type = typeof(String))]
+         [XmlAttribute(AttributeName = "operator")]
          public string Operator { get; set;}
     }
 }

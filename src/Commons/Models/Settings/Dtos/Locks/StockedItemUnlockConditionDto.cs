@@ -14,13 +14,13 @@ namespace Commons.Models.Settings.Dtos.Locks {
 		    Operator = OperatorType.Lt.ToString();
 		}
         
-        [XmlAttribute(AttributeName = "codes", Type = typeof(String))]
+        [XmlAttribute(AttributeName = "codes")]
         public String Codes { get; set;}
         
-        [XmlAttribute(AttributeName = "quantity", Type = typeof(int))]
+        [XmlAttribute(AttributeName = "quantity")]
         public int Quantity { get; set;}
 
-         [XmlAttribute(AttributeName = "operator", Type = typeof(String))]
+         [XmlAttribute(AttributeName = "operator")]
          public string Operator { get; set;}
 
 	}

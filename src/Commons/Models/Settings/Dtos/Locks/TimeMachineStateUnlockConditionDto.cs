@@ -7,10 +7,10 @@ namespace Commons.Models.Settings.Dtos.Locks {
 	/// </summary>
 	public class TimeMachineStateUnlockConditionDto : IUnlockConditionDto {
 
-        [XmlAttribute(AttributeName = "code", Type = typeof(int))]
+        [XmlAttribute(AttributeName = "code")]
         public int Code{get;set;}
         
-        [XmlAttribute(AttributeName = "isAwake", Type = typeof(bool))]
+        [XmlAttribute(AttributeName = "isAwake")]
         public Boolean IsAwake { get; set;}
 
 	}

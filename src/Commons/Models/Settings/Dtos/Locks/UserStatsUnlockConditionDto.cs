@@ -21,41 +21,41 @@ namespace Commons.Models.Settings.Dtos.Locks
         /// The value of the user's coin,
         /// used for the unlock condition computing 
         /// </summary>
-        [XmlAttribute(AttributeName = "coins", Type = typeof(int))]
+        [XmlAttribute(AttributeName = "coins")]
         public int Coins { get; set; }
 
         /// <summary>
         /// The value of the user's credit,
         /// used for the unlock condition computing
         /// </summary>
-        [XmlAttribute(AttributeName = "credits", Type = typeof(int))]
+        [XmlAttribute(AttributeName = "credits")]
         public int Credits { get; set; }
 
         /// <summary>
         /// The value of the user's energy,
         /// used for the unlock condition computing
         /// </summary>
-        [XmlAttribute(AttributeName = "energy", Type = typeof(int))]
+        [XmlAttribute(AttributeName = "energy")]
         public int Energy { get; set; }
 
         /// <summary>
         /// The value of the user's XP,
         /// used for the unlock condition computing
         /// </summary>
-        [XmlAttribute(AttributeName = "xp", Type = typeof(int))]
+        [XmlAttribute(AttributeName = "xp")]
         public int Xp { get; set; }
 
         /// <summary>
         /// The value of the user's XP level,
         /// used for the unlock condition computing
         /// </summary>
-        [XmlAttribute(AttributeName = "xp_level", Type = typeof(int))]
+        [XmlAttribute(AttributeName = "xp_level")]
         public int XpLevel { get; set; }
         
         /// <summary>
         /// The operator that's used for the unlock condition computing
         /// </summary>
-        [XmlAttribute(AttributeName = "operator", Type = typeof(string))]
+        [XmlAttribute(AttributeName = "operator")]
         public string Operator { get; set; }
     }
 }

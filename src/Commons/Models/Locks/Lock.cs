@@ -1,0 +1,21 @@
+using System.Collections.Generic;
+
+namespace Commons.Models.Locks
+{
+	/// <summary>
+	/// Gate on an item, action or switch: open when every unlock condition passes, or when the
+	/// lock was unlocked early. Id is -1 for a lock that has no id in the settings.
+	/// </summary>
+	public class Lock
+	{
+		public Lock(int id)
+		{
+			Id = id;
+			UnlockConditions = new List<IUnlockCondition>();
+		}
+
+		public int Id { get; private set; }
+
+		public List<IUnlockCondition> UnlockConditions { get; private set; }
+	}
+}

@@ -1,0 +1,94 @@
+using System;
+using System.Globalization;
+using Commons.Models.Locks;
+using Commons.Models.Settings.Dtos.Locks;
+using Commons.Models.Settings.Parsers;
+
+namespace Commons.Models.Settings.Mappers
+{
+	/// <summary>
+	/// Maps a lock element to a Lock. A lock with id-ref is the one defined earlier with that id;
+	/// a lock with an id is recorded in the parser context for later references. Condition kinds
+	/// with no checker (goal, stats, feature, ...) are refused when read.
+	/// </summary>
+	public class LockMapper : IMapper<LockDto, Lock>
+	{
+		private readonly ParserContext context;
+
+		public LockMapper(ParserContext context)
+		{
+			this.context = context;
+		}
+
+		/// <summary>
+		/// Null for no lock element.
+		/// </summary>
+		public Lock Map(LockDto config)
+		{
+			if (config == null)
+			{
+				return null;
+			}
+			if (config.IdRef != 0)
+			{
+				Lock found;
+				if (!context.Locks.TryGetValue(config.IdRef, out found))
+				{
+					throw new FormatException("Lock id-ref " + config.IdRef + " names no lock read before it");
+				}
+				return found;
+			}
+			Lock lockObject = new Lock(config.Id);
+			foreach (IUnlockConditionDto dto in config.GetAllUnlockConditionDto())
+			{
+				lockObject.UnlockConditions.Add(MapCondition(dto));
+			}
+			if (config.Id >= 0)
+			{
+				context.Locks[config.Id] = lockObject;
+			}
+			return lockObject;
+		}
+
+		private IUnlockCondition MapCondition(IUnlockConditionDto dto)
+		{
+			if (dto is DateUnlockConditionDto)
+			{
+				DateUnlockConditionDto date = (DateUnlockConditionDto) dto;
+				return new DateUnlockCondition(ParseDate(date.From), ParseDate(date.To));
+			}
+			if (dto is NestedUnlockConditionDto)
+			{
+				NestedUnlockConditionDto nestedDto = (NestedUnlockConditionDto) dto;
+				NestedUnlockCondition nested = new NestedUnlockCondition(nestedDto.OperatorId);
+				foreach (IUnlockConditionDto inner in nestedDto.GetAllUnlockConditionDto())
+				{
+					nested.UnlockConditions.Add(MapCondition(inner));
+				}
+				return nested;
+			}
+			if (dto is ClientSwitchUnlockConditionDto)
+			{
+				return new ClientSwitchUnlockCondition(((ClientSwitchUnlockConditionDto) dto).Key);
+			}
+			EnvironmentUnlockConditionDto environment = dto as EnvironmentUnlockConditionDto;
+			if (environment != null && environment.Profile == null)
+			{
+				return new EnvironmentUnlockCondition(environment.Platform, environment.DeviceLanguage);
+			}
+			throw new NotSupportedException("Unlock condition not supported: " + dto.GetType().Name);
+		}
+
+		/// <summary>
+		/// An ISO date or date-time read as UTC; null or empty gives no bound.
+		/// </summary>
+		private static DateTime? ParseDate(string text)
+		{
+			if (string.IsNullOrEmpty(text))
+			{
+				return null;
+			}
+			return DateTime.Parse(text, CultureInfo.InvariantCulture, DateTimeStyles.AdjustToUniversal | DateTimeStyles.AssumeUniversal);
+		}
+	}
+}
