@@ -1,5 +1,7 @@
 using Commons.Services.Social;
 
+using Commons.Services.Social.FacebookAdapters;
+
 using Commons.Models.Social;
 
 using UnityEngine;
@@ -11,8 +13,8 @@ using Commons.Game.Facades;
 
 
 /// <summary>
-/// Placeholder token screen; Draw hides it at once, so the stored token and network are never shown
-/// or used.
+/// Token screen: shows the stored editor token for editorNetwork in its field; the screen that
+/// opened it stores the field's text when OK is pressed.
 /// </summary>
 public class GUIFacebookToken : AbstractGUI
 
@@ -27,13 +29,26 @@ public class GUIFacebookToken : AbstractGUI
 	
 
 	/// <summary>
-	/// Closes on its first draw, so the screen never stays visible.
+	/// Fills the field with the stored token, so it can be checked or changed.
 	/// </summary>
 	protected override void Draw ()
 
 	{
 
-		Hide();
+		accessToken = FacebookDesktopAdapter.EditorToken;
+
+	}
+
+	/// <summary>
+	/// The text of the token field.
+	/// </summary>
+	public string AccessToken
+
+	{
+
+		get { return accessToken; }
+
+		set { accessToken = value; }
 
 	}
 

@@ -2,6 +2,8 @@ using Commons.Models.Social;
 
 using Commons.Services.Social;
 
+using Commons.Services.Social.FacebookAdapters;
+
 using Commons.Game.Facades;
 
 using UnityEngine;
@@ -64,8 +66,9 @@ public class GUIUpdateFacebookToken : AbstractGUI
 
 		this.guiFacebookToken.editorNetwork = socialNetwork;
 
-		// Adds a new handler on every call without removing the old one, so repeated opens repeat
-		// each click.
+		// Removed first, so repeated opens handle each click once.
+		this.guiFacebookToken.OnClick -= OnClickHandler;
+
 		this.guiFacebookToken.OnClick += OnClickHandler;
 
 		this.guiFacebookToken.Show();
@@ -74,9 +77,22 @@ public class GUIUpdateFacebookToken : AbstractGUI
 
 	
 
+	/// <summary>
+	/// OK stores the typed token as the editor token; OK and Cancel close the screens.
+	/// </summary>
 	protected void OnClickHandler(object sender, GUIButtonEventArgs e)
 
 	{
+
+		if (e.Buttontype == GUIButtonType.OK)
+
+		{
+
+			FacebookDesktopAdapter.EditorToken = this.guiFacebookToken.AccessToken;
+
+		}
+
+		Hide();
 
 		OnButtonClick(e.Buttontype);
 

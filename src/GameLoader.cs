@@ -21,6 +21,9 @@ public class GameLoader : MonoBehaviour
 			GameObject managers = new GameObject("Managers");
 			DontDestroyOnLoad(managers);
 			managers.AddComponent<TimerManager>();
+			managers.AddComponent<GooglePlusEventManager>();
+			managers.AddComponent<GUIFacebookToken>();
+			DontDestroyOnLoad(new GameObject("FacebookManager", typeof(Prime31.FacebookManager)));
 		}
 	}
 

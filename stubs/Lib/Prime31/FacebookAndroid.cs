@@ -1,6 +1,7 @@
 // Stand-in for Prime31's FacebookAndroid binding (the native Facebook SDK): a login succeeds only with a
-// token a test armed, the "pay" dialog fails as unpaid unless a test armed an order, and graph requests
-// answer what Facebook.ArmGraph holds. Results come back at once through FacebookManager's events.
+// token a test armed (an armed blocked session fails SSO logins with 190/65001 until the forced dialog),
+// the "pay" dialog fails as unpaid unless a test armed an order, and graph requests answer what
+// Facebook.ArmGraph holds. Results come back at once through FacebookManager's events.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -16,6 +17,8 @@ namespace Prime31
 		private static string armedToken;
 		private static long? armedOrderId;
 		private static bool sessionOpen;
+		private static bool blocked;
+		private static FacebookSessionLoginBehavior behavior;
 
 		public static void init(bool printKeyHash = true)
 		{
@@ -27,6 +30,7 @@ namespace Prime31
 
 		public static void setSessionLoginBehavior(FacebookSessionLoginBehavior loginBehavior)
 		{
+			behavior = loginBehavior;
 		}
 
 		public static void loginWithReadPermissions(string[] permissions)
@@ -36,6 +40,14 @@ namespace Prime31
 				FacebookManager.RaiseLoginFailed(new P31Error(0, "login cancelled: no signed-in user"));
 				return;
 			}
+			if(blocked && behavior != FacebookSessionLoginBehavior.ForceDialogOnly)
+			{
+				var error = new Dictionary<string, object> { { "code", 190 }, { "error_subcode", 65001 }, { "message", "Session temporarily blocked" } };
+				var body = new Dictionary<string, object> { { "body", new Dictionary<string, object> { { "error", error } } } };
+				FacebookManager.RaiseLoginFailed(new P31Error(0, "session blocked") { userInfo = new Dictionary<string, object> { { "com.facebook.sdk:ParsedJSONResponseKey", body } } });
+				return;
+			}
+			blocked = false;
 			sessionOpen = true;
 			Facebook.instance.accessToken = armedToken;
 			FacebookManager.RaiseSessionOpened();
@@ -80,7 +92,7 @@ namespace Prime31
 				FacebookManager.RaiseDialogCompletedWithUrl(result);
 				return;
 			}
-			if(!sessionOpen)
+			if(string.IsNullOrEmpty(Facebook.instance.accessToken))
 			{
 				FacebookManager.RaiseDialogFailed(new P31Error(0, dialogType + " dialog failed: no open session"));
 				return;
@@ -102,10 +114,14 @@ namespace Prime31
 			FacebookManager.RaiseGraphRequestCompleted(result);
 		}
 
-		/// <summary>Test only: a signed-in user; logins succeed with this token until ResetStandIn.</summary>
-		public static void ArmLogin(string accessToken)
+		/// <summary>
+		/// Test only: a signed-in user; logins succeed with this token until ResetStandIn. A blocked
+		/// session fails SSO logins until a ForceDialogOnly login opens it.
+		/// </summary>
+		public static void ArmLogin(string accessToken, bool blockedSession = false)
 		{
 			armedToken = accessToken;
+			blocked = blockedSession;
 		}
 
 		/// <summary>Test only: the next "pay" dialog is paid with this order id.</summary>
@@ -120,6 +136,7 @@ namespace Prime31
 			armedToken = null;
 			armedOrderId = null;
 			sessionOpen = false;
+			blocked = false;
 		}
 	}
 }

@@ -1,7 +1,9 @@
 // Stand-in for Prime31's FacebookManager (the native SDK's event hub) and P31Error: the static events
-// the adapters subscribe to, raised by the FacebookAndroid stand-in. A plain class, not a MonoBehaviour.
+// the adapters subscribe to, raised by the FacebookAndroid stand-in, and the messages the SDK sends to
+// the GameObject "FacebookManager" (sessionOpened, loginFailed, reauthorizationSucceeded).
 using System;
 using System.Collections.Generic;
+using UnityEngine;
 
 namespace Prime31
 {
@@ -18,7 +20,7 @@ namespace Prime31
 		}
 	}
 
-	public class FacebookManager
+	public class FacebookManager : MonoBehaviour
 	{
 		public static event Action sessionOpenedEvent;
 		public static event Action reauthorizationSucceededEvent;
@@ -28,6 +30,29 @@ namespace Prime31
 		public static event Action<P31Error> dialogFailedEvent;
 		public static event Action<object> graphRequestCompletedEvent;
 		public static event Action<P31Error> graphRequestFailedEvent;
+
+		/// <summary>The session is open with this token.</summary>
+		public void sessionOpened(string accessToken)
+		{
+			Facebook.instance.accessToken = accessToken;
+			RaiseSessionOpened();
+		}
+
+		/// <summary>json: {"code", "message", "userInfo"?}; userInfo stays null when absent.</summary>
+		public void loginFailed(string json)
+		{
+			var e = (Dictionary<string, object>)Json.decode(json);
+			object code, message, userInfo;
+			e.TryGetValue("code", out code);
+			e.TryGetValue("message", out message);
+			e.TryGetValue("userInfo", out userInfo);
+			RaiseLoginFailed(new P31Error(Convert.ToInt32(code), (string)message) { userInfo = userInfo as Dictionary<string, object> });
+		}
+
+		public void reauthorizationSucceeded(string empty)
+		{
+			RaiseReauthorizationSucceeded();
+		}
 
 		internal static void RaiseSessionOpened() { if(sessionOpenedEvent != null) sessionOpenedEvent(); }
 		internal static void RaiseReauthorizationSucceeded() { if(reauthorizationSucceededEvent != null) reauthorizationSucceededEvent(); }

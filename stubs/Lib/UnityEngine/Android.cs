@@ -1,5 +1,6 @@
 // Stand-in for UnityEngine's Android JNI bridge (AndroidJavaObject, AndroidJavaClass, AndroidJNI),
-// Social and SocialPlatforms.IAchievement. There is no device: calls do nothing and answer default.
+// Social and SocialPlatforms.IAchievement. There is no device: calls do nothing and answer default,
+// except that a static call answering a Java object (a plugin's getInstance) gives one of the class.
 using System;
 
 namespace UnityEngine
@@ -13,7 +14,8 @@ namespace UnityEngine
 		public void Call(string methodName, params object[] args) { }
 		public T Call<T>(string methodName, params object[] args) => default(T);
 		public void CallStatic(string methodName, params object[] args) { }
-		public T CallStatic<T>(string methodName, params object[] args) => default(T);
+		public T CallStatic<T>(string methodName, params object[] args) =>
+			typeof(T) == typeof(AndroidJavaObject) ? (T)(object)new AndroidJavaObject(className) : default(T);
 		public T GetStatic<T>(string fieldName) => default(T);
 		public void Dispose() { }
 	}

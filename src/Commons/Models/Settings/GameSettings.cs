@@ -150,6 +150,38 @@ namespace Commons.Models.Settings
         }
 
         /// <summary>
+        /// Google+ batch of people lookups. Format string: {0} takes the api key.
+        /// </summary>
+        public static string GooglePlusBatchUrl
+        {
+            get { return Url("google.plus.batch.path"); }
+        }
+
+        /// <summary>
+        /// Format string: {0} takes the api key and {1} the person id.
+        /// </summary>
+        public static string GooglePlusImageUrl
+        {
+            get { return Url("google.plus.image.path"); }
+        }
+
+        /// <summary>
+        /// Format string: {1} takes the achievement id ({0}, the token, is not in the path).
+        /// </summary>
+        public static string GoogleAchievementUnlockUrl
+        {
+            get { return Url("google.games.unlock.path"); }
+        }
+
+        /// <summary>
+        /// The signed-in player's achievements.
+        /// </summary>
+        public static string GoogleAchievementsUrl
+        {
+            get { return Url("google.games.achievements.path"); }
+        }
+
+        /// <summary>
         /// Comma-separated Facebook read permissions.
         /// </summary>
         public static string FBScope

@@ -12,7 +12,6 @@ using P31.Http;
 using Commons;
 using Commons.Models;
 using Commons.Models.Social;
-using Commons.Models.Social.Facebook;
 using Commons.Models.Users;
 using Commons.Services.Social;
 using Commons.Services.Switches;
@@ -77,7 +76,11 @@ namespace Commons.Services.Social {
             get { return true; }
         }
 
+        /// <summary>
+        /// Subscribes the adapter to the SDK's events; the context calls this once.
+        /// </summary>
         public void Init() {
+            FBAdapter.Init();
         }
       
         /// <summary>
@@ -194,6 +197,13 @@ namespace Commons.Services.Social {
 
         public void ShowAchievementsUI() {
             // nothing to do here
+        }
+
+        /// <summary>
+        /// Facebook has no achievements (HasAchievements is false), so nothing is unlocked.
+        /// </summary>
+        public bool Achieve(Credentials credentials, string achievementId, bool silent) {
+            return false;
         }
 
         public AsyncResult<IList<UnityEngine.SocialPlatforms.IAchievement>> GetAchievements(Credentials credentials) {

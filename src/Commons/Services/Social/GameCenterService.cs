@@ -4,11 +4,8 @@ using System.Collections.Generic;
 using UnityEngine;
 
 using Commons.Models.Social;
-using Commons.Logging;
 using Commons.Utils;
 using Commons.Models.Users;
-
-using Commons.Models.Languages;
 using UnityEngine.SocialPlatforms;
 
 namespace Commons.Services.Social {
@@ -116,6 +113,33 @@ namespace Commons.Services.Social {
             var res = new AsyncResult<IList<IAchievement>>();
             res.SetError("GameCenter Not Supported");
             return res;
+        }
+
+        public AsyncResult<IList<SocialUser>> GetFriends(Credentials credentials, int timeout = 0) {
+            return AsyncResultHelper.CreateError<IList<SocialUser>>("GameCenter Not Supported");
+        }
+
+        public AsyncResult<IList<SocialUser>> GetInvitableFriends(Credentials credentials, int timeout = 0) {
+            return AsyncResultHelper.CreateError<IList<SocialUser>>("GameCenter Not Supported");
+        }
+
+        public AsyncResult<IList<SocialUser>> GetSocial(IList<string> socialIds, int timeout = 0) {
+            return AsyncResultHelper.CreateError<IList<SocialUser>>("GameCenter Not Supported");
+        }
+
+        public AsyncResult<string> GetPictureOf(string socialId) {
+            return AsyncResultHelper.CreateError<string>("GameCenter Not Supported");
+        }
+
+        /// <summary>
+        /// SupportAppRequest is false; a caller that sends anyway gets the error in its callback.
+        /// </summary>
+        public void AppRequest(string message, string[] to = null, string filters = "", string[] excludeIds = null,
+            int? maxRecipients = null, string data = "", string title = "", string actionType = null,
+            string objectId = null, System.Action<object, string> callback = null) {
+            if (callback != null) {
+                callback(null, "GameCenter Not Supported");
+            }
         }
     }
 

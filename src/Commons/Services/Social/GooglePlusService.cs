@@ -25,11 +25,11 @@ namespace Commons.Services.Social
 		private const string BOUNDARY = "batch_googleplus";
 		private const string BOUNDARY_MARK = "--";
 
-		private const string BATCH_URL = "https://content.googleapis.com/batch?key={0}";
+		private static string BATCH_URL { get { return GameSettings.GooglePlusBatchUrl; } }
 		private const string FRIENDS_URL = "https://content.googleapis.com/plus/v1/people/{1}/people/visible?fields=items({2})&access_token={0}";
-		private const string IMAGE_URL = "https://content.googleapis.com/plus/v1/people/{1}?fields=image&key={0}";
-		private const string PUBLISH_ACHIEVEMENTS_URL = "https://www.googleapis.com/games/v1/achievements/{1}/unlock";
-		private const string GET_ACHIEVEMENTS_URL = "https://www.googleapis.com/games/v1/players/me/achievements";
+		private static string IMAGE_URL { get { return GameSettings.GooglePlusImageUrl; } }
+		private static string PUBLISH_ACHIEVEMENTS_URL { get { return GameSettings.GoogleAchievementUnlockUrl; } }
+		private static string GET_ACHIEVEMENTS_URL { get { return GameSettings.GoogleAchievementsUrl; } }
 		private const string PUBLIC_FIELDS = "displayName,id,image";
 
 		#region ISocialService implementation
@@ -42,9 +42,12 @@ namespace Commons.Services.Social
 
 		private SocialNetworking.IGooglePlusClient client;
 
+		/// <summary>
+		/// The null client until Init chooses by platform.
+		/// </summary>
 		public GooglePlusService()
 		{
-			this.client = new GooglePlusAndroid();
+			this.client = new GooglePlusNull();
 		}
 
 		/// <summary>
@@ -57,8 +60,13 @@ namespace Commons.Services.Social
 			"https://www.googleapis.com/auth/games"
 		};
 
+		/// <summary>
+		/// Only Android has the native client; elsewhere GooglePlusNull answers "not supported"
+		/// and Enabled is false.
+		/// </summary>
 		public void Init()
 		{
+			this.client = Application.platform == RuntimePlatform.Android ? (IGooglePlusClient)new GooglePlusAndroid() : new GooglePlusNull();
 			this.client.Init(DEFAULT_SCOPE);
 		}
 
@@ -284,7 +292,7 @@ namespace Commons.Services.Social
 
 		private SocialUser MapSocialUser(GooglePlusPerson friend)
 		{
-			var u = new SocialUser(SocialNetwork.GooglePlus, friend.Id, friend.Name, friend.PictureUrl, false);
+			var u = new SocialUser(SocialNetwork.GooglePlus, friend.Id, friend.Name, friend.PictureUrl, false, true);
 			return u;
 		}
 
@@ -294,7 +302,7 @@ namespace Commons.Services.Social
 			var name = friend.GetString("displayName");
 			// Throws if the profile has no "image" object; DoGetSocial catches it per part.
 			var pictureUrl = friend.GetObject("image").GetString("url");
-			var u = new SocialUser(SocialNetwork, id, name, pictureUrl, false);
+			var u = new SocialUser(SocialNetwork, id, name, pictureUrl, false, true);
 			Debug.Log("google plus user: " + u);
 			return u;
 		}
@@ -333,13 +341,17 @@ namespace Commons.Services.Social
 		}
 
 		/// <summary>
-		/// Only message and to are used; the shared link is always the market url and callback is
-		/// never called.
+		/// Only message and to are used; the shared link is always the market url. The native
+		/// share reports nothing back, so callback is called at once without an error.
 		/// </summary>
 		public void AppRequest(string message, string[] to, string filters, string[] excludeIds,
 			int? maxRecipients, string data, string title, string actionType, string objectId, Action<object, string> callback)
 		{
 			this.client.Share(message, GameSettings.MarketPublicUrl, to);
+			if (callback != null)
+			{
+				callback(null, null);
+			}
 		}
 
 		/// <summary>

@@ -58,11 +58,11 @@ namespace Commons.Services.Social
 
             var rawResponse = JSONObject.Parse(www.text);
             var jTelrilorIds = rawResponse.GetArray("ids");
-            // On a count mismatch the callback is never invoked, so callers waiting on it get no
-            // answer.
+            // On a count mismatch the callback gets null, as on a transport error.
             if (socialIds.Count != jTelrilorIds.Length)
             {
                 Debug.LogErrorFormat("toTelrilorIds count mismatch. Got {0} but expected {1}", jTelrilorIds.Length, socialIds.Count);
+                callback(null);
                 yield break;
             }
 

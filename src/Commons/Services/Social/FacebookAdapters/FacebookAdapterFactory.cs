@@ -7,10 +7,15 @@ namespace Commons.Services.Social.FacebookAdapters
 		}
 
 		/// <summary>
-		/// Always returns the mobile adapter; the desktop and null adapters are never chosen here.
+		/// The platform chooses: the mobile adapter on a device, the desktop adapter (the editor
+		/// token) elsewhere.
 		/// </summary>
 		public static IFacebookAdapter Create()
 		{
+			if(UnityEngine.Application.platform != UnityEngine.RuntimePlatform.Android && UnityEngine.Application.platform != UnityEngine.RuntimePlatform.IPhonePlayer)
+			{
+				return new FacebookDesktopAdapter();
+			}
 			return new FacebookMobileAdapter();
 		}
 	}

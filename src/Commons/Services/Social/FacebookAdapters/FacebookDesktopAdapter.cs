@@ -75,6 +75,8 @@ namespace Commons.Services.Social.FacebookAdapters
 			FacebookManager.sessionOpenedEvent += OnSessionOpened;
 			FacebookManager.reauthorizationSucceededEvent += OnReauthorization;
 			FacebookManager.loginFailedEvent += OnLoginFailed;
+			FacebookManager.dialogCompletedWithUrlEvent += OnDialogCompleted;
+			FacebookManager.dialogFailedEvent += OnDialogFailed;
 		}
 
 		private GameObject GetEventManager()
@@ -143,8 +145,12 @@ namespace Commons.Services.Social.FacebookAdapters
 			logged = false;
 		}
 
+		/// <summary>
+		/// Dialogs go through the SDK as on a device; the result comes back through the dialog events.
+		/// </summary>
 		public override void ShowDialog(string dialogType, Dictionary<string, string> parameters, System.Action<object, string> completionHandler)
 		{
+			base.ShowDialog(dialogType, parameters, completionHandler);
 		}
 	}
 }

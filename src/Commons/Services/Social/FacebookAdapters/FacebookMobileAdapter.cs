@@ -217,7 +217,7 @@ namespace Commons.Services.Social.FacebookAdapters
 
 			// The nested dictionary is parsed defensively; any missing key or bad cast falls
 			// through to an ordinary login error.
-			if(userInfo.ContainsKey("com.facebook.sdk:ParsedJSONResponseKey"))
+			if(userInfo != null && userInfo.ContainsKey("com.facebook.sdk:ParsedJSONResponseKey"))
 			{
 				// In some cases, OnLoginFailed returns message saying valid session is blocked and retry is needed.
 				// The body of the message has enough error info to retry.
