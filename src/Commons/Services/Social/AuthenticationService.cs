@@ -463,6 +463,7 @@ namespace Commons.Services.Social {
                 yield return null;
             }
             if (socialResult == null || socialResult.HasError || socialService.SocialNetwork != CurrentSocialNetwork) {
+                telrilorResult.SetError(socialResult.HasError ? socialResult.Error : "Social network changed");
                 yield break;
             }
 
@@ -473,16 +474,15 @@ namespace Commons.Services.Social {
 			}
 	        TelrilorSocialConverter.ToTelrilorId(socialIds, telrilorIds => {
 				// The id conversion answers later, so the network is checked again. A reply for a
-				// network the player has since left is dropped, and LastFriends keeps its old
+				// network the player has since left fails the result, and LastFriends keeps its old
 				// value.
 				if (socialService.SocialNetwork != CurrentSocialNetwork) {
 					Debug.Log ("Ignoring old toTelrilorIds response");
+					telrilorResult.SetError("Social network changed");
 					return;
 				}
 				if (telrilorIds == null) {
-					if (LastFriends != null) {
-						LastFriends.SetError("No telrilor ids found");
-					}
+					telrilorResult.SetError("No telrilor ids found");
 					return;
 				}
 				var list = new List<TelrilorSocialUser>(socialResult.Data.Count);
