@@ -36,6 +36,16 @@ public class GameLoader : MonoBehaviour
 			managers.AddComponent<TelrilorConnector>();
 			managers.AddComponent<Commons.Services.Stats.UserStatsService>();
 			managers.AddComponent<CoroutineRunner>();
+			managers.AddComponent<Commons.Cam.CameraManager>();
+			managers.AddComponent<Commons.Managers.LayerManager>();
+			new GameObject("PopupHolder", typeof(PopupHolder)).transform.parent = managers.transform;
+			managers.AddComponent<PopupManager>();
+			managers.AddComponent<Commons.Controllers.ScreenController>();
+			managers.AddComponent<MarketController>();
+			managers.AddComponent<HudController>();
+			managers.AddComponent<SoundManager>();
+			managers.AddComponent<Commons.Managers.EffectsManager>();
+			managers.AddComponent<TutorialManager>();
 		}
 	}
 
