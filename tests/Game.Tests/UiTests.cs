@@ -19,34 +19,26 @@ namespace Game.Tests
 	[Collection("engine")]
 	public class UiTests
 	{
-		class Recorder : IEventService
-		{
-			public readonly List<string> Events = new List<string>();
-			public void trackEvent(string source, Dictionary<string, object> values = null)
-			{
-				Events.Add(values["Action"] + ":" + values["Type"]);
-			}
-		}
-
 		static void Frames(float seconds)
 		{
 			for (int i = 0, n = (int)Math.Ceiling(seconds / Time.deltaTime); i < n; i++) PlayerLoop.Tick();
 		}
 
-		static PopupManager Popups(Recorder recorder)
+		static PopupManager Popups()
 		{
 			var popups = Boot.Get<PopupManager>("popupManager");
 			popups.ForceCloseAll();
 			PlayerLoop.Tick();
-			popups.EventService = recorder;
 			return popups;
 		}
 
 		[Fact]
 		public void U1_PopupsShowInOrderOneAtATimeAndBlockTheScreen()
 		{
-			var recorder = new Recorder();
-			var popups = Popups(recorder);
+			var popups = Popups();
+			var events = new List<string>();
+			Action<string, Dictionary<string, object>> track = (source, values) => events.Add(source + ":" + values["Action"]);
+			Boot.Get<EventService>("eventService").Tracked += track;
 			var screen = Boot.Get<ScreenController>("screenController");
 			var shown = new List<Popup>();
 			int opened = 0;
@@ -75,7 +67,8 @@ namespace Game.Tests
 			}
 			Assert.Equal(p, shown);
 			Assert.Null(popups.currentPopup);
-			Assert.Equal(new[] { "open", "close", "open", "close", "open", "close" }, recorder.Events.Select(e => e.Split(':')[0]));
+			Assert.Equal(new[] { "open", "close", "open", "close", "open", "close" }.Select(a => "popup:" + a), events);
+			Boot.Get<EventService>("eventService").Tracked -= track;
 			popups.onPopupShown -= onShown;
 			popups.onPopupShowingComplete -= onOpened;
 		}
@@ -83,7 +76,7 @@ namespace Game.Tests
 		[Fact]
 		public void U1_ForceCloseOfAQueuedPopupRemovesItFromTheQueue()
 		{
-			var popups = Popups(new Recorder());
+			var popups = Popups();
 			var a = popups.CreatePopup("rainMakerUnlockPopup");
 			var b = popups.CreatePopup("rainMakerUnlockPopup");
 			popups.ShowPopup(a);
@@ -100,7 +93,7 @@ namespace Game.Tests
 		[Fact]
 		public void U1_WaitTimeHoldsTheQueueAndACancelledCloseKeepsThePopup()
 		{
-			var popups = Popups(new Recorder());
+			var popups = Popups();
 			var a = popups.CreatePopup("rainMakerUnlockPopup");
 			popups.SetShowPopupWaitTime(0.5f);
 			popups.ShowPopup(a);
@@ -117,6 +110,70 @@ namespace Game.Tests
 			popups.ForceCloseAll();
 			PlayerLoop.Tick();
 			Assert.True(a == null);
+		}
+
+		static T Tooltip<T>() where T : Component
+		{
+			return ((GameObject)UnityEngine.Object.Instantiate(Resources.Load("Prefabs/Tooltips/" + typeof(T).Name))).GetComponent<T>();
+		}
+
+		[Fact]
+		public void U2_CropTooltipCountsDownAndClosesOnRequest()
+		{
+			Boot.Context();
+			var tip = Tooltip<CropTooltip>();
+			tip.Init(90f, 120f, new ItemTradeValueInfo { atlasName = "market", iconName = "corn", type = "Crop", name = "Corn" }, 5, "ignored");
+			Assert.Equal("crop.name.corn", tip.title.text);
+			Assert.Equal("5", tip.accelerateCost.text);
+			Assert.NotNull(tip.icon.atlas);
+			Assert.Equal(0.6f, tip.icon.transform.localScale.x, 3);
+			tip.SetAutoClose(false);
+			PlayerLoop.Tick();
+			Assert.Equal("1m 30s", tip.time.text);
+			Frames(31.5f);
+			Assert.Equal("59s", tip.time.text);
+			Assert.InRange(tip.progressBar.sliderValue, 0.5f, 0.53f);
+			Input.mousePosition += new Vector3(5, 0, 0);
+			PlayerLoop.Tick();
+			Assert.False(tip == null);
+			int accelerated = 0;
+			tip.OnAccelerate += (s, e) => accelerated++;
+			tip.accelerateButton.target = tip.gameObject;
+			tip.accelerateButton.functionName = "OnAcceleratePressed";
+			tip.accelerateButton.SendMessage("OnClick");
+			PlayerLoop.Tick();
+			Assert.Equal(1, accelerated);
+			Assert.True(tip == null);
+
+			var shown = Tooltip<CropTooltip>();
+			shown.Init(10f, 10f, new ItemTradeValueInfo { atlasName = "market", iconName = "corn", type = "Crop", name = "Corn" }, "market");
+			var popups = Popups();
+			popups.ShowPopup(popups.CreatePopup("rainMakerUnlockPopup"));
+			PlayerLoop.Tick();
+			PlayerLoop.Tick();
+			Assert.True(shown == null);
+			popups.ForceCloseAll();
+		}
+
+		[Fact]
+		public void U3_LandClearingTooltipSurvivesAResumeWithoutPauseAndSubtractsThePause()
+		{
+			Boot.Context();
+			int errors = PlayerLoop.Exceptions.Count;
+			var tip = Tooltip<LandClearingTooltip>();
+			tip.Init(30, 60f, "rock", "clear.rock", 3, "market");
+			Assert.Equal("rockIcon", tip.icon.spriteName);
+			Assert.Equal("clear.rock", tip.title.text);
+			PlayerLoop.ApplicationPause(false);
+			Assert.Equal(errors, PlayerLoop.Exceptions.Count);
+			PlayerLoop.ApplicationPause(true);
+			Time.realtimeSinceStartup += 10f;
+			PlayerLoop.ApplicationPause(false);
+			PlayerLoop.Tick();
+			Assert.Equal("20s", tip.time.text);
+			Assert.Equal(0.667f, tip.progressBar.sliderValue, 2);
+			Frames(5.5f);
+			Assert.True(tip == null);
 		}
 
 		[Fact]
@@ -228,7 +285,7 @@ namespace Game.Tests
 		[Fact]
 		public void U7_TutorialLocksTheMarketAndWaitsForTheRainMakerPopup()
 		{
-			var popups = Popups(new Recorder());
+			var popups = Popups();
 			var market = Boot.Get<MarketController>("marketController");
 			var tutorial = Boot.Get<TutorialManager>("tutorialManager");
 			var steps = new TutorialStep[] { new SetMarketLockStep(1, true), new ShowRainmakerUnlockPopupStep(2), new SetMarketLockStep(3, false) };
