@@ -1,6 +1,7 @@
 using System.Collections;
 using Commons.Injector;
 using Commons.Loading;
+using Commons.Models.Settings.Parsers;
 using Commons.Models.Social;
 using Commons.Preferences;
 using Commons.Services.Events;
@@ -10,8 +11,9 @@ using Commons.Utils;
 using UnityEngine;
 
 /// <summary>
-/// The start of LoadingScene. Builds the context and signs in the first time only, since the scene
-/// is loaded again after a user switch, runs the loading tasks, then marks itself done.
+/// The start of LoadingScene. Loads the settings, builds the context and signs in the first time
+/// only, since the scene is loaded again after a user switch, runs the loading tasks, then marks
+/// itself done.
 /// </summary>
 public class GameLoader : MonoBehaviour
 {
@@ -54,14 +56,10 @@ public class GameLoader : MonoBehaviour
 		Done = false;
 		if (!Context.Instance.Initialized)
 		{
+			yield return StartCoroutine(new SettingsParser().Parse());
 			yield return StartCoroutine(new ContextParser().Parse());
 			yield return StartCoroutine(Context.Instance.Initialize());
 			Debug.LogFormat("Context built: {0} definitions", Context.Instance.definitions.Count);
-			yield return StartCoroutine(SignIn());
-		}
-		else if (GamePrefs.UserId == 0)
-		{
-			yield return StartCoroutine(SignIn());
 		}
 		LoadingContainerTask loading = new LoadingContainerTask();
 		loading.CoroutineRunner = Context.Instance.GetObject<ICoroutineRunner>("coroutineRunner");
@@ -78,8 +76,15 @@ public class GameLoader : MonoBehaviour
 		{
 			yield return null;
 		}
+		if (!signedIn || GamePrefs.UserId == 0)
+		{
+			signedIn = true;
+			yield return StartCoroutine(SignIn());
+		}
 		Done = true;
 	}
+
+	static bool signedIn;
 
 	/// <summary>
 	/// Logs in again with the current user's credentials, or with a new or stored anonymous
