@@ -1,14 +1,19 @@
 using System.Collections;
 using Commons.Injector;
 using Commons.Loading;
+using Commons.Models.Settings.Parsers;
+using Commons.Models.Social;
 using Commons.Preferences;
 using Commons.Services.Events;
+using Commons.Services.Social;
 using Commons.Services.Unity;
+using Commons.Utils;
 using UnityEngine;
 
 /// <summary>
-/// The start of LoadingScene. Builds the context the first time only, since the scene is loaded
-/// again after a user switch, runs the loading tasks, then marks itself done.
+/// The start of LoadingScene. Loads the settings, builds the context and signs in the first time
+/// only, since the scene is loaded again after a user switch, runs the loading tasks, then marks
+/// itself done.
 /// </summary>
 public class GameLoader : MonoBehaviour
 {
@@ -30,6 +35,8 @@ public class GameLoader : MonoBehaviour
 			GameObject managers = new GameObject("Managers");
 			DontDestroyOnLoad(managers);
 			managers.AddComponent<TimerManager>();
+			managers.AddComponent<TelrilorConnector>();
+			managers.AddComponent<Commons.Services.Stats.UserStatsService>();
 			managers.AddComponent<CoroutineRunner>();
 			managers.AddComponent<Commons.Cam.CameraManager>();
 			managers.AddComponent<Commons.Managers.LayerManager>();
@@ -49,6 +56,7 @@ public class GameLoader : MonoBehaviour
 		Done = false;
 		if (!Context.Instance.Initialized)
 		{
+			yield return StartCoroutine(new SettingsParser().Parse());
 			yield return StartCoroutine(new ContextParser().Parse());
 			yield return StartCoroutine(Context.Instance.Initialize());
 			Debug.LogFormat("Context built: {0} definitions", Context.Instance.definitions.Count);
@@ -68,6 +76,40 @@ public class GameLoader : MonoBehaviour
 		{
 			yield return null;
 		}
+		if (!signedIn || GamePrefs.UserId == 0)
+		{
+			signedIn = true;
+			yield return StartCoroutine(SignIn());
+		}
 		Done = true;
+	}
+
+	static bool signedIn;
+
+	/// <summary>
+	/// Logs in again with the current user's credentials, or with a new or stored anonymous
+	/// account when there is no current user. A failure is logged and the start goes on.
+	/// </summary>
+	IEnumerator SignIn()
+	{
+		IAuthenticationService auth = Context.Instance.GetObject<IAuthenticationService>("authenticationService");
+		Credentials current = auth.GetCurrentCredentials();
+		AsyncResult<Credentials> signIn = current != null ? new AsyncResult<Credentials>(current) : auth.Authenticate(SocialNetwork.Anonymous);
+		while (signIn.HasPendingResult)
+		{
+			yield return null;
+		}
+		if (signIn.HasData)
+		{
+			signIn = auth.AuthenticateWithCredentials(signIn.Data);
+			while (signIn.HasPendingResult)
+			{
+				yield return null;
+			}
+		}
+		if (signIn.HasError)
+		{
+			Debug.LogWarningFormat("Sign-in failed: {0}", signIn.Error);
+		}
 	}
 }

@@ -4,6 +4,7 @@
 // batch, picture, achievements). A plain HttpListener on 127.0.0.1, port from the command line. State is
 // kept in memory; its data files (settings.json, products.json, pins.json, i18n/) sit beside this file.
 // The paths are the ones in src/Resources/Data/config.xml; payments answer under /pmts and /pmts/secure.
+// A request with Accept-Encoding: gzip gets a 200 body gzipped, marked X-Calnorex-Content-Encoding: gzip.
 using System.IO.Compression;
 using System.Net;
 using System.Security.Cryptography;
@@ -43,6 +44,14 @@ void Serve(HttpListenerContext ctx)
     try { lock (st) r = Route(req, body); }
     catch (Exception e) { r = Json(500, new JsonObject { ["error"] = e.Message }); }
     Console.WriteLine($"{req.HttpMethod} {req.Url.PathAndQuery} -> {r.Status}");
+    if (r.Status == 200 && (req.Headers["Accept-Encoding"] ?? "").Contains("gzip"))
+    {
+        // A client that accepts gzip gets the body packed, marked with the game's own header.
+        using var packed = new MemoryStream();
+        using (var gz = new GZipStream(packed, CompressionLevel.Optimal, true)) gz.Write(r.Body);
+        r = r with { Body = packed.ToArray() };
+        ctx.Response.AddHeader("X-Calnorex-Content-Encoding", "gzip");
+    }
     ctx.Response.StatusCode = r.Status;
     ctx.Response.ContentType = r.Type;
     ctx.Response.ContentLength64 = r.Body.Length;
@@ -319,6 +328,7 @@ Reply Billing(Dictionary<string, string> f)
     return Json(200, Status(200, tx));
 }
 
+// PIN codes: sig2 = md5hex(type|id), unless pins.json gives the code a forged sig2 (a tampered reply).
 Reply Pin(Dictionary<string, string> f)
 {
     string code = Get(f, "code");
@@ -333,7 +343,7 @@ Reply Pin(Dictionary<string, string> f)
     return Json(200, new JsonObject
     {
         ["dat"] = new JsonObject { ["status"] = 200, ["product"] = new JsonObject { ["type"] = type, ["amount"] = (int)pin["amount"], ["id"] = id } },
-        ["sig2"] = Convert.ToHexStringLower(MD5.HashData(Encoding.UTF8.GetBytes(type + "|" + id)))
+        ["sig2"] = (string)pin["sig2"] ?? Convert.ToHexStringLower(MD5.HashData(Encoding.UTF8.GetBytes(type + "|" + id)))
     });
 }
 
