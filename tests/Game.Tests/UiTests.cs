@@ -7,9 +7,14 @@ using Commons.Game.Facades;
 using Commons.Managers;
 using Commons.Managers.Sounds;
 using Commons.Managers.Tutorial;
+using Commons.Models.Capabilities;
 using Commons.Models.Definitions;
+using Commons.Models.Grids;
+using Commons.Models.Items;
+using Commons.Models.Settings;
 using Commons.ScreenEffects.Scripts;
 using Commons.Services.Events;
+using Commons.Services.Grids;
 using UnityEngine;
 using Xunit;
 
@@ -280,6 +285,52 @@ namespace Game.Tests
 			Assert.Null(sounds.PlayNow(999));
 			Frames(1.5f);
 			Assert.True(sound == null);
+		}
+
+		class AnimalTag : ITaggable
+		{
+			public HashSet<string> Tags { get { return new HashSet<string> { "animal" }; } }
+			public string Name { get { return "taggable"; } }
+			public bool HasTag(string tag) { return Tags.Contains(tag); }
+		}
+
+		[Fact]
+		public void U6_AmbientSoundsPickAnimalsInProportionToThosePlaced()
+		{
+			var grid = Boot.Get<GridService>("gridService").GetGrid(1);
+			var sounds = Boot.Get<SoundManager>("soundManager");
+			var definitions = new Dictionary<int, ItemDefinition>();
+			foreach (int code in new[] { 601, 602 })
+			{
+				var definition = definitions[code] = new ItemDefinition(9000 + code, "animal" + code);
+				definition.AddCapability(new AnimalTag());
+				definition.AddCapability(new DataViewableDefinition(new Dictionary<string, object> { { ItemProperties.AmbientSound, code.ToString() } }));
+			}
+			SettingsModel.Instance.AddSetting(new ItemSettings(definitions.Values.ToDictionary(d => d.Code)));
+			var animals = Enumerable.Range(0, 5).Select(i => new Commons.Models.Items.Item(9100 + i, definitions[i < 3 ? 601 : 602], new TilePosition(30 + i, 30), null)).ToList();
+			animals.ForEach(a => grid.AddItemAt(a, a.Position));
+			var ambient = new GameObject("ambient").AddComponent<AmbientSounds>();
+			typeof(AmbientSounds).GetField("random", System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic).SetValue(null, new System.Random(7));
+			ambient.Init();
+			var heard = new HashSet<Sound>();
+			Time.deltaTime = 15f;
+			try
+			{
+				for (int i = 0; i < 400; i++)
+				{
+					PlayerLoop.Tick();
+					heard.UnionWith(sounds.GetComponentsInChildren<Sound>());
+				}
+			}
+			finally
+			{
+				Time.deltaTime = 1f / 30;
+				animals.ForEach(a => grid.RemoveItem(a));
+				UnityEngine.Object.Destroy(ambient.gameObject);
+			}
+			int cows = heard.Count(h => h.Definition.Id == 601), pigs = heard.Count(h => h.Definition.Id == 602);
+			Assert.Equal(200, cows + pigs);
+			Assert.InRange(cows / 200f, 0.52f, 0.68f);
 		}
 
 		[Fact]
