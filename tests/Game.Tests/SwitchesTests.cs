@@ -5,9 +5,12 @@ using System.Reflection;
 using Calnorex.Commons.Settings;
 using Commons.Models.Locks;
 using Commons.Models.Settings;
+using Commons.Models.Settings.Matchers.Operators;
+using Commons.Models.Stats;
 using Commons.Models.Switches.Definitions;
 using Commons.Preferences;
 using Commons.Services.Locks;
+using Commons.Services.Stats;
 using Commons.Services.Switches;
 using UnityEngine;
 using Xunit;
@@ -151,6 +154,22 @@ namespace Game.Tests
 			Switches().Set("test.nested", true);
 			Assert.True(locks.CheckLock(lockObject));
 			Switches().UnSet("test.nested");
+		}
+
+		/// <summary>A stats condition compares the signed-in user's stats, the level from XP included.</summary>
+		[Fact]
+		public void StatsConditionComparesTheUserStats()
+		{
+			var locks = Boot.Get<ILockService>("lockService");
+			int coins = Boot.Get<IUserStatsService>("userStatsService").GetStats().GetStat<IStat>(StatUnit.Coins).Value;
+			var stats = new UserStatsUnlockCondition(OperatorType.Ge);
+			stats.Values["coins"] = coins;
+			stats.Values[UserStatsUnlockCondition.XpLevel] = 1;
+			var lockObject = new Lock(-1);
+			lockObject.UnlockConditions.Add(stats);
+			Assert.True(locks.CheckLock(lockObject));
+			stats.Values["coins"] = coins + 1;
+			Assert.False(locks.CheckLock(lockObject));
 		}
 	}
 }

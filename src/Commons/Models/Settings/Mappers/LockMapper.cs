@@ -2,6 +2,7 @@ using System;
 using System.Globalization;
 using Commons.Models.Locks;
 using Commons.Models.Settings.Dtos.Locks;
+using Commons.Models.Settings.Matchers.Operators;
 using Commons.Models.Settings.Parsers;
 
 namespace Commons.Models.Settings.Mappers
@@ -9,7 +10,7 @@ namespace Commons.Models.Settings.Mappers
 	/// <summary>
 	/// Maps a lock element to a Lock. A lock with id-ref is the one defined earlier with that id;
 	/// a lock with an id is recorded in the parser context for later references. Condition kinds
-	/// with no checker (goal, stats, feature, ...) are refused when read.
+	/// with no checker (goal, feature, placedItem, ...) are refused when read.
 	/// </summary>
 	public class LockMapper : IMapper<LockDto, Lock>
 	{
@@ -71,12 +72,39 @@ namespace Commons.Models.Settings.Mappers
 			{
 				return new ClientSwitchUnlockCondition(((ClientSwitchUnlockConditionDto) dto).Key);
 			}
+			if (dto is UserStatsUnlockConditionDto)
+			{
+				return MapStats((UserStatsUnlockConditionDto) dto);
+			}
 			EnvironmentUnlockConditionDto environment = dto as EnvironmentUnlockConditionDto;
 			if (environment != null && environment.Profile == null)
 			{
 				return new EnvironmentUnlockCondition(environment.Platform, environment.DeviceLanguage);
 			}
 			throw new NotSupportedException("Unlock condition not supported: " + dto.GetType().Name);
+		}
+
+		/// <summary>
+		/// Only the stats given (not 0) are compared.
+		/// </summary>
+		private static UserStatsUnlockCondition MapStats(UserStatsUnlockConditionDto dto)
+		{
+			OperatorType operatorType = OperatorType.GetByName(dto.Operator);
+			if (operatorType == null)
+			{
+				throw new FormatException("Unknown operator " + dto.Operator);
+			}
+			UserStatsUnlockCondition stats = new UserStatsUnlockCondition(operatorType);
+			int[] values = { dto.Coins, dto.Credits, dto.Energy, dto.Xp, dto.XpLevel };
+			string[] names = { "coins", "credits", "energy", "xp", UserStatsUnlockCondition.XpLevel };
+			for (int i = 0; i < values.Length; i++)
+			{
+				if (values[i] != 0)
+				{
+					stats.Values[names[i]] = values[i];
+				}
+			}
+			return stats;
 		}
 
 		/// <summary>
