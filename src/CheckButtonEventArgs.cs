@@ -1,0 +1,8 @@
+using System;
+
+/// <summary>
+/// Raised when a check button changed.
+/// </summary>
+public class CheckButtonEventArgs : EventArgs
+{
+}

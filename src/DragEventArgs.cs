@@ -1,0 +1,8 @@
+using System;
+
+/// <summary>
+/// Raised when a drag started or ended.
+/// </summary>
+public class DragEventArgs : EventArgs
+{
+}

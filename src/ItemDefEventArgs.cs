@@ -1,0 +1,8 @@
+using System;
+
+/// <summary>
+/// Raised when an item definition was picked.
+/// </summary>
+public class ItemDefEventArgs : EventArgs
+{
+}

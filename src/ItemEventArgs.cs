@@ -1,0 +1,8 @@
+using System;
+
+/// <summary>
+/// Raised when an item was acted on.
+/// </summary>
+public class ItemEventArgs : EventArgs
+{
+}

@@ -1,0 +1,8 @@
+using System;
+
+/// <summary>
+/// Raised when a press.
+/// </summary>
+public class PressEventArgs : EventArgs
+{
+}

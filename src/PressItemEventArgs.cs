@@ -1,0 +1,8 @@
+using System;
+
+/// <summary>
+/// Raised when an item was pressed.
+/// </summary>
+public class PressItemEventArgs : EventArgs
+{
+}

@@ -1,0 +1,8 @@
+using System;
+
+/// <summary>
+/// Raised when the zoom changed.
+/// </summary>
+public class ZoomEventArgs : EventArgs
+{
+}
