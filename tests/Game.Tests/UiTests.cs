@@ -7,9 +7,14 @@ using Commons.Game.Facades;
 using Commons.Managers;
 using Commons.Managers.Sounds;
 using Commons.Managers.Tutorial;
+using Commons.Models.Capabilities;
 using Commons.Models.Definitions;
+using Commons.Models.Grids;
+using Commons.Models.Items;
+using Commons.Models.Settings;
 using Commons.ScreenEffects.Scripts;
 using Commons.Services.Events;
+using Commons.Services.Grids;
 using UnityEngine;
 using Xunit;
 
@@ -19,34 +24,26 @@ namespace Game.Tests
 	[Collection("engine")]
 	public class UiTests
 	{
-		class Recorder : IEventService
-		{
-			public readonly List<string> Events = new List<string>();
-			public void trackEvent(string source, Dictionary<string, object> values = null)
-			{
-				Events.Add(values["Action"] + ":" + values["Type"]);
-			}
-		}
-
 		static void Frames(float seconds)
 		{
 			for (int i = 0, n = (int)Math.Ceiling(seconds / Time.deltaTime); i < n; i++) PlayerLoop.Tick();
 		}
 
-		static PopupManager Popups(Recorder recorder)
+		static PopupManager Popups()
 		{
 			var popups = Boot.Get<PopupManager>("popupManager");
 			popups.ForceCloseAll();
 			PlayerLoop.Tick();
-			popups.EventService = recorder;
 			return popups;
 		}
 
 		[Fact]
 		public void U1_PopupsShowInOrderOneAtATimeAndBlockTheScreen()
 		{
-			var recorder = new Recorder();
-			var popups = Popups(recorder);
+			var popups = Popups();
+			var events = new List<string>();
+			Action<string, Dictionary<string, object>> track = (source, values) => events.Add(source + ":" + values["Action"]);
+			Boot.Get<EventService>("eventService").Tracked += track;
 			var screen = Boot.Get<ScreenController>("screenController");
 			var shown = new List<Popup>();
 			int opened = 0;
@@ -75,7 +72,8 @@ namespace Game.Tests
 			}
 			Assert.Equal(p, shown);
 			Assert.Null(popups.currentPopup);
-			Assert.Equal(new[] { "open", "close", "open", "close", "open", "close" }, recorder.Events.Select(e => e.Split(':')[0]));
+			Assert.Equal(new[] { "open", "close", "open", "close", "open", "close" }.Select(a => "popup:" + a), events);
+			Boot.Get<EventService>("eventService").Tracked -= track;
 			popups.onPopupShown -= onShown;
 			popups.onPopupShowingComplete -= onOpened;
 		}
@@ -83,7 +81,7 @@ namespace Game.Tests
 		[Fact]
 		public void U1_ForceCloseOfAQueuedPopupRemovesItFromTheQueue()
 		{
-			var popups = Popups(new Recorder());
+			var popups = Popups();
 			var a = popups.CreatePopup("rainMakerUnlockPopup");
 			var b = popups.CreatePopup("rainMakerUnlockPopup");
 			popups.ShowPopup(a);
@@ -100,7 +98,7 @@ namespace Game.Tests
 		[Fact]
 		public void U1_WaitTimeHoldsTheQueueAndACancelledCloseKeepsThePopup()
 		{
-			var popups = Popups(new Recorder());
+			var popups = Popups();
 			var a = popups.CreatePopup("rainMakerUnlockPopup");
 			popups.SetShowPopupWaitTime(0.5f);
 			popups.ShowPopup(a);
@@ -117,6 +115,70 @@ namespace Game.Tests
 			popups.ForceCloseAll();
 			PlayerLoop.Tick();
 			Assert.True(a == null);
+		}
+
+		static T Tooltip<T>() where T : Component
+		{
+			return ((GameObject)UnityEngine.Object.Instantiate(Resources.Load("Prefabs/Tooltips/" + typeof(T).Name))).GetComponent<T>();
+		}
+
+		[Fact]
+		public void U2_CropTooltipCountsDownAndClosesOnRequest()
+		{
+			Boot.Context();
+			var tip = Tooltip<CropTooltip>();
+			tip.Init(90f, 120f, new ItemTradeValueInfo { atlasName = "market", iconName = "corn", type = "Crop", name = "Corn" }, 5, "ignored");
+			Assert.Equal("crop.name.corn", tip.title.text);
+			Assert.Equal("5", tip.accelerateCost.text);
+			Assert.NotNull(tip.icon.atlas);
+			Assert.Equal(0.6f, tip.icon.transform.localScale.x, 3);
+			tip.SetAutoClose(false);
+			PlayerLoop.Tick();
+			Assert.Equal("1m 30s", tip.time.text);
+			Frames(31.5f);
+			Assert.Equal("59s", tip.time.text);
+			Assert.InRange(tip.progressBar.sliderValue, 0.5f, 0.53f);
+			Input.mousePosition += new Vector3(5, 0, 0);
+			PlayerLoop.Tick();
+			Assert.False(tip == null);
+			int accelerated = 0;
+			tip.OnAccelerate += (s, e) => accelerated++;
+			tip.accelerateButton.target = tip.gameObject;
+			tip.accelerateButton.functionName = "OnAcceleratePressed";
+			tip.accelerateButton.SendMessage("OnClick");
+			PlayerLoop.Tick();
+			Assert.Equal(1, accelerated);
+			Assert.True(tip == null);
+
+			var shown = Tooltip<CropTooltip>();
+			shown.Init(10f, 10f, new ItemTradeValueInfo { atlasName = "market", iconName = "corn", type = "Crop", name = "Corn" }, "market");
+			var popups = Popups();
+			popups.ShowPopup(popups.CreatePopup("rainMakerUnlockPopup"));
+			PlayerLoop.Tick();
+			PlayerLoop.Tick();
+			Assert.True(shown == null);
+			popups.ForceCloseAll();
+		}
+
+		[Fact]
+		public void U3_LandClearingTooltipSurvivesAResumeWithoutPauseAndSubtractsThePause()
+		{
+			Boot.Context();
+			int errors = PlayerLoop.Exceptions.Count;
+			var tip = Tooltip<LandClearingTooltip>();
+			tip.Init(30, 60f, "rock", "clear.rock", 3, "market");
+			Assert.Equal("rockIcon", tip.icon.spriteName);
+			Assert.Equal("clear.rock", tip.title.text);
+			PlayerLoop.ApplicationPause(false);
+			Assert.Equal(errors, PlayerLoop.Exceptions.Count);
+			PlayerLoop.ApplicationPause(true);
+			Time.realtimeSinceStartup += 10f;
+			PlayerLoop.ApplicationPause(false);
+			PlayerLoop.Tick();
+			Assert.Equal("20s", tip.time.text);
+			Assert.Equal(0.667f, tip.progressBar.sliderValue, 2);
+			Frames(5.5f);
+			Assert.True(tip == null);
 		}
 
 		[Fact]
@@ -225,10 +287,56 @@ namespace Game.Tests
 			Assert.True(sound == null);
 		}
 
+		class AnimalTag : ITaggable
+		{
+			public HashSet<string> Tags { get { return new HashSet<string> { "animal" }; } }
+			public string Name { get { return "taggable"; } }
+			public bool HasTag(string tag) { return Tags.Contains(tag); }
+		}
+
+		[Fact]
+		public void U6_AmbientSoundsPickAnimalsInProportionToThosePlaced()
+		{
+			var grid = Boot.Get<GridService>("gridService").GetGrid(1);
+			var sounds = Boot.Get<SoundManager>("soundManager");
+			var definitions = new Dictionary<int, ItemDefinition>();
+			foreach (int code in new[] { 601, 602 })
+			{
+				var definition = definitions[code] = new ItemDefinition(9000 + code, "animal" + code);
+				definition.AddCapability(new AnimalTag());
+				definition.AddCapability(new DataViewableDefinition(new Dictionary<string, object> { { ItemProperties.AmbientSound, code.ToString() } }));
+			}
+			SettingsModel.Instance.AddSetting(new ItemSettings(definitions.Values.ToDictionary(d => d.Code)));
+			var animals = Enumerable.Range(0, 5).Select(i => new Commons.Models.Items.Item(9100 + i, definitions[i < 3 ? 601 : 602], new TilePosition(30 + i, 30), null)).ToList();
+			animals.ForEach(a => grid.AddItemAt(a, a.Position));
+			var ambient = new GameObject("ambient").AddComponent<AmbientSounds>();
+			typeof(AmbientSounds).GetField("random", System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic).SetValue(null, new System.Random(7));
+			ambient.Init();
+			var heard = new HashSet<Sound>();
+			Time.deltaTime = 15f;
+			try
+			{
+				for (int i = 0; i < 400; i++)
+				{
+					PlayerLoop.Tick();
+					heard.UnionWith(sounds.GetComponentsInChildren<Sound>());
+				}
+			}
+			finally
+			{
+				Time.deltaTime = 1f / 30;
+				animals.ForEach(a => grid.RemoveItem(a));
+				UnityEngine.Object.Destroy(ambient.gameObject);
+			}
+			int cows = heard.Count(h => h.Definition.Id == 601), pigs = heard.Count(h => h.Definition.Id == 602);
+			Assert.Equal(200, cows + pigs);
+			Assert.InRange(cows / 200f, 0.52f, 0.68f);
+		}
+
 		[Fact]
 		public void U7_TutorialLocksTheMarketAndWaitsForTheRainMakerPopup()
 		{
-			var popups = Popups(new Recorder());
+			var popups = Popups();
 			var market = Boot.Get<MarketController>("marketController");
 			var tutorial = Boot.Get<TutorialManager>("tutorialManager");
 			var steps = new TutorialStep[] { new SetMarketLockStep(1, true), new ShowRainmakerUnlockPopupStep(2), new SetMarketLockStep(3, false) };
