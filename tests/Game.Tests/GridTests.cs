@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.Linq;
 using Commons.Exceptions;
@@ -5,6 +6,13 @@ using Commons.Models.Capabilities;
 using Commons.Models.Definitions;
 using Commons.Models.Grids;
 using Commons.Models.Items;
+using Commons.Models.Locks;
+using Commons.Models.OperationsContext;
+using Commons.Models.StateMachines;
+using Commons.Models.StateMachines.Definitions;
+using Commons.Models.TradeValues;
+using Commons.Services.Randoms;
+using Commons.Services.TradeValues;
 using Commons.PathFinding;
 using Commons.PathFinding.Map.Implementation;
 using Commons.Services.Grids;
@@ -90,6 +98,59 @@ namespace Game.Tests
 			Assert.Equal(1, service.GetItem(31).GetCapability<Placeable>().StackLimit.CurrentValue);
 			service.PlaceItem(At(35, Def(301, 1, 1, TileCollision.Ground, 2), 30, 30));
 			Assert.Equal(3, service.GetGrid(1).GetItemsAt(30, 30).Count);
+		}
+
+		/// <summary>A machine that an internal "clean" action takes from "dirty" to "clean".</summary>
+		static ItemDefinition Machine(int code, Lock actionLock)
+		{
+			var def = Def(code, 1, 1, TileCollision.Solid);
+			var machine = new StatefulDefinition();
+			var dirty = new StatefulStateDefinition(1, "dirty");
+			var clean = new StatefulStateDefinition(2, "clean");
+			dirty.AddAction("clean", new StateActionDefinition("clean", actionLock, true));
+			dirty.AddTransition(new TransitionDefinition("clean", dirty, clean, null));
+			machine.AddState(dirty);
+			machine.AddState(clean);
+			def.AddCapability(machine);
+			return def;
+		}
+
+		static string State(int id)
+		{
+			return Boot.Get<GridService>("gridService").GetItem(id).GetCapability<IStateful>().LasKnownState.Name;
+		}
+
+		[Fact]
+		public void ItemInteractionRewardCleansEachMatchingUnlockedItem()
+		{
+			var grid = Boot.Get<GridService>("gridService");
+			var open = Machine(401, null);
+			var shut = new Lock(-1);
+			shut.UnlockConditions.Add(new DateUnlockCondition(DateTime.UtcNow.AddDays(1), null));
+			grid.PlaceItem(At(42, open, 2, 36));
+			grid.PlaceItem(At(41, open, 1, 36));
+			grid.PlaceItem(At(43, Machine(402, shut), 3, 36));
+			var trade = Boot.Get<ITradeService>("tradeService");
+			var reward = new ItemInteractTradeValue("clean", 1, 100, new[] { 402, 401 });
+			var done = trade.ProcessReward(reward, new BasicOperationContext());
+			Assert.Equal(new[] { 41, 42 }, done.Cast<InternalItemInteractTradeValue>().Select(v => v.ItemId));
+			Assert.Equal(new[] { "clean", "clean", "dirty" }, new[] { State(41), State(42), State(43) });
+			Assert.Empty(trade.ProcessReward(reward, new BasicOperationContext()));
+		}
+
+		[Fact]
+		public void ItemInteractionAtThirtyPercentKeepsTheItemsWhoseRollIsBelowThirty()
+		{
+			var grid = Boot.Get<GridService>("gridService");
+			var def = Machine(403, null);
+			for (int id = 51; id <= 60; id++) grid.PlaceItem(At(id, def, id - 51, 35));
+			long timestamp = 1234567;
+			var roll = new RandomGenerator { Seed = new SeedGenerator().Generate(timestamp) };
+			var expected = Enumerable.Range(51, 10).Where(id => roll.LessThan(100) < 30).ToList();
+			Boot.Get<IRandomService>("randomService").GenerateSeed(timestamp);
+			Boot.Get<ITradeService>("tradeService").ProcessReward(new ItemInteractTradeValue("clean", 1, 30, new[] { 403 }), new BasicOperationContext());
+			Assert.InRange(expected.Count, 1, 9);
+			Assert.Equal(expected, Enumerable.Range(51, 10).Where(id => State(id) == "clean"));
 		}
 	}
 }
