@@ -7,6 +7,8 @@ using Commons.Models.Definitions;
 using Commons.Models.Grids;
 using Commons.Models.Items;
 using Commons.Models.Locks;
+using Commons.Models.Markets;
+using Commons.Models.Users;
 using Commons.Models.OperationsContext;
 using Commons.Models.StateMachines;
 using Commons.Models.StateMachines.Definitions;
@@ -16,6 +18,7 @@ using Commons.Services.TradeValues;
 using Commons.PathFinding;
 using Commons.PathFinding.Map.Implementation;
 using Commons.Services.Grids;
+using Commons.Services.MarketTruck;
 using Xunit;
 
 namespace Game.Tests
@@ -151,6 +154,39 @@ namespace Game.Tests
 			Boot.Get<ITradeService>("tradeService").ProcessReward(new ItemInteractTradeValue("clean", 1, 30, new[] { 403 }), new BasicOperationContext());
 			Assert.InRange(expected.Count, 1, 9);
 			Assert.Equal(expected, Enumerable.Range(51, 10).Where(id => State(id) == "clean"));
+		}
+
+		[Fact]
+		public void MarketTruckSlotMovesThroughItsStates()
+		{
+			var slot = new MarketTruckSlot(3, false);
+			Assert.Equal(MarketTruckSlotState.Empty, slot.State);
+			var offer = new MarketOffer { Slot = 3, ItemCode = 101, Quantity = 5, Price = 40 };
+			slot.Offer = offer;
+			Assert.Equal(MarketTruckSlotState.Selling, slot.State);
+			offer.BuyerId = 77;
+			slot.Offer = offer;
+			Assert.Equal(MarketTruckSlotState.Purchased, slot.State);
+			slot.Empty();
+			Assert.Equal(MarketTruckSlotState.Empty, slot.State);
+			Assert.Equal(3, slot.SlotId);
+			Assert.Equal(MarketTruckSlotState.PurchasedNeighbor, new MarketTruckSlot(offer, true).State);
+			Assert.Equal(MarketTruckSlotState.SellingNeighbor, new MarketTruckSlot(new MarketOffer(), true).State);
+		}
+
+		[Fact]
+		public void MarketTruckPopupDataCarriesTheSellerAndItsSlots()
+		{
+			var slots = new List<MarketTruckSlot> { new MarketTruckSlot(new MarketOffer { Slot = 0, ItemCode = 101 }, true) };
+			var friend = new SocialBarFriend();
+			DateTime dwell = DateTime.UtcNow.AddHours(1);
+			var neighbor = new MarketTruckNeighborPopupData(5, dwell, 1005, 3, 9, UserRelationship.GetByName("FRIEND"), slots, friend);
+			Assert.Equal(new object[] { 5L, dwell, 1005L, 3L, UserRelationship.FRIEND, friend, false },
+				new object[] { neighbor.sellerId, neighbor.dwellTime.Value, neighbor.SellerTelrilorId, neighbor.sellerLevel, neighbor.relationShip, neighbor.friendBar, neighbor.locked });
+			Assert.Equal(101, neighbor.TruckSlots[0].ItemCode);
+			var panel = new MarketTruckUserPanelData(slots);
+			Assert.True(panel.TruckSlots.HasData);
+			Assert.Same(slots, new MarketTruckUserPopupData(panel.TruckSlots).TruckSlots.Data);
 		}
 	}
 }
