@@ -209,11 +209,12 @@ namespace Game.Tests
 			var switches = Boot.Get<ISwitchService>("switchService");
 			Facebook.ArmGraph("me/invitable_friends", "{\"data\":[{\"id\":\"inv1\",\"name\":\"Ivy\"," + Picture("http://p/ivy.png", false) + "}]}");
 			Facebook.ArmGraph("me/friends", "{\"data\":[{\"id\":\"fr1\",\"name\":\"Fay\",\"installed\":true," + Picture("http://p/fay.png", false) + "}]}");
-			var invitable = Wait(Auth.GetInvitableFriends()).Data;
-			Assert.Equal("Ivy", invitable.Single().Name);
-			Assert.False(invitable[0].AppInstalled);
 			try
 			{
+				switches.Set("social.facebook.friendsfallback", false);
+				var invitable = Wait(Auth.GetInvitableFriends()).Data;
+				Assert.Equal("Ivy", invitable.Single().Name);
+				Assert.False(invitable[0].AppInstalled);
 				switches.Set("social.facebook.friendsfallback", true);
 				Wait(Auth.Authenticate(SocialNetwork.Facebook));
 				Assert.Equal("Fay", Wait(Auth.GetInvitableFriends()).Data.Single().Name);
