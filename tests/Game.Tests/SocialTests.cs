@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Net.Http;
 using System.Text;
+using Commons.Backend;
 using Commons.Models.Social;
 using Commons.Preferences;
 using Commons.Services.Social;
@@ -19,9 +20,10 @@ namespace Game.Tests
 	/// Social networks (S4-S13, S17) through the booted context. Off device the Facebook adapter is the
 	/// desktop one (the editor token) and Google+ is the null client; the Android paths are taken by
 	/// switching the platform and playing the SDK's side (FacebookAndroid, GooglePlusEventManager).
+	/// Each test ends with an anonymous user current again, as the start leaves it.
 	/// </summary>
 	[Collection("engine")]
-	public class SocialTests
+	public class SocialTests : IDisposable
 	{
 		static AuthenticationService Auth { get { return Boot.Get<AuthenticationService>("authenticationService"); } }
 
@@ -84,6 +86,14 @@ namespace Game.Tests
 		{
 			Application.platform = RuntimePlatform.LinuxPlayer;
 			gplus.Init();
+		}
+
+		public void Dispose()
+		{
+			if (GameLoader.Done && Auth.CurrentSocialNetwork != SocialNetwork.Anonymous)
+			{
+				LoginAndSwitch(Wait(Boot.Get<ITelrilorConnector>("telrilorConnector").Authenticate()).Data);
+			}
 		}
 
 		[Fact]
