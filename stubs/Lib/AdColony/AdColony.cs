@@ -1,6 +1,6 @@
 // Stand-in for the AdColony Unity SDK (v2 static API with V4VC reward videos): no video is available
 // unless a test armed one for a configured zone; showing an armed video raises started, finished and
-// the reward result once, then the zone has no video again.
+// the reward result once (on the next frame, as the SDK's messages arrive), then the zone has no video again.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -72,10 +72,13 @@ public static class AdColony
 		}
 		Video video = armed[zone];
 		armed.Remove(zone);
-		if(OnVideoStarted != null) OnVideoStarted();
-		if(OnVideoFinished != null) OnVideoFinished(true);
-		if(OnV4VCResult != null) OnV4VCResult(true, video.Name, video.Amount);
-		if(OnAdAvailabilityChange != null) OnAdAvailabilityChange(false, zone);
+		Host.Post(() =>
+		{
+			if(OnVideoStarted != null) OnVideoStarted();
+			if(OnVideoFinished != null) OnVideoFinished(true);
+			if(OnV4VCResult != null) OnV4VCResult(true, video.Name, video.Amount);
+			if(OnAdAvailabilityChange != null) OnAdAvailabilityChange(false, zone);
+		});
 		return true;
 	}
 
@@ -96,5 +99,27 @@ public static class AdColony
 		customId = null;
 		zones = new string[0];
 		armed.Clear();
+	}
+
+	private class Host : UnityEngine.MonoBehaviour
+	{
+		private static Host host;
+		private static readonly Queue<Action> answers = new Queue<Action>();
+
+		public static void Post(Action answer)
+		{
+			if(host == null)
+			{
+				var go = new UnityEngine.GameObject("AdColony");
+				DontDestroyOnLoad(go);
+				host = go.AddComponent<Host>();
+			}
+			answers.Enqueue(answer);
+		}
+
+		void Update()
+		{
+			for(int n = answers.Count; n > 0; n--) answers.Dequeue()();
+		}
 	}
 }

@@ -1,6 +1,7 @@
 // Stand-in for Prime31's Google In-App Billing plugin (GoogleIAB, GoogleIABManager, GooglePurchase,
 // GoogleSkuInfo). Unpaid by default: a purchase fails as cancelled unless a test armed one. Prices are
-// only those a test armed; owned purchases are the paid, unconsumed ones. Events are raised at once.
+// only those a test armed; owned purchases are the paid, unconsumed ones. Events arrive on the next frame, as the plugin's messages
+// from the device do (the adapter returns its pending result after each call).
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -130,8 +131,27 @@ public static class GoogleIAB
 	}
 }
 
-public class GoogleIABManager
+public class GoogleIABManager : UnityEngine.MonoBehaviour
 {
+	private static GoogleIABManager host;
+	private static readonly Queue<Action> answers = new Queue<Action>();
+
+	private static void Post(Action answer)
+	{
+		if(host == null)
+		{
+			var go = new UnityEngine.GameObject("GoogleIABManager");
+			DontDestroyOnLoad(go);
+			host = go.AddComponent<GoogleIABManager>();
+		}
+		answers.Enqueue(answer);
+	}
+
+	void Update()
+	{
+		for(int n = answers.Count; n > 0; n--) answers.Dequeue()();
+	}
+
 	public static event Action billingSupportedEvent;
 	public static event Action<string> billingNotSupportedEvent;
 	public static event Action<List<GooglePurchase>, List<GoogleSkuInfo>> queryInventorySucceededEvent;
@@ -142,13 +162,13 @@ public class GoogleIABManager
 	public static event Action<GooglePurchase> consumePurchaseSucceededEvent;
 	public static event Action<string> consumePurchaseFailedEvent;
 
-	internal static void RaiseBillingSupported() { if(billingSupportedEvent != null) billingSupportedEvent(); }
-	internal static void RaiseBillingNotSupported(string e) { if(billingNotSupportedEvent != null) billingNotSupportedEvent(e); }
-	internal static void RaiseQueryInventorySucceeded(List<GooglePurchase> p, List<GoogleSkuInfo> s) { if(queryInventorySucceededEvent != null) queryInventorySucceededEvent(p, s); }
-	internal static void RaiseQueryInventoryFailed(string e) { if(queryInventoryFailedEvent != null) queryInventoryFailedEvent(e); }
-	internal static void RaisePurchaseCompleteAwaitingVerification(string data, string sig) { if(purchaseCompleteAwaitingVerificationEvent != null) purchaseCompleteAwaitingVerificationEvent(data, sig); }
-	internal static void RaisePurchaseSucceeded(GooglePurchase p) { if(purchaseSucceededEvent != null) purchaseSucceededEvent(p); }
-	internal static void RaisePurchaseFailed(string e, int code) { if(purchaseFailedEvent != null) purchaseFailedEvent(e, code); }
-	internal static void RaiseConsumePurchaseSucceeded(GooglePurchase p) { if(consumePurchaseSucceededEvent != null) consumePurchaseSucceededEvent(p); }
-	internal static void RaiseConsumePurchaseFailed(string e) { if(consumePurchaseFailedEvent != null) consumePurchaseFailedEvent(e); }
+	internal static void RaiseBillingSupported() { Post(() => { if(billingSupportedEvent != null) billingSupportedEvent(); }); }
+	internal static void RaiseBillingNotSupported(string e) { Post(() => { if(billingNotSupportedEvent != null) billingNotSupportedEvent(e); }); }
+	internal static void RaiseQueryInventorySucceeded(List<GooglePurchase> p, List<GoogleSkuInfo> s) { Post(() => { if(queryInventorySucceededEvent != null) queryInventorySucceededEvent(p, s); }); }
+	internal static void RaiseQueryInventoryFailed(string e) { Post(() => { if(queryInventoryFailedEvent != null) queryInventoryFailedEvent(e); }); }
+	internal static void RaisePurchaseCompleteAwaitingVerification(string data, string sig) { Post(() => { if(purchaseCompleteAwaitingVerificationEvent != null) purchaseCompleteAwaitingVerificationEvent(data, sig); }); }
+	internal static void RaisePurchaseSucceeded(GooglePurchase p) { Post(() => { if(purchaseSucceededEvent != null) purchaseSucceededEvent(p); }); }
+	internal static void RaisePurchaseFailed(string e, int code) { Post(() => { if(purchaseFailedEvent != null) purchaseFailedEvent(e, code); }); }
+	internal static void RaiseConsumePurchaseSucceeded(GooglePurchase p) { Post(() => { if(consumePurchaseSucceededEvent != null) consumePurchaseSucceededEvent(p); }); }
+	internal static void RaiseConsumePurchaseFailed(string e) { Post(() => { if(consumePurchaseFailedEvent != null) consumePurchaseFailedEvent(e); }); }
 }

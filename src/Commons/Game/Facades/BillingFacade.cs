@@ -1,3 +1,4 @@
+using Commons.Events;
 using Commons.Models.Billing;
 using Commons.Models.Pmts;
 using Commons.Services.Billing;
@@ -42,6 +43,16 @@ namespace Commons.Game.Facades {
             BillingService.PendingMarketOrder += OnPendingMarketOrder;
             if (AdVideoManager != null) {
                 AdVideoManager.InitProviders(AdVideos);
+            }
+        }
+
+        /// <summary>
+        /// The catalogue needs a signed-in user; loading it also has the stores report their
+        /// pending orders.
+        /// </summary>
+        public void OnAuthenticationDone(object sender, AuthenticationEventArgs e) {
+            if (e.Success) {
+                BillingService.GetProducts();
             }
         }
 
