@@ -1,21 +1,30 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using System.Security.Cryptography;
 using System.Text;
 using Commons.Daos;
 using Commons.Daos.Pmts;
+using Commons.Daos.Social;
+using Commons.Preferences;
 using Commons.Game.Facades;
 using Commons.Models.Billing;
+using Commons.Models.Billing.Products;
 using Commons.Models.Pmts;
 using Commons.Models.Promotions;
 using Commons.Models.Settings;
 using Commons.Models.Stats;
 using Commons.Services.Billing;
 using Commons.Services.Billing.Pin;
+using Commons.Models.XPromos;
 using Commons.Services.Stats;
+using Commons.Services.Switches;
+using Commons.Services.XPromos;
 using Commons.Services.Users;
 using Commons.Utils;
+using MoPub;
 using Prime31;
+using UnityEngine;
 using Xunit;
 
 namespace Game.Tests
@@ -28,7 +37,22 @@ namespace Game.Tests
 	[Collection("engine")]
 	public class BillingTests
 	{
-		static IBillingService Billing { get { return Boot.Get<IBillingService>("billingService"); } }
+		/// <summary>
+		/// Tests of other parts set GamePrefs.UserId to users of their own; this puts back a user
+		/// that has signed in.
+		/// </summary>
+		static IBillingService Billing
+		{
+			get
+			{
+				if (Boot.Get<IUserService>("userService").GetUser() == null)
+				{
+					GamePrefs.UserId = Boot.Get<ICredentialsDao>("credentialsDao").GetAll().Keys.First();
+					Boot.Get<IPersistenceManager>("persistenceManager").ClearCaches();
+				}
+				return Boot.Get<IBillingService>("billingService");
+			}
+		}
 		static BillingFacade Facade { get { return Boot.Get<BillingFacade>("billingFacade"); } }
 
 		static AsyncResult<T> Wait<T>(AsyncResult<T> result)
@@ -51,7 +75,6 @@ namespace Game.Tests
 
 		static BillingProduct Product(string id)
 		{
-			Boot.Context();
 			AsyncResult<BillingProduct> product = Wait(Billing.GetProductById(id));
 			Assert.True(product.HasData, product.Error);
 			return product.Data;
@@ -67,7 +90,7 @@ namespace Game.Tests
 		[Fact]
 		public void ProductsComeWithServerPricesStorePricesAndThePromotion()
 		{
-			Boot.Context();
+			Assert.NotNull(Billing);
 			GoogleIAB.ArmSku("coins_100", "1,49 €", "EUR", 1490000);
 			try
 			{
@@ -180,7 +203,7 @@ namespace Game.Tests
 		[Fact]
 		public void PinCodeIsRedeemedThroughTheServer()
 		{
-			Boot.Context();
+			Assert.NotNull(Billing);
 			int credits = Stat(StatUnit.Credits);
 			AsyncResult<BillingOrder> order = Wait(Facade.BuyProduct(new CalnorexPinBillingProduct("PIN-CREDITS-50")));
 			Assert.True(order.HasData, order.Error);
@@ -194,12 +217,99 @@ namespace Game.Tests
 		[Fact]
 		public void PinWithABadSignatureIsAnError()
 		{
-			Boot.Context();
+			Assert.NotNull(Billing);
 			int credits = Stat(StatUnit.Credits);
 			AsyncResult<BillingOrder> order = Wait(Facade.BuyProduct(new CalnorexPinBillingProduct("PIN-FORGED")));
 			Assert.True(order.HasError);
 			Assert.Contains("Invalid data signed", order.Error);
 			Assert.Equal(credits, Stat(StatUnit.Credits));
+		}
+
+		[Fact]
+		public void RewardedVideoIsFoundInTheSecondZoneAndPaysOnce()
+		{
+			var videos = Boot.Get<AdVideoManager>("adVideoManager");
+			Assert.Contains("No adVideo", Wait(videos.GetAvailableProduct()).Error);
+			AdColony.ArmVideo("vz-farm-2", "coins", 25);
+			AsyncResult<BillingProduct> product = Wait(videos.GetAvailableProduct());
+			Assert.True(product.HasData, product.Error);
+			Assert.Equal("vz-farm-2", ((AdColonyProduct)product.Data).Zone);
+			Assert.Equal(25.0, product.Data.PriceInCents);
+			int coins = Stat(StatUnit.Coins);
+			AsyncResult<BillingOrder> order = Wait(videos.BuyProduct(product.Data));
+			Assert.True(order.HasData, order.Error);
+			Assert.Equal(coins + 25, Stat(StatUnit.Coins));
+			Assert.True(Wait(videos.BuyProduct(product.Data)).HasError);
+			Assert.Equal(coins + 25, Stat(StatUnit.Coins));
+		}
+
+		[Fact]
+		public void NativeAdLoadFailsOffAndroidAndArrivesOnAndroid()
+		{
+			var facade = Boot.Get<MoPubFacade>("moPubFacade");
+			Assert.True(Boot.Get<MoPubNative>("moPubNative").Load(GameSettings.MoPubAdUnit).HasError);
+			var switches = Boot.Get<SwitchService>("switchService");
+			switches.Set("ads.mopub", true);
+			RuntimePlatform platform = Application.platform;
+			Application.platform = RuntimePlatform.Android;
+			try
+			{
+				facade.MoPubNative = new MoPubNative();
+				Assert.False(facade.ShowNativeAd());
+				string json = "{\"title\":\"Fresh eggs\",\"text\":\"Visit the farm\",\"mainimage\":\"" + Boot.ServerUrl + "\\/ads\\/egg.png\"," +
+					"\"ctatext\":\"Play\",\"clk\":\"market://details?id=eggs\",\"imptracker\":[],\"clktracker\":\"\"}";
+				new GameObject("MoPubEventManager").AddComponent<MoPubEventManager>().onNativeLoad(json);
+				bool shown = false;
+				Assert.True(Boot.RunUntil(() => shown = shown || facade.ShowNativeAd()));
+			}
+			finally
+			{
+				Application.platform = platform;
+				switches.UnSet("ads.mopub");
+			}
+			NewsPopup popup = UnityEngine.Object.FindObjectOfType<NewsPopup>();
+			Assert.Equal("Fresh eggs", popup.Parameters["title"]);
+			Assert.Equal(Boot.ServerUrl + "/ads/egg.png", popup.Parameters["image"]);
+			Assert.NotNull(popup.Textures["image"]);
+		}
+
+		[Fact]
+		public void XPromoPopupListsTheRewardsAndClaimsThem()
+		{
+			Boot.Context();
+			var row = new GameObject("goal");
+			row.AddComponent<LocaleFiller>();
+			Child(row, "lockIcon");
+			Child(Child(row, "iconHolder"), "icon").AddComponent<UISprite>();
+			GameObject button = Child(row, "btnSend");
+			button.AddComponent<DataComponent>();
+			button.AddComponent<UIButtonDisbale>();
+			Child(button, "checkIcon");
+			Child(button, "btnSendTxt");
+			var popup = new GameObject(XPromoRewardsPopUp.PopupPrefabName).AddComponent<XPromoRewardsPopUp>();
+			popup.goalsLayer = new GameObject("goals").AddComponent<UIGrid>();
+			popup.goalDisplayer = row;
+			popup.Init();
+			var rows = popup.goalsLayer.transform.Cast<Transform>().Select(t => t.gameObject).ToList();
+			Assert.Equal(2, rows.Count);
+			Assert.Equal("xpromoinfruitninja1", rows[0].GetComponent<LocaleFiller>().Values["actionName"]);
+			Assert.Equal("xpromoFruitNinjaIcon2", rows[1].GetItemByName<UISprite>("iconHolder/icon").spriteName);
+			Assert.True(rows[0].GetItemByName<UIButtonDisbale>("btnSend").isEnabled);
+			Assert.False(rows[1].GetItemByName<UIButtonDisbale>("btnSend").isEnabled);
+			GameObject send = rows[0].GetGameObjectByName("btnSend");
+			Assert.False(send.GetGameObjectByName("checkIcon").activeSelf);
+			UIEventListener.Get(send).onClick(send);
+			Assert.True(send.GetGameObjectByName("checkIcon").activeSelf);
+			List<XPromoIn> xPromos = Boot.Get<XPromoService>("xPromoService").GetXPromoInAvailables();
+			Assert.True(xPromos[0].WasClaimed);
+			Assert.False(xPromos[1].WasClaimed);
+		}
+
+		static GameObject Child(GameObject parent, string name)
+		{
+			var child = new GameObject(name);
+			child.transform.parent = parent.transform;
+			return child;
 		}
 
 		[Fact]
