@@ -241,6 +241,11 @@ namespace Game.Tests
 			Assert.Equal(coins + 25, Stat(StatUnit.Coins));
 			Assert.True(Wait(videos.BuyProduct(product.Data)).HasError);
 			Assert.Equal(coins + 25, Stat(StatUnit.Coins));
+			// A video watched with no purchase waiting comes as a pending order and still pays.
+			AdColony.ArmVideo("vz-farm-1", "credits", 2);
+			int credits = Stat(StatUnit.Credits);
+			AdColony.ShowV4VC(false, "vz-farm-1");
+			Assert.True(Boot.RunUntil(() => Stat(StatUnit.Credits) == credits + 2));
 		}
 
 		[Fact]

@@ -80,7 +80,10 @@ namespace Commons.Game.Facades {
         }
 
         private IEnumerator WaitAndFinishPending(IMarketOrder order) {
-            AsyncResult<BillingProduct> product = BillingService.GetProductById(order.ProductId);
+            // Orders that carry their product (ad videos) need no catalogue lookup.
+            AsyncResult<BillingProduct> product = order.Product != null
+                ? new AsyncResult<BillingProduct>(order.Product)
+                : BillingService.GetProductById(order.ProductId);
             while (product.HasPendingResult) {
                 yield return null;
             }

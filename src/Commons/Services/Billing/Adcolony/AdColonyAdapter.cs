@@ -212,7 +212,11 @@ namespace Commons.Services.Billing.Adcolony
             }
             else
             {
-                this.buyMarketResult.SetError("Ad video not available for zone " + aCProduct.Zone);
+                // Cleared, so a later video result is not taken by this finished purchase.
+                AsyncResult<IMarketOrder> failed = this.buyMarketResult;
+                this.buyMarketResult = null;
+                failed.SetError("Ad video not available for zone " + aCProduct.Zone);
+                return failed;
             }
 
             return this.buyMarketResult;
