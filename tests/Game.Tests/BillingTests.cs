@@ -226,6 +226,23 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void FacebookPaymentGoesThroughThePayDialog()
+		{
+			var product = new BillingProduct("coins_100") { ProductType = BillingProduct.COINS, Amount = 100, PayMethod = PaymentMethod.Facebook.Name };
+			Assert.NotNull(Billing);
+			int coins = Stat(StatUnit.Coins);
+			AsyncResult<BillingOrder> unpaid = Wait(Facade.BuyProduct(product));
+			Assert.Contains("unpaid", unpaid.Error);
+			Assert.Equal(coins, Stat(StatUnit.Coins));
+			FacebookAndroid.ArmPayment(4711);
+			AsyncResult<BillingOrder> order = Wait(Facade.BuyProduct(product));
+			Assert.True(order.HasData, order.Error);
+			Assert.Equal("4711", order.Data.OrderId);
+			Assert.Equal(coins + 100, Stat(StatUnit.Coins));
+			Assert.NotNull(Billing.FindTransaction("4711", "coins_100", PaymentMethod.Facebook).PayedOn);
+		}
+
+		[Fact]
 		public void RewardedVideoIsFoundInTheSecondZoneAndPaysOnce()
 		{
 			var videos = Boot.Get<AdVideoManager>("adVideoManager");
