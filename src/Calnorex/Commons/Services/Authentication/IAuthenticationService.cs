@@ -1,5 +1,5 @@
-using Calnorex.Commons.Backend.Communication.Login.Actions;
-using Calnorex.Commons.Models.Authentication;
+using Commons.Backend;
+using Commons.Models.Social;
 using Calnorex.Commons.Models.Socials;
 using Calnorex.Commons.Utils.Threading;
 using Commons.Utils;

@@ -1,4 +1,4 @@
-using Calnorex.Commons.Models.Users;
+using Commons.Models.Users;
 
 namespace Calnorex.Commons.Services.Users {
     /// <summary>
