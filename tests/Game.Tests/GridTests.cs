@@ -1,6 +1,10 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Net.Http;
+using Commons.Backend;
+using Commons.Commands;
+using Commons.Commands.Results;
 using Commons.Exceptions;
 using Commons.Models.Capabilities;
 using Commons.Models.Definitions;
@@ -187,6 +191,37 @@ namespace Game.Tests
 			var panel = new MarketTruckUserPanelData(slots);
 			Assert.True(panel.TruckSlots.HasData);
 			Assert.Same(slots, new MarketTruckUserPopupData(panel.TruckSlots).TruckSlots.Data);
+		}
+
+		static OperationResult Visitors(int amount, Dictionary<string, object> requestInfo)
+		{
+			OperationResult result = null;
+			var command = new ReceiveMarketsVisitorsCommand { Amount = amount, RequestInfo = requestInfo };
+			command.BackendConnector = Boot.Get<IBackendConnector>("backendConnector");
+			command.Execute(r => result = r);
+			Assert.True(Boot.RunUntil(() => result != null));
+			return result;
+		}
+
+		[Fact]
+		public void MarketVisitorsCommandReadsEveryVisitorWithItsOffers()
+		{
+			Boot.Context();
+			using (var http = new HttpClient())
+				for (int i = 0; i < 3; i++)
+					http.PostAsync(Boot.ServerUrl + "/telrilor/anonymous", new FormUrlEncodedContent(new Dictionary<string, string> { { "gc", "farm" }, { "ct", "visitor" + i } })).Result.EnsureSuccessStatusCode();
+			var info = new Dictionary<string, object> { { "truck", 1 } };
+			OperationResult result = Visitors(2, info);
+			Assert.True(result.Success);
+			Assert.Same(info, result.RequestInfo);
+			var visitors = (List<MarketVisitor>)result.Data["marketsList"];
+			Assert.Equal(2, visitors.Count);
+			Assert.NotEqual(visitors[0].SellerUserId, visitors[1].SellerUserId);
+			Assert.All(visitors, v => Assert.Equal(v.SellerUserId, v.MarketOffersList.Single().SellerId));
+			Assert.Equal(new[] { 101, 102 }, visitors.Select(v => v.MarketOffersList[0].ItemCode));
+			Assert.Same(UserRelationship.NONE, visitors[0].Relationship);
+			Assert.InRange(visitors[1].DwellTime, DateTime.UtcNow, DateTime.UtcNow.AddHours(2));
+			Assert.False(Visitors(0, null).Success);
 		}
 	}
 }

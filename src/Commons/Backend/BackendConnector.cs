@@ -2,6 +2,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Text;
+using Commons.Backend.Messages;
 using Commons.Backend.Rest;
 using Commons.Daos.Backend;
 using Commons.Daos.Users;
@@ -125,6 +126,51 @@ namespace Commons.Backend
             else
             {
                 idleActions.Add(action);
+            }
+        }
+
+        /// <summary>
+        /// Posts the message's JSON with the session token to GameSettings.OnlineUrl. A reply
+        /// with hadError goes to OnServerError with its error code; no reply or one that is not
+        /// JSON goes to OnConnectionError.
+        /// </summary>
+        public void Send(IOnlineMessage message)
+        {
+            Session session = SessionDao.Get();
+            JSONObject json = message.ToJSON().Add("session", session != null ? session.Token : null);
+            Http http = new HttpPost(GameSettings.OnlineUrl, Encoding.UTF8.GetBytes(json.ToString()), "application/json; charset=UTF-8");
+            requests.Add(http);
+            http.Send();
+            CoroutineRunner.Execute(WaitOnline(http, message));
+        }
+
+        private IEnumerator WaitOnline(Http http, IOnlineMessage message)
+        {
+            while (!http.isDone)
+            {
+                yield return null;
+            }
+            if (requests.Remove(http))
+            {
+                JSONObject reply = string.IsNullOrEmpty(http.error) ? JSONObject.Parse(http.text) : null;
+                if (reply == null)
+                {
+                    message.OnConnectionError();
+                }
+                else if (reply.GetBoolean("hadError"))
+                {
+                    message.OnServerError(reply.GetObject("error").GetString("code"));
+                }
+                else
+                {
+                    message.OnSuccess(reply);
+                }
+            }
+            if (requests.Count == 0)
+            {
+                List<Action> actions = new List<Action>(idleActions);
+                idleActions.Clear();
+                actions.ForEach(action => action());
             }
         }
 

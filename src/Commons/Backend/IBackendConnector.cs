@@ -1,4 +1,5 @@
 using System;
+using Commons.Backend.Messages;
 using Commons.Events;
 using Commons.Models.Social;
 using Commons.Utils;
@@ -34,5 +35,10 @@ namespace Commons.Backend
         /// Drops the requests in flight without waiting for their replies.
         /// </summary>
         void DiscardMessages();
+
+        /// <summary>
+        /// Sends an online message with the current session; the reply goes to its callbacks.
+        /// </summary>
+        void Send(IOnlineMessage message);
     }
 }

@@ -1,18 +1,18 @@
+using Commons.Backend;
 using Commons.Backend.Messages;
 using Commons.Commands.Results;
-using Commons.Services.Backend;
 using Commons.Utils;
 
 namespace Commons.Commands
 {
 	/// <summary>
-	/// A command the server runs at once: Execute sends its message through BackendService and
+	/// A command the server runs at once: Execute sends its message through BackendConnector and
 	/// hands the callback the result of ProcessResponse, or a failed result when the server
 	/// answers with an error or cannot be reached.
 	/// </summary>
 	public abstract class OnlineCommand : ICommand
 	{
-		public IBackendService BackendService { protected get; set; }
+		public IBackendConnector BackendConnector { protected get; set; }
 
 		public long Timestamp { get; set; }
 
@@ -33,7 +33,7 @@ namespace Commons.Commands
 			message.Success = response => callback(ProcessResponse(response));
 			message.ServerError = code => callback(new OperationResult(false));
 			message.ConnectionError = () => callback(new OperationResult(false));
-			BackendService.Send(message);
+			BackendConnector.Send(message);
 		}
 	}
 }

@@ -57,6 +57,14 @@ namespace Commons.Models.Settings
             get { return Url("telrilor.login.path"); }
         }
 
+        /// <summary>
+        /// Where online messages are posted.
+        /// </summary>
+        public static string OnlineUrl
+        {
+            get { return Url("game.online.path"); }
+        }
+
         public static string ToTelrilorIdsUrl
         {
             get { return Url("telrilor.to.telrilor.ids.path"); }
