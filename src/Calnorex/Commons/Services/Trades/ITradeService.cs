@@ -1,8 +1,8 @@
 using Commons.Models.TradeValues;
 using System.Collections.Generic;
-using Calnorex.Commons.Contexts;
+using Commons.Models.OperationsContext;
 using Calnorex.Commons.Models.Stats;
-using Calnorex.Commons.Models.Trades;
+using ITradeValue = Calnorex.Commons.Models.Trades.ITradeValue;
 
 namespace Calnorex.Commons.Services.Trades {
     /// <summary>
