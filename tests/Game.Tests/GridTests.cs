@@ -175,7 +175,10 @@ namespace Game.Tests
 			Assert.Equal(MarketTruckSlotState.Empty, slot.State);
 			Assert.Equal(3, slot.SlotId);
 			Assert.Equal(MarketTruckSlotState.PurchasedNeighbor, new MarketTruckSlot(offer, true).State);
-			Assert.Equal(MarketTruckSlotState.SellingNeighbor, new MarketTruckSlot(new MarketOffer(), true).State);
+			var neighbor = new MarketTruckSlot(new MarketOffer(), true);
+			Assert.Equal(MarketTruckSlotState.SellingNeighbor, neighbor.State);
+			neighbor.Purchased();
+			Assert.Equal(MarketTruckSlotState.PurchasedNeighbor, neighbor.State);
 		}
 
 		[Fact]

@@ -91,10 +91,11 @@ namespace Commons.Services.MarketTruck {
         }
 
         /// <summary>
-        /// The next Offer assignment recomputes and replaces this state.
+        /// Marks the slot bought (on a neighbour's truck, PurchasedNeighbor); the next Offer assignment
+        /// recomputes and replaces this state.
         /// </summary>
         public void Purchased() {
-            State = MarketTruckSlotState.Purchased;
+            State = isNeighbor ? MarketTruckSlotState.PurchasedNeighbor : MarketTruckSlotState.Purchased;
         }
     }
 }
