@@ -1,13 +1,28 @@
+using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Net.Http;
+using Commons.Backend;
+using Commons.Commands;
+using Commons.Commands.Results;
 using Commons.Exceptions;
 using Commons.Models.Capabilities;
 using Commons.Models.Definitions;
 using Commons.Models.Grids;
 using Commons.Models.Items;
+using Commons.Models.Locks;
+using Commons.Models.Markets;
+using Commons.Models.Users;
+using Commons.Models.OperationsContext;
+using Commons.Models.StateMachines;
+using Commons.Models.StateMachines.Definitions;
+using Commons.Models.TradeValues;
+using Commons.Services.Randoms;
+using Commons.Services.TradeValues;
 using Commons.PathFinding;
 using Commons.PathFinding.Map.Implementation;
 using Commons.Services.Grids;
+using Commons.Services.MarketTruck;
 using Xunit;
 
 namespace Game.Tests
@@ -90,6 +105,126 @@ namespace Game.Tests
 			Assert.Equal(1, service.GetItem(31).GetCapability<Placeable>().StackLimit.CurrentValue);
 			service.PlaceItem(At(35, Def(301, 1, 1, TileCollision.Ground, 2), 30, 30));
 			Assert.Equal(3, service.GetGrid(1).GetItemsAt(30, 30).Count);
+		}
+
+		/// <summary>A machine that an internal "clean" action takes from "dirty" to "clean".</summary>
+		static ItemDefinition Machine(int code, Lock actionLock)
+		{
+			var def = Def(code, 1, 1, TileCollision.Solid);
+			var machine = new StatefulDefinition();
+			var dirty = new StatefulStateDefinition(1, "dirty");
+			var clean = new StatefulStateDefinition(2, "clean");
+			dirty.AddAction("clean", new StateActionDefinition("clean", actionLock, true));
+			dirty.AddTransition(new TransitionDefinition("clean", dirty, clean, null));
+			machine.AddState(dirty);
+			machine.AddState(clean);
+			def.AddCapability(machine);
+			return def;
+		}
+
+		static string State(int id)
+		{
+			return Boot.Get<GridService>("gridService").GetItem(id).GetCapability<IStateful>().LasKnownState.Name;
+		}
+
+		[Fact]
+		public void ItemInteractionRewardCleansEachMatchingUnlockedItem()
+		{
+			var grid = Boot.Get<GridService>("gridService");
+			var open = Machine(401, null);
+			var shut = new Lock(-1);
+			shut.UnlockConditions.Add(new DateUnlockCondition(DateTime.UtcNow.AddDays(1), null));
+			grid.PlaceItem(At(42, open, 2, 36));
+			grid.PlaceItem(At(41, open, 1, 36));
+			grid.PlaceItem(At(43, Machine(402, shut), 3, 36));
+			var trade = Boot.Get<ITradeService>("tradeService");
+			var reward = new ItemInteractTradeValue("clean", 1, 100, new[] { 402, 401 });
+			var done = trade.ProcessReward(reward, new BasicOperationContext());
+			Assert.Equal(new[] { 41, 42 }, done.Cast<InternalItemInteractTradeValue>().Select(v => v.ItemId));
+			Assert.Equal(new[] { "clean", "clean", "dirty" }, new[] { State(41), State(42), State(43) });
+			Assert.Empty(trade.ProcessReward(reward, new BasicOperationContext()));
+		}
+
+		[Fact]
+		public void ItemInteractionAtThirtyPercentKeepsTheItemsWhoseRollIsBelowThirty()
+		{
+			var grid = Boot.Get<GridService>("gridService");
+			var def = Machine(403, null);
+			for (int id = 51; id <= 60; id++) grid.PlaceItem(At(id, def, id - 51, 35));
+			long timestamp = 1234567;
+			var roll = new RandomGenerator { Seed = new SeedGenerator().Generate(timestamp) };
+			var expected = Enumerable.Range(51, 10).Where(id => roll.LessThan(100) < 30).ToList();
+			Boot.Get<IRandomService>("randomService").GenerateSeed(timestamp);
+			Boot.Get<ITradeService>("tradeService").ProcessReward(new ItemInteractTradeValue("clean", 1, 30, new[] { 403 }), new BasicOperationContext());
+			Assert.InRange(expected.Count, 1, 9);
+			Assert.Equal(expected, Enumerable.Range(51, 10).Where(id => State(id) == "clean"));
+		}
+
+		[Fact]
+		public void MarketTruckSlotMovesThroughItsStates()
+		{
+			var slot = new MarketTruckSlot(3, false);
+			Assert.Equal(MarketTruckSlotState.Empty, slot.State);
+			var offer = new MarketOffer { Slot = 3, ItemCode = 101, Quantity = 5, Price = 40 };
+			slot.Offer = offer;
+			Assert.Equal(MarketTruckSlotState.Selling, slot.State);
+			offer.BuyerId = 77;
+			slot.Offer = offer;
+			Assert.Equal(MarketTruckSlotState.Purchased, slot.State);
+			slot.Empty();
+			Assert.Equal(MarketTruckSlotState.Empty, slot.State);
+			Assert.Equal(3, slot.SlotId);
+			Assert.Equal(MarketTruckSlotState.PurchasedNeighbor, new MarketTruckSlot(offer, true).State);
+			var neighbor = new MarketTruckSlot(new MarketOffer(), true);
+			Assert.Equal(MarketTruckSlotState.SellingNeighbor, neighbor.State);
+			neighbor.Purchased();
+			Assert.Equal(MarketTruckSlotState.PurchasedNeighbor, neighbor.State);
+		}
+
+		[Fact]
+		public void MarketTruckPopupDataCarriesTheSellerAndItsSlots()
+		{
+			var slots = new List<MarketTruckSlot> { new MarketTruckSlot(new MarketOffer { Slot = 0, ItemCode = 101 }, true) };
+			var friend = new SocialBarFriend();
+			DateTime dwell = DateTime.UtcNow.AddHours(1);
+			var neighbor = new MarketTruckNeighborPopupData(5, dwell, 1005, 3, 9, UserRelationship.GetByName("FRIEND"), slots, friend);
+			Assert.Equal(new object[] { 5L, dwell, 1005L, 3L, UserRelationship.FRIEND, friend, false },
+				new object[] { neighbor.sellerId, neighbor.dwellTime.Value, neighbor.SellerTelrilorId, neighbor.sellerLevel, neighbor.relationShip, neighbor.friendBar, neighbor.locked });
+			Assert.Equal(101, neighbor.TruckSlots[0].ItemCode);
+			var panel = new MarketTruckUserPanelData(slots);
+			Assert.True(panel.TruckSlots.HasData);
+			Assert.Same(slots, new MarketTruckUserPopupData(panel.TruckSlots).TruckSlots.Data);
+		}
+
+		static OperationResult Visitors(int amount, Dictionary<string, object> requestInfo)
+		{
+			OperationResult result = null;
+			var command = new ReceiveMarketsVisitorsCommand { Amount = amount, RequestInfo = requestInfo };
+			command.BackendConnector = Boot.Get<IBackendConnector>("backendConnector");
+			command.Execute(r => result = r);
+			Assert.True(Boot.RunUntil(() => result != null));
+			return result;
+		}
+
+		[Fact]
+		public void MarketVisitorsCommandReadsEveryVisitorWithItsOffers()
+		{
+			Boot.Context();
+			using (var http = new HttpClient())
+				for (int i = 0; i < 3; i++)
+					http.PostAsync(Boot.ServerUrl + "/telrilor/anonymous", new FormUrlEncodedContent(new Dictionary<string, string> { { "gc", "farm" }, { "ct", "visitor" + i } })).Result.EnsureSuccessStatusCode();
+			var info = new Dictionary<string, object> { { "truck", 1 } };
+			OperationResult result = Visitors(2, info);
+			Assert.True(result.Success);
+			Assert.Same(info, result.RequestInfo);
+			var visitors = (List<MarketVisitor>)result.Data["marketsList"];
+			Assert.Equal(2, visitors.Count);
+			Assert.NotEqual(visitors[0].SellerUserId, visitors[1].SellerUserId);
+			Assert.All(visitors, v => Assert.Equal(v.SellerUserId, v.MarketOffersList.Single().SellerId));
+			Assert.Equal(new[] { 101, 102 }, visitors.Select(v => v.MarketOffersList[0].ItemCode));
+			Assert.Same(UserRelationship.NONE, visitors[0].Relationship);
+			Assert.InRange(visitors[1].DwellTime, DateTime.UtcNow, DateTime.UtcNow.AddHours(2));
+			Assert.False(Visitors(0, null).Success);
 		}
 	}
 }

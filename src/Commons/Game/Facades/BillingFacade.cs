@@ -1,3 +1,4 @@
+using Commons.Events;
 using Commons.Models.Billing;
 using Commons.Models.Pmts;
 using Commons.Services.Billing;
@@ -45,6 +46,16 @@ namespace Commons.Game.Facades {
             }
         }
 
+        /// <summary>
+        /// The catalogue needs a signed-in user; loading it also has the stores report their
+        /// pending orders.
+        /// </summary>
+        public void OnAuthenticationDone(object sender, AuthenticationEventArgs e) {
+            if (e.Success) {
+                BillingService.GetProducts();
+            }
+        }
+
         public AsyncResult<BillingOrder> BuyProduct(BillingProduct product) {
             AsyncResult<BillingOrder> result = new AsyncResult<BillingOrder>();
             CoroutineRunner.Execute(WaitAndBuy(product, result));
@@ -69,7 +80,10 @@ namespace Commons.Game.Facades {
         }
 
         private IEnumerator WaitAndFinishPending(IMarketOrder order) {
-            AsyncResult<BillingProduct> product = BillingService.GetProductById(order.ProductId);
+            // Orders that carry their product (ad videos) need no catalogue lookup.
+            AsyncResult<BillingProduct> product = order.Product != null
+                ? new AsyncResult<BillingProduct>(order.Product)
+                : BillingService.GetProductById(order.ProductId);
             while (product.HasPendingResult) {
                 yield return null;
             }
