@@ -2,7 +2,6 @@ using System.Collections;
 using System.Collections.Generic;
 
 using Commons.Models.Actions.Definitions;
-using Commons.Services.Sound;
 
 namespace Commons.Models.Actions
 {

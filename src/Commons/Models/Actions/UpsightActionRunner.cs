@@ -5,6 +5,7 @@ using System.Text.RegularExpressions;
 using Commons.Events;
 using Commons.Models.Actions.Definitions;
 using Commons.Models.Billing;
+using Commons.Models.Social;
 using Commons.Models.Stats;
 using Commons.Models.Users;
 using Commons.Preferences;
@@ -16,7 +17,6 @@ using Commons.Services.Users;
 using Commons.Utils;
 
 using Calnorex.Commons.Daemons;
-using Calnorex.Commons.Unity;
 
 using UnityEngine;
 
