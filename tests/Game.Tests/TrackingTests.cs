@@ -1,12 +1,22 @@
 using System;
+using System.Collections;
 using System.Collections.Generic;
+using System.IO;
+using Commons.Exceptions;
 using Commons.Daos.Stats;
+using Commons.Models.Actions;
+using Commons.Models.Actions.Definitions;
+using Commons.Models.Capabilities;
+using Commons.Models.Definitions;
 using Commons.Models.Referrer;
 using Commons.Models.Stats;
+using Commons.Models.TradeValues;
 using Commons.Preferences;
 using Commons.Services.Referrer;
 using Commons.Services.Stats;
+using Commons.Services.Upsight;
 using Commons.Utils;
+using Commons.Utils.Extractors;
 using UnityEngine;
 using Xunit;
 
@@ -21,6 +31,30 @@ namespace Game.Tests
 			var service = Boot.Get<UserStatsService>("userStatsService");
 			GamePrefs.UserId = userId;
 			return service;
+		}
+
+		/// <summary>What the game logs (the stand-in Debug writes to the console) while act runs and
+		/// until done says the log is complete.</summary>
+		static string Logged(Action act, Func<string, bool> done = null)
+		{
+			var log = new StringWriter();
+			var console = Console.Out;
+			Console.SetOut(log);
+			try
+			{
+				act();
+				if (done != null) Boot.RunUntil(() => done(log.ToString()));
+			}
+			finally
+			{
+				Console.SetOut(console);
+			}
+			return log.ToString();
+		}
+
+		static void Run(IEnumerator routine)
+		{
+			while (routine.MoveNext()) { }
 		}
 
 		[Fact]
@@ -111,6 +145,29 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void DailyBonusGrowsOneDayAtATimeCyclesOverMaxDaysAndResets()
+		{
+			var service = Stats(8041);
+			var stats = service.GetStats();
+			var bonus = stats.GetStat<DailyBonusStat>(StatUnit.DailyBonus);
+			Assert.Equal(1, bonus.CurrentDay);
+			Assert.Throws<ArgumentException>(() => bonus.Add(2));
+			for (int i = 0; i < 7; i++) bonus.Add(1);
+			service.UpdateStats(stats);
+			Assert.Equal(8, bonus.Value);
+			Assert.Equal(1, bonus.CurrentDay);
+			Assert.Equal(7, bonus.MaxDays);
+			Assert.Equal(50, ((UserStatTradeValue)bonus.Bonus).Delta);
+			for (int i = 0; i < 6; i++) bonus.Add(1);
+			Assert.Equal(7, bonus.CurrentDay);
+			Assert.Equal(StatUnit.Credits, ((UserStatTradeValue)bonus.Bonus).Unit);
+			bonus.Reset();
+			Assert.Equal(1, bonus.CurrentDay);
+			service.UpdateStats(stats);
+			Assert.Equal(1, Boot.Get<UserStatsDao>("userStatsDao").Get().GetStat<DailyBonusStat>(StatUnit.DailyBonus).Value);
+		}
+
+		[Fact]
 		public void ReferrerOffAndroidIsEmptyPlusThePlatform()
 		{
 			var referrer = Boot.Get<IReferrerService>("referrerService");
@@ -118,6 +175,76 @@ namespace Game.Tests
 			var expected = new Dictionary<string, string> { { "c", "" }, { "t", "" }, { "r", "" }, { "p", "LinuxPlayer" } };
 			Assert.Equal(expected, referrer.GetReferrerTrackingData());
 			Assert.Equal(expected, TrackingReferrerDataExtractor.GetInstallTrackingData());
+		}
+
+		[Fact]
+		public void GooglePlayRunnerUnlocksTheAchievementNamedWithFilledPlaceholders()
+		{
+			Boot.Context();
+			var runner = Boot.Get<IActionRunner>("googlePlayActionRunner");
+			var action = new ActionDefinition("levelUp", "googleplay", "achievement", action: "level_{level.num}");
+			var values = new Dictionary<string, object> { { "Level", new LevelDefinition(5, 1000) } };
+			string log = Logged(() => Run(runner.Execute(action, values)));
+			Assert.Contains("Achieve level_5 with", log);
+		}
+
+		[Fact]
+		public void LevelUpChangesTheLevelDimension()
+		{
+			var dimensions = Boot.Get<IGADimensionsProvider>("gaDimensionsProvider");
+			var service = Stats(8051);
+			var stats = service.GetStats();
+			Assert.Equal("1", dimensions.Provide()[3]);
+			int changed = 0;
+			GADimensionChangeDelegate handler = (s, e) => changed++;
+			dimensions.Changed += handler;
+			try
+			{
+				stats.GetStat<LeveledStat>(StatUnit.Xp).Add(100);
+				service.UpdateStats(stats);
+			}
+			finally
+			{
+				dimensions.Changed -= handler;
+			}
+			Assert.Equal(1, changed);
+			Assert.Equal("2", dimensions.Provide()[3]);
+		}
+
+		[Fact]
+		public void AgeDimensionBucketsAges()
+		{
+			var age = Boot.Get<GAAgeDimensionProvider>("gaAgeDimensionProvider");
+			Assert.Equal("0-12", age.MapAge(12));
+			Assert.Equal("13-19", age.MapAge(13));
+			Assert.Equal("20-29", age.MapAge(25));
+			Assert.Equal("60-69", age.MapAge(69));
+		}
+
+		[Fact]
+		public void UpsightUserInformationCarriesBirthYearAndGender()
+		{
+			var upsight = Boot.Get<UpsightService>("upsightService");
+			string log = Logged(() => upsight.TrackUserInformation(4242, 1990, SocialNetworking.Gender.Female, null),
+				l => l.Contains("Sending track successfull") || l.Contains("Sending track failed"));
+			Assert.Contains("/upsight/farm-upsight/cpu/?", log);
+			Assert.Contains("b=1990", log);
+			Assert.Contains("g=f", log);
+			Assert.Contains("Sending track successfull", log);
+		}
+
+		[Fact]
+		public void DataExtractorFollowsAttributeAndCapabilityPaths()
+		{
+			var extractor = DataExtractor.GetDefault();
+			var item = new ItemDefinition(12, "Corn");
+			item.AddCapability(new Stockable("barn", false));
+			var values = new Dictionary<string, object> { { "Order", new Dictionary<string, object> { { "Item", item } } } };
+			Assert.Equal("Corn", extractor.GetValue("{order.item.name}", values));
+			Assert.Equal("barn", extractor.GetValue("{order.item}(stockable.storage)", values));
+			Assert.Null(extractor.GetValue("{order.item}(taggable.tags)", values));
+			Assert.Null(extractor.GetValue("{order.missing.name}", values));
+			Assert.Throws<InvalidPathException>(() => extractor.GetValuePath("{order}.x"));
 		}
 	}
 }

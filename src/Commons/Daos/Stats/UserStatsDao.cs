@@ -49,6 +49,8 @@ namespace Commons.Daos.Stats {
 				text.Append(stat.Definition.Unit.Name).Append('=').Append(stat.Initial);
 				if (stat is TimeBasedStat) {
 					text.Append('@').Append(((TimeBasedStat)stat).LastUpdate.Ticks);
+				} else if (stat is DailyBonusStat) {
+					text.Append('@').Append(((DailyBonusStat)stat).LastUpdate.Ticks);
 				}
 				text.Append(';');
 			}

@@ -4,6 +4,7 @@ using System.IO;
 using System.Xml.Serialization;
 using Commons.Injector.Dtos;
 using Commons.Models.Stats;
+using Commons.Models.TradeValues;
 using Commons.Resource;
 using Commons.Utils;
 
@@ -12,7 +13,8 @@ namespace Commons.Models.Definitions {
 	/// The definitions of a user's stats, read once from the key list Data/stats (the form of
 	/// Data/config). A key named after a unit gives that stat's initial value. "unit.levels" (the
 	/// value each level requires, comma separated) makes it leveled; "unit.interval" (seconds) with
-	/// "unit.capacity" (the unit whose value caps it) makes it time based. Stats are built in file
+	/// "unit.capacity" (the unit whose value caps it) makes it time based; "unit.bonuses" (one
+	/// "unit:amount" per day, comma separated) makes it a daily bonus. Stats are built in file
 	/// order, so a capacity comes before the stat it caps.
 	/// </summary>
 	public class UserStatsDefinition {
@@ -35,15 +37,25 @@ namespace Commons.Models.Definitions {
 					continue;
 				}
 				int initial = int.Parse(key.Value);
-				string levels, interval;
+				string levels, interval, bonuses;
 				if (keys.TryGetValue(key.Name + ".levels", out levels)) {
 					definitions.Add(new LeveledStatDefinition(unit, initial, Array.ConvertAll(levels.Split(','), int.Parse)));
 				} else if (keys.TryGetValue(key.Name + ".interval", out interval)) {
 					definitions.Add(new TimeBasedStatDefinition(unit, initial, int.Parse(interval), StatUnit.GetByName(keys[key.Name + ".capacity"])));
+				} else if (keys.TryGetValue(key.Name + ".bonuses", out bonuses)) {
+					definitions.Add(new DailyBonusStatDefinition(unit, initial, Array.ConvertAll(bonuses.Split(','), ParseBonus)));
 				} else {
 					definitions.Add(new SimpleStatDefinition(unit, initial));
 				}
 			}
+		}
+
+		/// <summary>
+		/// "coins:50" gives 50 coins.
+		/// </summary>
+		private static ITradeValue ParseBonus(string bonus) {
+			string[] parts = bonus.Split(':');
+			return new UserStatTradeValue(StatUnit.GetByName(parts[0]), int.Parse(parts[1]));
 		}
 
 		public IList<IStatDefinition> Definitions {
@@ -82,6 +94,8 @@ namespace Commons.Models.Definitions {
 						lastUpdate = lastUpdate.AddSeconds(intervals * timeBased.Interval);
 					}
 					stats.AddStat(new TimeBasedStat(timeBased, value, capacity, lastUpdate));
+				} else if (definition is DailyBonusStatDefinition) {
+					stats.AddStat(new DailyBonusStat((DailyBonusStatDefinition)definition, value, lastUpdate));
 				} else {
 					stats.AddStat(new SimpleStat(definition, value));
 				}

@@ -65,8 +65,9 @@ namespace Commons.Models.Stats {
         }
 
         public void Reset() {
-            // Restarts at 1, not 0, so CurrentDay begins at day 1.
+            // Restarts at 1, not 0, so CurrentDay begins at day 1; a pending change is dropped.
             Value = 1;
+            Delta = 0;
             LastUpdate = DateTimeHelper.Current();
             hasChanges = true;
         }
