@@ -13,6 +13,7 @@ using Commons.Models.Stats;
 using Commons.Models.TradeValues;
 using Commons.Preferences;
 using Commons.Services.Referrer;
+using Commons.Services.Social;
 using Commons.Services.Stats;
 using Commons.Services.Upsight;
 using Commons.Utils;
@@ -24,8 +25,22 @@ namespace Game.Tests
 {
 	/// <summary>T1 user stats; T2 action runners, T3 analytics, T4 Upsight, T6 referrer, T7 placeholders.</summary>
 	[Collection("engine")]
-	public class TrackingTests
+	public class TrackingTests : IDisposable
 	{
+		readonly long signedIn;
+
+		public TrackingTests()
+		{
+			Boot.Context();
+			signedIn = GamePrefs.UserId;
+		}
+
+		/// <summary>Tests switch users by id; the signed-in user is current again afterwards.</summary>
+		public void Dispose()
+		{
+			GamePrefs.UserId = signedIn;
+		}
+
 		static UserStatsService Stats(long userId)
 		{
 			var service = Boot.Get<UserStatsService>("userStatsService");
@@ -175,6 +190,14 @@ namespace Game.Tests
 			var expected = new Dictionary<string, string> { { "c", "" }, { "t", "" }, { "r", "" }, { "p", "LinuxPlayer" } };
 			Assert.Equal(expected, referrer.GetReferrerTrackingData());
 			Assert.Equal(expected, TrackingReferrerDataExtractor.GetInstallTrackingData());
+
+			var auth = Boot.Get<IAuthenticationService>("authenticationService");
+			string log = Logged(() =>
+			{
+				var login = auth.AuthenticateWithCredentials(auth.GetCurrentCredentials());
+				Boot.RunUntil(() => !login.HasPendingResult);
+			});
+			Assert.Contains("tracking:{\"c\":\"\",\"t\":\"\",\"r\":\"\",\"p\":\"LinuxPlayer\"}", log);
 		}
 
 		[Fact]

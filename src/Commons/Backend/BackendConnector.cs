@@ -11,6 +11,7 @@ using Commons.Models.Settings;
 using Commons.Models.Social;
 using Commons.Models.Users;
 using Commons.Preferences;
+using Commons.Services.Referrer;
 using Commons.Services.Unity;
 using Commons.Utils;
 
@@ -32,6 +33,11 @@ namespace Commons.Backend
         /// Tracking parameters sent with every login.
         /// </summary>
         public Dictionary<string, string> Tracking = new Dictionary<string, string>();
+        /// <summary>
+        /// When set, its referrer data (campaign and platform) is sent as the tracking parameters
+        /// instead, read again at each login.
+        /// </summary>
+        public IReferrerService ReferrerService;
 
         private readonly List<Http> requests = new List<Http>();
         private readonly List<Action> idleActions = new List<Action>();
@@ -39,7 +45,7 @@ namespace Commons.Backend
         public AsyncResult<NativeLoginEventArgs> NativeLogin(Credentials credentials, MergeAction mergeAction)
         {
             var result = new AsyncResult<NativeLoginEventArgs>();
-            LoginRequest request = new LoginRequest(credentials, mergeAction, Tracking);
+            LoginRequest request = new LoginRequest(credentials, mergeAction, ReferrerService != null ? ReferrerService.GetReferrerTrackingData() : Tracking);
             // The request does not name the network of the token, so it is added here.
             JSONObject json = new JSONObject()
                 .Add("auth", request.AuthJSON)
