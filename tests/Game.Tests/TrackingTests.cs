@@ -2,6 +2,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using Commons.Exceptions;
 using Commons.Daos.Stats;
 using Commons.Models.Actions;
@@ -131,14 +132,23 @@ namespace Game.Tests
 		public void EnergyCatchesUpTheTimeAwayWhenLoaded()
 		{
 			var service = Stats(8021);
-			long away = DateTime.UtcNow.AddSeconds(-3 * 300 - 10).Ticks;
-			PlayerPrefs.SetString("userStats.8022", "energy_max=20;energy=5@" + away + ";");
-			PlayerPrefs.SetString("userStats.8023", "energy_max=20;energy=19@" + away + ";");
+			var dao = Boot.Get<UserStatsDao>("userStatsDao");
+			var definitions = Boot.Get<UserStatsDefinition>("userStatsDefinition").Definitions;
+			var max = new SimpleStat(definitions.First(d => d.Unit == StatUnit.EnergyMax), 20);
+			DateTime away = DateTime.UtcNow.AddSeconds(-3 * 300 - 10);
+			foreach (int value in new[] { 5, 19 })
+			{
+				GamePrefs.UserId = 8017 + value;
+				var stored = new UserStats();
+				stored.AddStat(max);
+				stored.AddStat(new TimeBasedStat((TimeBasedStatDefinition)definitions.First(d => d.Unit == StatUnit.Energy), value, max, away));
+				dao.Update(stored);
+			}
 			GamePrefs.UserId = 8022;
 			var energy = service.GetStats().GetStat<TimeBasedStat>(StatUnit.Energy);
 			Assert.Equal(8, energy.Value);
 			Assert.InRange((DateTime.UtcNow - energy.LastUpdate).TotalSeconds, 9, 12);
-			GamePrefs.UserId = 8023;
+			GamePrefs.UserId = 8036;
 			Assert.Equal(20, service.GetStats().GetStat<TimeBasedStat>(StatUnit.Energy).Value);
 		}
 

@@ -1,39 +1,49 @@
 using System;
 using System.Collections.Generic;
-using System.Text;
+using System.Data.Common;
+using Community.CsharpSqlite.SQLiteClient;
 using Commons.Models.Definitions;
 using Commons.Models.Stats;
 using Commons.Preferences;
-using UnityEngine;
 
 namespace Commons.Daos.Stats {
 	/// <summary>
-	/// Keeps the stats of the current user (GamePrefs.UserId) in PlayerPrefs under
-	/// "userStats.{id}": "unit=value" pairs joined by ';', with "@ticks" (UTC) after the value of a
-	/// stat that has a last update time. Only committed values (Initial) are stored; Get builds the
-	/// stats again through Definition.
+	/// The stats of the current user (GamePrefs.UserId), stored in SQLite: one row per unit with its
+	/// committed value (Initial) and, for a stat that has one, its last update time in UTC ticks.
+	/// Get builds the stats again through Definition; nothing is cached.
 	/// </summary>
-	public class UserStatsDao : IUserStatsDao {
+	public class UserStatsDao : SQLiteDao<UserStats>, IUserStatsDao {
+		private const string CreateSql =
+			"create table if not exists user_stats (user_id integer, unit text, value integer, last_update integer, primary key (user_id, unit))";
+
+		private const string SelectSql = "select unit, value, last_update from user_stats where user_id = ?";
+
+		private const string InsertSql = "insert or replace into user_stats (user_id, unit, value, last_update) values (?, ?, ?, ?)";
+
+		private const string DeleteSql = "delete from user_stats where user_id = ?";
+
 		public UserStatsDefinition Definition { protected get; set; }
 
-		private static string Key {
-			get { return "userStats." + GamePrefs.UserId; }
+		protected override IEnumerable<string> GetUpgradeSqls(int oldVersion) {
+			if (oldVersion < 4) {
+				yield return CreateSql;
+			}
 		}
 
 		/// <summary>
 		/// Null when the user has no stored stats.
 		/// </summary>
 		public UserStats Get() {
-			if (!PlayerPrefs.HasKey(Key)) {
+			var rows = this.DaoSupport.QueryForList(new StatRowMapper(), SelectSql, new SqliteParameter("user_id", GamePrefs.UserId));
+			if (rows.Count == 0) {
 				return null;
 			}
 			var values = new Dictionary<string, int>();
 			var updates = new Dictionary<string, DateTime>();
-			foreach (string pair in PlayerPrefs.GetString(Key).Split(new[] { ';' }, StringSplitOptions.RemoveEmptyEntries)) {
-				string[] parts = pair.Split('=', '@');
-				values[parts[0]] = int.Parse(parts[1]);
-				if (parts.Length > 2) {
-					updates[parts[0]] = new DateTime(long.Parse(parts[2]), DateTimeKind.Utc);
+			foreach (StatRow row in rows) {
+				values[row.Unit] = row.Value;
+				if (row.LastUpdate.HasValue) {
+					updates[row.Unit] = row.LastUpdate.Value;
 				}
 			}
 			return Definition.CreateStats(values, updates);
@@ -44,21 +54,36 @@ namespace Commons.Daos.Stats {
 		}
 
 		public void Update(UserStats stats) {
-			var text = new StringBuilder();
 			foreach (IStat stat in stats.GetStats()) {
-				text.Append(stat.Definition.Unit.Name).Append('=').Append(stat.Initial);
+				object lastUpdate = null;
 				if (stat is TimeBasedStat) {
-					text.Append('@').Append(((TimeBasedStat)stat).LastUpdate.Ticks);
+					lastUpdate = ((TimeBasedStat)stat).LastUpdate.Ticks;
 				} else if (stat is DailyBonusStat) {
-					text.Append('@').Append(((DailyBonusStat)stat).LastUpdate.Ticks);
+					lastUpdate = ((DailyBonusStat)stat).LastUpdate.Ticks;
 				}
-				text.Append(';');
+				this.DaoSupport.Update(InsertSql, new SqliteParameter("user_id", GamePrefs.UserId), new SqliteParameter("unit", stat.Definition.Unit.Name),
+					new SqliteParameter("value", stat.Initial), new SqliteParameter("last_update", lastUpdate));
 			}
-			PlayerPrefs.SetString(Key, text.ToString());
 		}
 
 		public void Delete() {
-			PlayerPrefs.DeleteKey(Key);
+			this.DaoSupport.Update(DeleteSql, new SqliteParameter("user_id", GamePrefs.UserId));
+		}
+
+		private class StatRow {
+			public string Unit;
+			public int Value;
+			public DateTime? LastUpdate;
+		}
+
+		private class StatRowMapper : IRowMapper<StatRow> {
+			public StatRow MapRow(DbDataReader reader) {
+				return new StatRow {
+					Unit = reader.GetString(0),
+					Value = reader.GetInt32(1),
+					LastUpdate = reader.IsDBNull(2) ? (DateTime?)null : new DateTime(reader.GetInt64(2), DateTimeKind.Utc)
+				};
+			}
 		}
 	}
 }
