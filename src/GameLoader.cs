@@ -48,6 +48,10 @@ public class GameLoader : MonoBehaviour
 			managers.AddComponent<SoundManager>();
 			managers.AddComponent<Commons.Managers.EffectsManager>();
 			managers.AddComponent<TutorialManager>();
+			managers.AddComponent<GooglePlusEventManager>();
+			managers.AddComponent<GUIFacebookToken>();
+			managers.AddComponent<GUIUpdateFacebookToken>();
+			DontDestroyOnLoad(new GameObject("FacebookManager", typeof(Prime31.FacebookManager)));
 		}
 	}
 

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Net.Http;
 using System.Text;
+using Commons.Backend;
 using Commons.Models.Social;
 using Commons.Preferences;
 using Commons.Services.Social;
@@ -19,9 +20,10 @@ namespace Game.Tests
 	/// Social networks (S4-S13, S17) through the booted context. Off device the Facebook adapter is the
 	/// desktop one (the editor token) and Google+ is the null client; the Android paths are taken by
 	/// switching the platform and playing the SDK's side (FacebookAndroid, GooglePlusEventManager).
+	/// Each test ends with an anonymous user current again, as the start leaves it.
 	/// </summary>
 	[Collection("engine")]
-	public class SocialTests
+	public class SocialTests : IDisposable
 	{
 		static AuthenticationService Auth { get { return Boot.Get<AuthenticationService>("authenticationService"); } }
 
@@ -84,6 +86,14 @@ namespace Game.Tests
 		{
 			Application.platform = RuntimePlatform.LinuxPlayer;
 			gplus.Init();
+		}
+
+		public void Dispose()
+		{
+			if (GameLoader.Done && Auth.CurrentSocialNetwork != SocialNetwork.Anonymous)
+			{
+				LoginAndSwitch(Wait(Boot.Get<ITelrilorConnector>("telrilorConnector").Authenticate()).Data);
+			}
 		}
 
 		[Fact]
@@ -209,11 +219,12 @@ namespace Game.Tests
 			var switches = Boot.Get<ISwitchService>("switchService");
 			Facebook.ArmGraph("me/invitable_friends", "{\"data\":[{\"id\":\"inv1\",\"name\":\"Ivy\"," + Picture("http://p/ivy.png", false) + "}]}");
 			Facebook.ArmGraph("me/friends", "{\"data\":[{\"id\":\"fr1\",\"name\":\"Fay\",\"installed\":true," + Picture("http://p/fay.png", false) + "}]}");
-			var invitable = Wait(Auth.GetInvitableFriends()).Data;
-			Assert.Equal("Ivy", invitable.Single().Name);
-			Assert.False(invitable[0].AppInstalled);
 			try
 			{
+				switches.Set("social.facebook.friendsfallback", false);
+				var invitable = Wait(Auth.GetInvitableFriends()).Data;
+				Assert.Equal("Ivy", invitable.Single().Name);
+				Assert.False(invitable[0].AppInstalled);
 				switches.Set("social.facebook.friendsfallback", true);
 				Wait(Auth.Authenticate(SocialNetwork.Facebook));
 				Assert.Equal("Fay", Wait(Auth.GetInvitableFriends()).Data.Single().Name);
