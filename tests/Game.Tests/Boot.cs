@@ -23,6 +23,9 @@ namespace Game.Tests
 			if (!GameLoader.Done)
 			{
 				StartServer();
+				// The game's Http blocks a pool thread per request; tests that run game time fast
+				// (Upsight's 30 s keep-alive every other frame) must not starve the pool.
+				System.Threading.ThreadPool.SetMinThreads(64, 64);
 				Resources.Root = Path.Combine(AppContext.BaseDirectory, "Resources");
 				Application.persistentDataPath = Path.Combine(Path.GetTempPath(), "game-tests-" + Process.GetCurrentProcess().Id);
 				Config.Instance.Set("server.url", ServerUrl);

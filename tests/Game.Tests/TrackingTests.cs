@@ -211,6 +211,17 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void GameAnalyticsRunnerSendsTheEventWithFilledPlaceholders()
+		{
+			var runner = Boot.Get<IActionRunner>("gameAnalyticsActionRunner");
+			var values = new Dictionary<string, object> { { "Amount", 3 }, { "Crop", new ItemDefinition(12, "Corn") } };
+			GA.Recorded.Clear();
+			Run(runner.Execute(new ActionDefinition("harvest", "ga", "event", value: "{amount}", label: "Harvest:{crop.name}"), values));
+			Run(runner.Execute(new ActionDefinition("sold", "ga", "event-nonzero", value: "{sold}", label: "Sold:{crop.name}"), values));
+			Assert.Equal(new[] { "Design.NewEvent Harvest:Corn 3" }, GA.Recorded);
+		}
+
+		[Fact]
 		public void GooglePlayRunnerUnlocksTheAchievementNamedWithFilledPlaceholders()
 		{
 			Boot.Context();
@@ -227,6 +238,7 @@ namespace Game.Tests
 			var dimensions = Boot.Get<IGADimensionsProvider>("gaDimensionsProvider");
 			var service = Stats(8051);
 			var stats = service.GetStats();
+			GA.Recorded.Clear();
 			Assert.Equal("1", dimensions.Provide()[3]);
 			int changed = 0;
 			GADimensionChangeDelegate handler = (s, e) => changed++;
@@ -242,6 +254,7 @@ namespace Game.Tests
 			}
 			Assert.Equal(1, changed);
 			Assert.Equal("2", dimensions.Provide()[3]);
+			Assert.Contains("SettingsGA.SetCustomArea Level 2", GA.Recorded);
 		}
 
 		[Fact]
