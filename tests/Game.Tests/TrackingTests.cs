@@ -55,7 +55,7 @@ namespace Game.Tests
 		{
 			var log = new StringWriter();
 			var console = Console.Out;
-			Console.SetOut(log);
+			Console.SetOut(TextWriter.Synchronized(log));
 			try
 			{
 				act();
