@@ -24,8 +24,11 @@ namespace Commons.Daos.Stats {
 
 		public UserStatsDefinition Definition { protected get; set; }
 
+		/// <summary>
+		/// The table comes with schema version 5.
+		/// </summary>
 		protected override IEnumerable<string> GetUpgradeSqls(int oldVersion) {
-			if (oldVersion < 4) {
+			if (oldVersion < 5) {
 				yield return CreateSql;
 			}
 		}
