@@ -1,4 +1,5 @@
-using Calnorex.Commons.Models.Billing;
+using Commons.Models.Billing;
+using PaymentTransaction = Commons.Models.Pmts.PmtsTransaction;
 
 namespace Calnorex.Commons.Daos.Billing {
     /// <summary>

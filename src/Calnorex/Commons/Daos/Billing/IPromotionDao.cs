@@ -1,4 +1,4 @@
-using Calnorex.Commons.Models.Billing;
+using Commons.Models.Promotions;
 
 namespace Calnorex.Commons.Daos.Billing {
     /// <summary>

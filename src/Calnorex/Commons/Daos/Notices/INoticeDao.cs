@@ -1,5 +1,5 @@
 using System.Collections.Generic;
-using Calnorex.Commons.Models.Notices;
+using Commons.Models.Notices;
 
 namespace Calnorex.Commons.Daos.Notices {
     /// <summary>

@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using Calnorex.Commons.Models.Socials;
+using Commons.Models.Social;
 
 namespace Calnorex.Commons.Daos.Socials {
     /// <summary>

@@ -1,5 +1,7 @@
 using System.Collections.Generic;
 using Calnorex.Commons.Models.Socials;
+using Commons.Models.Social;
+using Commons.Models.Users;
 
 namespace Calnorex.Commons.Daos.Socials {
     /// <summary>

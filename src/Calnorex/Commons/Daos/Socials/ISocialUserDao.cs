@@ -1,4 +1,6 @@
 using Calnorex.Commons.Models.Socials;
+using Commons.Models.Social;
+using Commons.Models.Users;
 
 namespace Calnorex.Commons.Daos.Socials {
     /// <summary>
