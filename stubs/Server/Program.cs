@@ -2,7 +2,7 @@
 // mapping, complaints tickets, Upsight tracking, the i18n upload), for the payments server (products,
 // Google purchase verification, PIN codes) and for the Google REST calls of GooglePlusService (people
 // batch, picture, achievements). A plain HttpListener on 127.0.0.1, port from the command line. State is
-// kept in memory; its data files (settings.json, products.json, pins.json, i18n/) sit beside this file.
+// kept in memory (the accounts optionally in a file); its data files (settings.json, products.json, pins.json, i18n/) sit beside this file.
 // The paths are the ones in src/Resources/Data/config.xml; payments answer under /pmts and /pmts/secure.
 // A request with Accept-Encoding: gzip gets a 200 body gzipped, marked X-Calnorex-Content-Encoding: gzip.
 using System.IO.Compression;
@@ -21,6 +21,10 @@ JsonNode settings = JsonNode.Parse(File.ReadAllText(Path.Combine(dataDir, "setti
 JsonArray products = JsonNode.Parse(File.ReadAllText(Path.Combine(dataDir, "products.json"))).AsArray();
 JsonArray pins = JsonNode.Parse(File.ReadAllText(Path.Combine(dataDir, "pins.json"))).AsArray();
 var st = new State();
+// An optional second argument names a file that keeps the accounts across restarts, as a real server would.
+string accountsFile = args.Length > 1 ? args[1] : null;
+var fields = new JsonSerializerOptions { IncludeFields = true };
+if (accountsFile != null && File.Exists(accountsFile)) st.Accounts = JsonSerializer.Deserialize<List<Account>>(File.ReadAllText(accountsFile), fields);
 var plain = new JsonSerializerOptions { Encoder = JavaScriptEncoder.UnsafeRelaxedJsonEscaping };
 const string MarketClass = "com.calnorex.game.flex.command.market.ReceiveMarketTrucksRemoteCommand";
 string[] upsightCommands = { "apa", "cpu", "pgr", "apr", "evt", "ins", "inr", "nes", "nei", "mtu", "pst", "psr", "ucc" };
@@ -41,7 +45,7 @@ void Serve(HttpListenerContext ctx)
     byte[] body;
     using (var ms = new MemoryStream()) { req.InputStream.CopyTo(ms); body = ms.ToArray(); }
     Reply r;
-    try { lock (st) r = Route(req, body); }
+    try { lock (st) { r = Route(req, body); if (accountsFile != null) File.WriteAllText(accountsFile, JsonSerializer.Serialize(st.Accounts, fields)); } }
     catch (Exception e) { r = Json(500, new JsonObject { ["error"] = e.Message }); }
     Console.WriteLine($"{req.HttpMethod} {req.Url.PathAndQuery} -> {r.Status}");
     if (r.Status == 200 && (req.Headers["Accept-Encoding"] ?? "").Contains("gzip"))
