@@ -4,6 +4,10 @@ using Calnorex.Commons.Models.Billing.Orders;
 using Calnorex.Commons.Models.Billing.Products;
 using Calnorex.Commons.Utils.Threading;
 using Commons.Utils;
+using BillingOrder = Commons.Services.Billing.BillingOrder;
+using PaymentMethod = Commons.Models.Billing.PaymentMethod;
+using PaymentTransaction = Commons.Models.Pmts.PmtsTransaction;
+using Promotion = Commons.Models.Promotions.Promotion;
 
 namespace Calnorex.Commons.Services.Billing {
     /// <summary>

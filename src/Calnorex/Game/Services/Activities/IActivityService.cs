@@ -1,5 +1,5 @@
 using System.Collections.Generic;
-using Calnorex.Commons.Contexts;
+using Commons.Models.OperationsContext;
 using Calnorex.Game.Models.Activities;
 
 namespace Calnorex.Game.Services.Activities {

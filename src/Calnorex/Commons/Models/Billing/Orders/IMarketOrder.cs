@@ -1,4 +1,5 @@
 using Calnorex.Commons.Models.Billing.Products;
+using Commons.Models.Billing;
 
 namespace Calnorex.Commons.Models.Billing.Orders {
     /// <summary>

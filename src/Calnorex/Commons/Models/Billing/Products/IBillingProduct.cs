@@ -1,6 +1,7 @@
 using System;
 using Calnorex.Commons.Models.Billing.Orders;
 using Calnorex.Commons.Models.Trades;
+using Commons.Models.Billing;
 
 namespace Calnorex.Commons.Models.Billing.Products {
     /// <summary>

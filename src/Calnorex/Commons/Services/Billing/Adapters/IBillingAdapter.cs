@@ -3,6 +3,7 @@ using Calnorex.Commons.Models.Billing.Orders;
 using Calnorex.Commons.Models.Billing.Products;
 using Calnorex.Commons.Utils.Threading;
 using Commons.Utils;
+using Commons.Services.Billing;
 
 namespace Calnorex.Commons.Services.Billing.Adapters {
     /// <summary>

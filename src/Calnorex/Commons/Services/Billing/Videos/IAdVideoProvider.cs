@@ -1,5 +1,5 @@
 using Calnorex.Commons.Models.Billing.Products;
-using Calnorex.Commons.Models.Billing.Videos;
+using Commons.Models.Billing;
 using Calnorex.Commons.Utils.Threading;
 using Commons.Utils;
 

@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 using Calnorex.Commons.Models.Billing.Products;
-using Calnorex.Commons.Models.Billing.Videos;
+using Commons.Models.Billing;
 using Calnorex.Commons.Utils.Threading;
 using Commons.Utils;
 
