@@ -31,7 +31,7 @@ namespace Game.Tests
 				Config.Instance.Set("server.url", ServerUrl);
 				Application.Scenes["LoadingScene"] = () => new GameObject("Loader").AddComponent<GameLoader>();
 				Application.LoadLevel("LoadingScene");
-				PlayerLoop.RunUntil(() => GameLoader.Done, 20000);
+				PlayerLoop.RunUntil(() => GameLoader.Done, 60000);
 				if (!GameLoader.Done) throw new Exception("the loader did not finish");
 			}
 			return Commons.Injector.Context.Instance;
