@@ -209,8 +209,8 @@ namespace Game.Tests
 			Assert.True(order.HasData, order.Error);
 			Assert.Equal("PIN-credits_50", order.Data.Product.Id);
 			Assert.Equal(credits + 50, Stat(StatUnit.Credits));
-			// The journal holds the code as paid: it is not granted again.
-			Wait(Facade.BuyProduct(new CalnorexPinBillingProduct("PIN-CREDITS-50")));
+			// A used code is refused as the server refuses it, not granted again.
+			Assert.Contains("409", Wait(Facade.BuyProduct(new CalnorexPinBillingProduct("PIN-CREDITS-50"))).Error);
 			Assert.Equal(credits + 50, Stat(StatUnit.Credits));
 		}
 

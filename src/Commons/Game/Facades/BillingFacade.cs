@@ -104,7 +104,8 @@ namespace Commons.Game.Facades {
             }
 
             BillingOrder billingOrder;
-            if (transaction.PayedOn == null) {
+            // A PIN's journal key is the code itself: a used one goes to the server, which refuses it.
+            if (transaction.PayedOn == null || method == PaymentMethod.Pin) {
                 AsyncResult<BillingOrder> notified = BillingService.NotifyPayments(order, product);
                 while (notified.HasPendingResult) {
                     yield return null;
