@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Security.Cryptography;
 using System.Text;
+using Commons.Backend;
 using Commons.Daos;
 using Commons.Daos.Pmts;
 using Commons.Daos.Social;
@@ -16,6 +17,7 @@ using Commons.Models.Settings;
 using Commons.Models.Stats;
 using Commons.Services.Billing;
 using Commons.Services.Billing.Pin;
+using Commons.Services.Social;
 using Commons.Models.XPromos;
 using Commons.Services.Stats;
 using Commons.Services.Switches;
@@ -263,6 +265,17 @@ namespace Game.Tests
 			int credits = Stat(StatUnit.Credits);
 			AdColony.ShowV4VC(false, "vz-farm-1");
 			Assert.True(Boot.RunUntil(() => Stat(StatUnit.Credits) == credits + 2));
+		}
+
+		[Fact]
+		public void AdColonyIdIsTheSignedInUsers()
+		{
+			Boot.Context();
+			long before = GamePrefs.UserId;
+			var credentials = Wait(Boot.Get<ITelrilorConnector>("telrilorConnector").Authenticate()).Data;
+			Assert.True(Wait(Boot.Get<IAuthenticationService>("authenticationService").AuthenticateWithCredentials(credentials)).HasData);
+			Assert.True(Boot.RunUntil(() => GamePrefs.UserId != before && GameLoader.Done));
+			Assert.Equal("FARM_ANDROID_" + GamePrefs.UserId, AdColony.GetCustomID());
 		}
 
 		[Fact]

@@ -41,18 +41,19 @@ namespace Commons.Game.Facades {
 
         public void Init() {
             BillingService.PendingMarketOrder += OnPendingMarketOrder;
-            if (AdVideoManager != null) {
-                AdVideoManager.InitProviders(AdVideos);
-            }
         }
 
         /// <summary>
         /// The catalogue needs a signed-in user; loading it also has the stores report their
-        /// pending orders.
+        /// pending orders. The video providers are started for the signed-in user, whose id they
+        /// pass on to the networks.
         /// </summary>
         public void OnAuthenticationDone(object sender, AuthenticationEventArgs e) {
             if (e.Success) {
                 BillingService.GetProducts();
+                if (AdVideoManager != null) {
+                    AdVideoManager.InitProviders(AdVideos);
+                }
             }
         }
 
