@@ -148,6 +148,7 @@ namespace Game.Tests
 			var energy = service.GetStats().GetStat<TimeBasedStat>(StatUnit.Energy);
 			Assert.Equal(8, energy.Value);
 			Assert.InRange((DateTime.UtcNow - energy.LastUpdate).TotalSeconds, 9, 12);
+			Assert.InRange(energy.RemainingTime(), 288, 291);
 			GamePrefs.UserId = 8036;
 			Assert.Equal(20, service.GetStats().GetStat<TimeBasedStat>(StatUnit.Energy).Value);
 		}

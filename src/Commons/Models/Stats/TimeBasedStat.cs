@@ -21,6 +21,11 @@ namespace Commons.Models.Stats
         {
             Capacity = capacity;
             LastUpdate = lastUpdate;
+            // Below capacity, the time since the last refill counts toward the next one.
+            if( Value < Capacity.Value )
+            {
+                timeElapsed = ( float )( DateTimeHelper.Current() - lastUpdate ).TotalSeconds;
+            }
         }
 
         public IStat Capacity
