@@ -1,14 +1,14 @@
 namespace Commons.Utils
 {
 	/// <summary>
-	/// Calls a function of the web page that holds the player, with one JSON argument. Here no
-	/// page holds the player, so the call is only logged.
+	/// Calls a function of the web page that holds the player, with one JSON argument, through
+	/// the engine.
 	/// </summary>
 	public class JavaScriptConnector
 	{
 		public void Call(string function, JSONObject arg)
 		{
-			Debug.LogFormat("JavaScript call {0}({1})", function, arg);
+			UnityEngine.Application.ExternalCall(function, arg.ToString());
 		}
 	}
 }

@@ -45,6 +45,9 @@ namespace UnityEngine
 		public static void LoadLevel(string name) => PlayerLoop.LoadLevel(name);
 
 		public static void OpenURL(string url) => Debug.Log("Application.OpenURL: " + url);
+
+		/// <summary>No page holds the player here: the call is logged.</summary>
+		public static void ExternalCall(string functionName, params object[] args) => Debug.Log("Application.ExternalCall: " + functionName + "(" + string.Join(", ", args) + ")");
 	}
 
 	public class TextAsset : Object
