@@ -254,6 +254,18 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void S10ProfilesArePairedByIdWhenTheNetworkAnswersInAnotherOrder()
+		{
+			SignInFacebook();
+			string pat = "fbp-" + Guid.NewGuid().ToString("N").Substring(0, 8), quin = "fbq-" + Guid.NewGuid().ToString("N").Substring(0, 8);
+			long patTid = OtherPlayer("facebook", pat), quinTid = OtherPlayer("facebook", quin);
+			Facebook.ArmGraph("/", "{\"" + quin + "\":{\"id\":\"" + quin + "\",\"name\":\"Quin\"," + Picture("http://p/quin.png", false) + "},\"" + pat + "\":{\"id\":\"" + pat + "\",\"name\":\"Pat\"," + Picture("http://p/pat.png", false) + "}}");
+			var users = Wait(Auth.GetSocial(new[] { patTid, quinTid })).Data;
+			Assert.Equal("Pat", users.Single(u => u.TelrilorId == patTid).Name);
+			Assert.Equal("Quin", users.Single(u => u.TelrilorId == quinTid).Name);
+		}
+
+		[Fact]
 		public void S11PicturesAreUrlsOrNullForASilhouette()
 		{
 			SignInFacebook();

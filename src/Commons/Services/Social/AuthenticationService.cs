@@ -440,10 +440,10 @@ namespace Commons.Services.Social {
 			        result.SetError(errorMessage);
 			        yield break;
 		        }
-		        // create a Telrilor object for each
+		        // create a Telrilor object for each, paired by social id (the network's order may differ)
 		        for (var i = 0; i < socialResult.Data.Count; i++) {
-			        var telrilorId = telrilorIds [i];
 			        var social = socialResult.Data [i];
+			        var telrilorId = telrilorIds [socialIds.IndexOf(social.SocialId)];
 			        var telrilorUser = new TelrilorSocialUser(social, telrilorId);
 			        if (forceAppUser) {
 				        telrilorUser.AppInstalled = true;
