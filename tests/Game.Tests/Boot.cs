@@ -29,6 +29,7 @@ namespace Game.Tests
 				Resources.Root = Path.Combine(AppContext.BaseDirectory, "Resources");
 				Application.persistentDataPath = Path.Combine(Path.GetTempPath(), "game-tests-" + Process.GetCurrentProcess().Id);
 				Config.Instance.Set("server.url", ServerUrl);
+				Config.Instance.Set("google.url", ServerUrl);
 				Application.Scenes["LoadingScene"] = () => new GameObject("Loader").AddComponent<GameLoader>();
 				Application.LoadLevel("LoadingScene");
 				PlayerLoop.RunUntil(() => GameLoader.Done, 60000);

@@ -3,8 +3,8 @@ namespace Commons.Models.Settings
     /// <summary>
     /// Game codes, versions, keys and server URLs. Every value is read from Config on each get, so
     /// a changed setting (for example "server.url") takes effect at once. Each URL is "server.url"
-    /// followed by a path from the settings file; the payments URLs add a method path to the
-    /// payments base path.
+    /// followed by a path from the settings file, the Google ones "google.url"; the payments URLs
+    /// add a method path to the payments base path.
     /// </summary>
     public static class GameSettings
     {
@@ -167,7 +167,7 @@ namespace Commons.Models.Settings
         /// </summary>
         public static string GooglePlusBatchUrl
         {
-            get { return Url("google.plus.batch.path"); }
+            get { return GoogleUrl("google.plus.batch.path"); }
         }
 
         /// <summary>
@@ -175,7 +175,7 @@ namespace Commons.Models.Settings
         /// </summary>
         public static string GooglePlusImageUrl
         {
-            get { return Url("google.plus.image.path"); }
+            get { return GoogleUrl("google.plus.image.path"); }
         }
 
         /// <summary>
@@ -183,7 +183,7 @@ namespace Commons.Models.Settings
         /// </summary>
         public static string GoogleAchievementUnlockUrl
         {
-            get { return Url("google.games.unlock.path"); }
+            get { return GoogleUrl("google.games.unlock.path"); }
         }
 
         /// <summary>
@@ -191,7 +191,7 @@ namespace Commons.Models.Settings
         /// </summary>
         public static string GoogleAchievementsUrl
         {
-            get { return Url("google.games.achievements.path"); }
+            get { return GoogleUrl("google.games.achievements.path"); }
         }
 
         /// <summary>
@@ -244,6 +244,11 @@ namespace Commons.Models.Settings
         private static string Url(string pathKey)
         {
             return Get("server.url") + Get(pathKey);
+        }
+
+        private static string GoogleUrl(string pathKey)
+        {
+            return Get("google.url") + Get(pathKey);
         }
     }
 }
