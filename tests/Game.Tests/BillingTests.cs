@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Security.Cryptography;
 using System.Text;
+using Commons.Backend;
 using Commons.Daos;
 using Commons.Daos.Pmts;
 using Commons.Daos.Social;
@@ -16,6 +17,7 @@ using Commons.Models.Settings;
 using Commons.Models.Stats;
 using Commons.Services.Billing;
 using Commons.Services.Billing.Pin;
+using Commons.Services.Social;
 using Commons.Models.XPromos;
 using Commons.Services.Stats;
 using Commons.Services.Switches;
@@ -209,8 +211,8 @@ namespace Game.Tests
 			Assert.True(order.HasData, order.Error);
 			Assert.Equal("PIN-credits_50", order.Data.Product.Id);
 			Assert.Equal(credits + 50, Stat(StatUnit.Credits));
-			// The journal holds the code as paid: it is not granted again.
-			Wait(Facade.BuyProduct(new CalnorexPinBillingProduct("PIN-CREDITS-50")));
+			// A used code is refused as the server refuses it, not granted again.
+			Assert.Contains("409", Wait(Facade.BuyProduct(new CalnorexPinBillingProduct("PIN-CREDITS-50"))).Error);
 			Assert.Equal(credits + 50, Stat(StatUnit.Credits));
 		}
 
@@ -263,6 +265,17 @@ namespace Game.Tests
 			int credits = Stat(StatUnit.Credits);
 			AdColony.ShowV4VC(false, "vz-farm-1");
 			Assert.True(Boot.RunUntil(() => Stat(StatUnit.Credits) == credits + 2));
+		}
+
+		[Fact]
+		public void AdColonyIdIsTheSignedInUsers()
+		{
+			Boot.Context();
+			long before = GamePrefs.UserId;
+			var credentials = Wait(Boot.Get<ITelrilorConnector>("telrilorConnector").Authenticate()).Data;
+			Assert.True(Wait(Boot.Get<IAuthenticationService>("authenticationService").AuthenticateWithCredentials(credentials)).HasData);
+			Assert.True(Boot.RunUntil(() => GamePrefs.UserId != before && GameLoader.Done));
+			Assert.Equal("FARM_ANDROID_" + GamePrefs.UserId, AdColony.GetCustomID());
 		}
 
 		[Fact]

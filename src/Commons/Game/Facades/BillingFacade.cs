@@ -41,18 +41,19 @@ namespace Commons.Game.Facades {
 
         public void Init() {
             BillingService.PendingMarketOrder += OnPendingMarketOrder;
-            if (AdVideoManager != null) {
-                AdVideoManager.InitProviders(AdVideos);
-            }
         }
 
         /// <summary>
         /// The catalogue needs a signed-in user; loading it also has the stores report their
-        /// pending orders.
+        /// pending orders. The video providers are started for the signed-in user, whose id they
+        /// pass on to the networks.
         /// </summary>
         public void OnAuthenticationDone(object sender, AuthenticationEventArgs e) {
             if (e.Success) {
                 BillingService.GetProducts();
+                if (AdVideoManager != null) {
+                    AdVideoManager.InitProviders(AdVideos);
+                }
             }
         }
 
@@ -104,7 +105,8 @@ namespace Commons.Game.Facades {
             }
 
             BillingOrder billingOrder;
-            if (transaction.PayedOn == null) {
+            // A PIN's journal key is the code itself: a used one goes to the server, which refuses it.
+            if (transaction.PayedOn == null || method == PaymentMethod.Pin) {
                 AsyncResult<BillingOrder> notified = BillingService.NotifyPayments(order, product);
                 while (notified.HasPendingResult) {
                     yield return null;
