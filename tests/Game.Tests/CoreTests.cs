@@ -67,7 +67,7 @@ namespace Game.Tests
   <object id='core.b' class='" + Part + @"' scope='core.test'>
     <constructor><param index='0' type='System.String' value='b'/><param index='1' type='" + Part + @"' ref='core.part'/></constructor>
   </object>
-  <object id='core.made' class='" + Part + @"' scope='core.test' singleton='false'>
+  <object id='core.made' class='" + Part + @"' scope='core.test' singleton='false' init-method='Init'>
     <constructor><param index='0' type='System.String' value='made'/><param index='1' type='" + Part + @"' ref='core.clock'/></constructor>
   </object>
   <object id='core.owner' class='" + Part + @"' scope='core.test'>
@@ -120,6 +120,7 @@ namespace Game.Tests
 			var owner = context.GetObject<CorePart>("core.owner");
 			Assert.Equal("made", owner.Other.Name);
 			Assert.Same(clock, owner.Other.Link);
+			Assert.True(owner.Other.Inited);
 			Assert.Same(UnityEngine.Object.FindObjectOfType<TimerManager>(), owner.Timers);
 			// F4: the scoped owner's list and dictionaries, the Type one by short name.
 			Assert.Equal(new[] { clock, a }, owner.Parts);

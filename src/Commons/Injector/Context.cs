@@ -317,8 +317,8 @@ namespace Commons.Injector {
 		}
 									  
 		/// <summary>
-		/// A reference to a definition with no instance yet creates it on demand and injects it
-		/// recursively.
+		/// A reference to a definition with no instance yet creates it on demand, injects it
+		/// recursively, runs its init method and adds its event handlers.
 		/// </summary>
 		private void Inject (ObjectDefinition objDef, object target, Dictionary<string, object> localInstances)
 		{
@@ -334,6 +334,8 @@ namespace Commons.Injector {
 					if (o == null) {
 						o = CreateObject(definitions[propDef.refId], localInstances);
 						Inject (definitions[propDef.refId], o, localInstances);
+						Init(definitions[propDef.refId], o);
+						AddEventHandlers(definitions[propDef.refId], o, true);
 					}
 					Commons.Utils.ReflectionHelper.SetProperty(target, propDef.name, o);
 				} else if (_scopeReferences.ContainsKey(propDef.refId)) {
