@@ -1,4 +1,6 @@
 using System.Collections;
+using Commons.Backend;
+using Commons.Daos.Backend;
 using Commons.Injector;
 using Commons.Loading;
 using Commons.Models.Settings.Parsers;
@@ -11,9 +13,9 @@ using Commons.Utils;
 using UnityEngine;
 
 /// <summary>
-/// The start of LoadingScene. Loads the settings, builds the context and signs in the first time
-/// only, since the scene is loaded again after a user switch, runs the loading tasks, then marks
-/// itself done.
+/// The start of LoadingScene. Loads the settings, builds the context, runs the loading tasks, signs
+/// in when the current user has no stored session or it has expired (a user switch that logged in
+/// reloads the scene with a fresh one), then marks itself done.
 /// </summary>
 public class GameLoader : MonoBehaviour
 {
@@ -80,15 +82,13 @@ public class GameLoader : MonoBehaviour
 		{
 			yield return null;
 		}
-		if (!signedIn || GamePrefs.UserId == 0)
+		Session session = Context.Instance.GetObject<ISessionDao>("sessionDao").Get();
+		if (session == null || session.IsExpired())
 		{
-			signedIn = true;
 			yield return StartCoroutine(SignIn());
 		}
 		Done = true;
 	}
-
-	static bool signedIn;
 
 	/// <summary>
 	/// Logs in again with the current user's credentials, or with a new or stored anonymous

@@ -243,11 +243,27 @@ namespace Game.Tests
 			SwitchToNewAccount();
 			int disabled = (int) GamePrefs.UserId;
 			var credentials = Boot.Get<ICredentialsDao>("credentialsDao");
+			// The account it falls back to has a session that ran out since it was last used.
+			int fallback = credentials.GetAll(SocialNetwork.Anonymous).Keys.First(id => id != disabled);
+			Boot.Get<ISessionDao>("sessionDao").Save(fallback, new Session(fallback, 0, "expired", -1));
 			long before = Incidents("del_usr");
-			Auth.DisableCurrentUser();
-			Assert.True(Boot.RunUntil(() => GamePrefs.UserId != disabled && GameLoader.Done));
+			AuthenticationEventArgs signedIn = null;
+			AuthenticationHandler handler = (s, e) => signedIn = e;
+			Auth.AuthenticationDone += handler;
+			try
+			{
+				Auth.DisableCurrentUser();
+				Assert.True(Boot.RunUntil(() => signedIn != null && GameLoader.Done));
+			}
+			finally
+			{
+				Auth.AuthenticationDone -= handler;
+			}
+			Assert.True(signedIn.Success);
+			Assert.Equal(fallback, (int) GamePrefs.UserId);
+			Assert.NotEqual("expired", Auth.GetCurrentSession().Token);
+			Assert.False(Auth.GetCurrentSession().IsExpired());
 			Assert.Null(credentials.Get(disabled));
-			Assert.Contains((int) GamePrefs.UserId, credentials.GetAll(SocialNetwork.Anonymous).Keys);
 			Assert.Equal(before + 1, Incidents("del_usr"));
 		}
 
