@@ -4,7 +4,8 @@
 // batch, picture, achievements). A plain HttpListener on 127.0.0.1, port from the command line. State is
 // kept in memory (the accounts optionally in a file); its data files (settings.json, products.json, pins.json, i18n/) sit beside this file.
 // The paths are the ones in src/Resources/Data/config.xml; payments answer under /pmts and /pmts/secure.
-// A request with Accept-Encoding: gzip gets a 200 body gzipped, marked X-Calnorex-Content-Encoding: gzip.
+// A request with Accept-Charset: iso-8859-1 gets its JSON in Latin-1. A request with Accept-Encoding: gzip
+// gets a 200 body gzipped, marked X-Calnorex-Content-Encoding: gzip.
 using System.IO.Compression;
 using System.Net;
 using System.Security.Cryptography;
@@ -48,6 +49,11 @@ void Serve(HttpListenerContext ctx)
     try { lock (st) { r = Route(req, body); if (accountsFile != null) File.WriteAllText(accountsFile, JsonSerializer.Serialize(st.Accounts, fields)); } }
     catch (Exception e) { r = Json(500, new JsonObject { ["error"] = e.Message }); }
     Console.WriteLine($"{req.HttpMethod} {req.Url.PathAndQuery} -> {r.Status}");
+    if ((req.Headers["Accept-Charset"] ?? "").Contains("iso-8859-1", StringComparison.OrdinalIgnoreCase) && r.Type.EndsWith("charset=utf-8"))
+    {
+        // A client that asks for Latin-1 gets the text in it, named in Content-Type.
+        r = r with { Type = r.Type.Replace("utf-8", "ISO-8859-1"), Body = Encoding.Latin1.GetBytes(Encoding.UTF8.GetString(r.Body)) };
+    }
     if (r.Status == 200 && (req.Headers["Accept-Encoding"] ?? "").Contains("gzip"))
     {
         // A client that accepts gzip gets the body packed, marked with the game's own header.

@@ -107,6 +107,16 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void Latin1ReplyIsDecodedByItsCharset()
+		{
+			Boot.Context();
+			var http = new HttpGet(string.Format(GameSettings.UpsightApiUrl, GameSettings.UpsightApiKey, "evt")).AddParameter("s", "Grüße");
+			http.AddRequestHeader("Accept-Charset", "iso-8859-1");
+			Done(http);
+			Assert.Equal("Grüße", JSONObject.Parse(http.text).GetString("s"));
+		}
+
+		[Fact]
 		public void MultipartUploadArrivesWhole()
 		{
 			Boot.Context();

@@ -87,7 +87,7 @@ namespace Commons.Backend.Rest {
             try {
                 // Falls back whenever the name is empty or unknown, because GetEncoding throws in
                 // those cases.
-                return Encoding.GetEncoding(response.ContentEncoding);
+                return Encoding.GetEncoding(response.CharacterSet);
             } catch (Exception) {
                 return defaultEncoding;
             }
