@@ -46,10 +46,12 @@ namespace Commons.Daos.Users {
 		}
 
 		public void Update(User user) {
-			this.DaoSupport.Update(UpdateSql, new SqliteParameter("telrilor_id", user.TelrilorId),
+			int rows = this.DaoSupport.Update(UpdateSql, new SqliteParameter("telrilor_id", user.TelrilorId),
 				new SqliteParameter("game_flags", user.GameFlags.Value), new SqliteParameter("custom_flags", user.CustomFlags.Value),
 				new SqliteParameter("tx_count", user.TxCount), new SqliteParameter("id", user.Id));
-			cache = user;
+			if (rows > 0) {
+				cache = user;
+			}
 		}
 
 		/// <summary>
