@@ -314,15 +314,16 @@ namespace Game.Tests
 		public void PreferencesGoThroughTheDaoAndSurviveARestart()
 		{
 			Assert.NotNull(Boot.Get<GamePrefs>("gamePrefs"));
+			var dao = Boot.Get<PrefsDao>("prefsDao");
 			int news = GamePrefs.NewsVersion;
 			try
 			{
 				GamePrefs.NewsVersion = 5;
-				Assert.Equal("5", new PrefsDao().GetValue("newsVersion"));
-				new PrefsDao().Save("newsVersion", "6");
-				new GamePrefs { PrefsDao = new PrefsDao() }.Init();
+				Assert.Equal("5", dao.GetValue("newsVersion"));
+				dao.Save("newsVersion", "6");
+				new GamePrefs { PrefsDao = dao }.Init();
 				Assert.Equal(6, GamePrefs.NewsVersion);
-				Assert.Equal("6", new PrefsDao().Get()["newsVersion"]);
+				Assert.Equal("6", dao.Get()["newsVersion"]);
 			}
 			finally { GamePrefs.NewsVersion = news; }
 			GamePrefs.PerformanceProfile = "core";
