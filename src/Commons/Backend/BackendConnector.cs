@@ -31,12 +31,8 @@ namespace Commons.Backend
         public ISessionDao SessionDao;
         public IUserDao UserDao;
         /// <summary>
-        /// Tracking parameters sent with every login.
-        /// </summary>
-        public Dictionary<string, string> Tracking = new Dictionary<string, string>();
-        /// <summary>
-        /// When set, its referrer data (campaign and platform) is sent as the tracking parameters
-        /// instead, read again at each login.
+        /// Its referrer data (campaign and platform) is sent as the tracking parameters, read again
+        /// at each login.
         /// </summary>
         public IReferrerService ReferrerService;
 
@@ -46,7 +42,7 @@ namespace Commons.Backend
         public AsyncResult<NativeLoginEventArgs> NativeLogin(Credentials credentials, MergeAction mergeAction)
         {
             var result = new AsyncResult<NativeLoginEventArgs>();
-            LoginRequest request = new LoginRequest(credentials, mergeAction, ReferrerService != null ? ReferrerService.GetReferrerTrackingData() : Tracking);
+            LoginRequest request = new LoginRequest(credentials, mergeAction, ReferrerService.GetReferrerTrackingData());
             // The request does not name the network of the token, so it is added here.
             JSONObject json = new JSONObject()
                 .Add("auth", request.AuthJSON)
