@@ -16,14 +16,6 @@ namespace Commons.Utils
 		}
 
 		/// <summary>
-		/// Compares calendar dates only, ignoring the time of day.
-		/// </summary>
-		public static bool IsSameDay(DateTime a, DateTime b)
-		{
-			return a.Date == b.Date;
-		}
-
-		/// <summary>
 		/// epochMillis counts milliseconds since ReferenceDate, as the server sends them.
 		/// </summary>
 		public static DateTime GetDateTime(long epochMillis)
