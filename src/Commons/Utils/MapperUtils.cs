@@ -10,9 +10,8 @@ namespace Commons.Utils
 	{
 		/// <summary>
 		/// Resolves each comma separated name with ReflectionHelper.GetCustomType, for example
-		/// "GameObject, System.Int32". Commas inside brackets belong to a generic name. Null or
-		/// empty text gives an empty array; a name that resolves to nothing throws
-		/// ArgumentException.
+		/// "GameObject, System.Int32". Null or empty text gives an empty array; a name that
+		/// resolves to nothing throws ArgumentException.
 		/// </summary>
 		public static Type[] GetCommaSeparatedTypes(string names)
 		{
@@ -21,29 +20,14 @@ namespace Commons.Utils
 			{
 				return types.ToArray();
 			}
-			int depth = 0;
-			int start = 0;
-			for (int i = 0; i <= names.Length; i++)
+			foreach (string name in names.Split(','))
 			{
-				if (i == names.Length || (names[i] == ',' && depth == 0))
+				Type type = ReflectionHelper.GetCustomType(name);
+				if (type == null)
 				{
-					string name = names.Substring(start, i - start).Trim();
-					Type type = ReflectionHelper.GetCustomType(name);
-					if (type == null)
-					{
-						throw new ArgumentException("Unknown type '" + name + "'", "names");
-					}
-					types.Add(type);
-					start = i + 1;
+					throw new ArgumentException("Unknown type '" + name.Trim() + "'", "names");
 				}
-				else if (names[i] == '[')
-				{
-					depth++;
-				}
-				else if (names[i] == ']')
-				{
-					depth--;
-				}
+				types.Add(type);
 			}
 			return types.ToArray();
 		}

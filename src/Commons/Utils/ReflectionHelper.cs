@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 using System.Globalization;
 using System.Reflection;
 
@@ -13,8 +12,6 @@ namespace Commons.Utils
 	{
 		private const BindingFlags MemberFlags = BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.DeclaredOnly;
 
-		private static readonly Dictionary<string, Type> typeCache = new Dictionary<string, Type>();
-
 		/// <summary>
 		/// Resolves a type by full or short name in any loaded assembly, for example
 		/// "Commons.Native.NativeAccess" or "GameObject". Generic names in the CLR form, such as
@@ -27,18 +24,7 @@ namespace Commons.Utils
 			{
 				return null;
 			}
-			name = name.Trim();
-			Type type;
-			if (!typeCache.TryGetValue(name, out type))
-			{
-				type = Type.GetType(name, null, ResolveType, false);
-				// Misses are not cached: the assembly may not be loaded yet.
-				if (type != null)
-				{
-					typeCache[name] = type;
-				}
-			}
-			return type;
+			return Type.GetType(name.Trim(), null, ResolveType, false);
 		}
 
 		/// <summary>
