@@ -107,6 +107,16 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void Latin1ReplyIsDecodedByItsCharset()
+		{
+			Boot.Context();
+			var http = new HttpGet(string.Format(GameSettings.UpsightApiUrl, GameSettings.UpsightApiKey, "evt")).AddParameter("s", "Grüße");
+			http.AddRequestHeader("Accept-Charset", "iso-8859-1");
+			Done(http);
+			Assert.Equal("Grüße", JSONObject.Parse(http.text).GetString("s"));
+		}
+
+		[Fact]
 		public void MultipartUploadArrivesWhole()
 		{
 			Boot.Context();
@@ -243,11 +253,27 @@ namespace Game.Tests
 			SwitchToNewAccount();
 			int disabled = (int) GamePrefs.UserId;
 			var credentials = Boot.Get<ICredentialsDao>("credentialsDao");
+			// The account it falls back to has a session that ran out since it was last used.
+			int fallback = credentials.GetAll(SocialNetwork.Anonymous).Keys.First(id => id != disabled);
+			Boot.Get<ISessionDao>("sessionDao").Save(fallback, new Session(fallback, 0, "expired", -1));
 			long before = Incidents("del_usr");
-			Auth.DisableCurrentUser();
-			Assert.True(Boot.RunUntil(() => GamePrefs.UserId != disabled && GameLoader.Done));
+			AuthenticationEventArgs signedIn = null;
+			AuthenticationHandler handler = (s, e) => signedIn = e;
+			Auth.AuthenticationDone += handler;
+			try
+			{
+				Auth.DisableCurrentUser();
+				Assert.True(Boot.RunUntil(() => signedIn != null && GameLoader.Done));
+			}
+			finally
+			{
+				Auth.AuthenticationDone -= handler;
+			}
+			Assert.True(signedIn.Success);
+			Assert.Equal(fallback, (int) GamePrefs.UserId);
+			Assert.NotEqual("expired", Auth.GetCurrentSession().Token);
+			Assert.False(Auth.GetCurrentSession().IsExpired());
 			Assert.Null(credentials.Get(disabled));
-			Assert.Contains((int) GamePrefs.UserId, credentials.GetAll(SocialNetwork.Anonymous).Keys);
 			Assert.Equal(before + 1, Incidents("del_usr"));
 		}
 

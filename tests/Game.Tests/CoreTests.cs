@@ -67,7 +67,7 @@ namespace Game.Tests
   <object id='core.b' class='" + Part + @"' scope='core.test'>
     <constructor><param index='0' type='System.String' value='b'/><param index='1' type='" + Part + @"' ref='core.part'/></constructor>
   </object>
-  <object id='core.made' class='" + Part + @"' scope='core.test' singleton='false'>
+  <object id='core.made' class='" + Part + @"' scope='core.test' singleton='false' init-method='Init'>
     <constructor><param index='0' type='System.String' value='made'/><param index='1' type='" + Part + @"' ref='core.clock'/></constructor>
   </object>
   <object id='core.owner' class='" + Part + @"' scope='core.test'>
@@ -120,6 +120,7 @@ namespace Game.Tests
 			var owner = context.GetObject<CorePart>("core.owner");
 			Assert.Equal("made", owner.Other.Name);
 			Assert.Same(clock, owner.Other.Link);
+			Assert.True(owner.Other.Inited);
 			Assert.Same(UnityEngine.Object.FindObjectOfType<TimerManager>(), owner.Timers);
 			// F4: the scoped owner's list and dictionaries, the Type one by short name.
 			Assert.Equal(new[] { clock, a }, owner.Parts);
@@ -313,15 +314,16 @@ namespace Game.Tests
 		public void PreferencesGoThroughTheDaoAndSurviveARestart()
 		{
 			Assert.NotNull(Boot.Get<GamePrefs>("gamePrefs"));
+			var dao = Boot.Get<PrefsDao>("prefsDao");
 			int news = GamePrefs.NewsVersion;
 			try
 			{
 				GamePrefs.NewsVersion = 5;
-				Assert.Equal("5", new PrefsDao().GetValue("newsVersion"));
-				new PrefsDao().Save("newsVersion", "6");
-				new GamePrefs { PrefsDao = new PrefsDao() }.Init();
+				Assert.Equal("5", dao.GetValue("newsVersion"));
+				dao.Save("newsVersion", "6");
+				new GamePrefs { PrefsDao = dao }.Init();
 				Assert.Equal(6, GamePrefs.NewsVersion);
-				Assert.Equal("6", new PrefsDao().Get()["newsVersion"]);
+				Assert.Equal("6", dao.Get()["newsVersion"]);
 			}
 			finally { GamePrefs.NewsVersion = news; }
 			GamePrefs.PerformanceProfile = "core";
