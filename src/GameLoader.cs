@@ -14,8 +14,8 @@ using UnityEngine;
 
 /// <summary>
 /// The start of LoadingScene. Loads the settings, builds the context, runs the loading tasks, signs
-/// in when the current user has no stored session or it has expired (a user switch that logged in
-/// reloads the scene with a fresh one), then marks itself done.
+/// in on the first load and whenever the current user has no stored session or it has expired (a
+/// user switch that logged in reloads the scene with a fresh one), then marks itself done.
 /// </summary>
 public class GameLoader : MonoBehaviour
 {
@@ -83,12 +83,15 @@ public class GameLoader : MonoBehaviour
 			yield return null;
 		}
 		Session session = Context.Instance.GetObject<ISessionDao>("sessionDao").Get();
-		if (session == null || session.IsExpired())
+		if (!signedIn || session == null || session.IsExpired())
 		{
+			signedIn = true;
 			yield return StartCoroutine(SignIn());
 		}
 		Done = true;
 	}
+
+	static bool signedIn;
 
 	/// <summary>
 	/// Logs in again with the current user's credentials, or with a new or stored anonymous
