@@ -281,7 +281,7 @@ namespace Game.Tests
 			var sounds = Boot.Get<SoundManager>("soundManager");
 			var sound = sounds.PlayNow(603);
 			Assert.Equal(0.5f, sound.Definition.Delay);
-			Assert.Equal(0.6f, sound.Definition.Volume);
+			Assert.Equal(0.6f, sound.GetComponent<AudioSource>().volume);
 			Assert.Null(sounds.PlayNow(999));
 			Frames(1.5f);
 			Assert.True(sound == null);

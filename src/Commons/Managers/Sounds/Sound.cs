@@ -81,7 +81,7 @@ namespace Commons.Managers.Sounds
 		protected bool Play(bool isInternal)
 		{
 			currentState = SoundState.Playing;
-			SetVolume(1.0f);
+			SetVolume(definition.Volume);
 
 			if (!isInternal)
 			{

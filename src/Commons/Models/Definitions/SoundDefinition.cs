@@ -1,6 +1,8 @@
 using System.Collections.Generic;
 using System.Globalization;
-using System.Xml.Linq;
+using System.IO;
+using System.Xml.Serialization;
+using Commons.Models.Settings.Dtos.Sounds;
 
 namespace Commons.Models.Definitions
 {
@@ -23,37 +25,38 @@ namespace Commons.Models.Definitions
 		}
 
 		/// <summary>
-		/// Reads every "sound" element of the settings, at any group depth (the attributes of
-		/// SoundDto: name, id, repeat, fadeTime, delay, volume).
+		/// Reads every sound of the settings (SoundConfigDto), at any group depth.
 		/// </summary>
 		public static List<SoundDefinition> Parse(string xml)
 		{
 			List<SoundDefinition> result = new List<SoundDefinition>();
-
-			foreach (XElement e in XDocument.Parse(xml).Descendants())
-			{
-				if (e.Name.LocalName != "sound")
-				{
-					continue;
-				}
-
-				result.Add(new SoundDefinition {
-					Id = int.Parse((string) e.Attribute("id")),
-					Name = (string) e.Attribute("name"),
-					Repeat = (int?) e.Attribute("repeat"),
-					FadeTime = Number(e, "fadeTime"),
-					Delay = Number(e, "delay"),
-					Volume = Number(e, "volume") ?? 1f
-				});
-			}
-
+			SoundConfigDto config = (SoundConfigDto) new XmlSerializer(typeof(SoundConfigDto)).Deserialize(new StringReader(xml));
+			AddSounds(config.SoundsGroup, result);
 			return result;
 		}
 
-		private static float? Number(XElement e, string attribute)
+		private static void AddSounds(List<SoundsGroupDto> groups, List<SoundDefinition> result)
 		{
-			string value = (string) e.Attribute(attribute);
-			return value == null ? (float?) null : float.Parse(value, CultureInfo.InvariantCulture);
+			if (groups == null)
+			{
+				return;
+			}
+
+			foreach (SoundsGroupDto group in groups)
+			{
+				foreach (SoundDto dto in group.Sound ?? new List<SoundDto>())
+				{
+					result.Add(new SoundDefinition {
+						Id = dto.Id,
+						Name = dto.Name,
+						Repeat = dto.Repeat,
+						FadeTime = dto.FadeTime,
+						Delay = dto.Delay == null ? (float?) null : float.Parse(dto.Delay, CultureInfo.InvariantCulture),
+						Volume = dto.Volume ?? 1f
+					});
+				}
+				AddSounds(group.SoundsGroup, result);
+			}
 		}
 	}
 }

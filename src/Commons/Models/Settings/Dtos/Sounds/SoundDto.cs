@@ -1,3 +1,4 @@
+using System.Xml;
 using System.Xml.Serialization;
 
 namespace Commons.Models.Settings.Dtos.Sounds
@@ -15,31 +16,61 @@ namespace Commons.Models.Settings.Dtos.Sounds
             Volume = null;
         }
 
-        [XmlAttribute(AttributeName = "name", Type = typeof (string))]
+        [XmlAttribute(AttributeName = "name")]
         public string Name { get; set; }
 
-        [XmlAttribute(AttributeName = "id", Type = typeof (int))]
+        [XmlAttribute(AttributeName = "id")]
         public int Id { get; set; }
 
-        [XmlAttribute(AttributeName = "repeat", Type = typeof (int?))]
+        [XmlIgnore]
         public int? Repeat { get; set; }
 
-        [XmlAttribute(AttributeName = "fadeTime", Type = typeof (int?))]
+        /// <summary>
+        /// The repeat attribute as written, since .NET's XmlSerializer reads no nullable attribute.
+        /// </summary>
+        [XmlAttribute(AttributeName = "repeat")]
+        public string RepeatText
+        {
+            get { return Repeat.HasValue ? XmlConvert.ToString(Repeat.Value) : null; }
+            set { Repeat = XmlConvert.ToInt32(value); }
+        }
+
+        [XmlIgnore]
         public int? FadeTime { get; set; }
+
+        /// <summary>
+        /// The fadeTime attribute as written, since .NET's XmlSerializer reads no nullable attribute.
+        /// </summary>
+        [XmlAttribute(AttributeName = "fadeTime")]
+        public string FadeTimeText
+        {
+            get { return FadeTime.HasValue ? XmlConvert.ToString(FadeTime.Value) : null; }
+            set { FadeTime = XmlConvert.ToInt32(value); }
+        }
 
         /// <summary>
         /// Unlike the other timing fields, delay is a string and is not parsed here.
         /// </summary>
-        [XmlAttribute(AttributeName = "delay", Type = typeof (string))]
+        [XmlAttribute(AttributeName = "delay")]
         public string Delay { get; set; }
 
         /// <summary>
         /// Volume is read as a float, so a value such as 0.5 is kept as written.
         /// </summary>
-        [XmlAttribute(AttributeName = "volume", Type = typeof(float?))]
+        [XmlIgnore]
         public float? Volume { get; set; }
 
-        [XmlAttribute(AttributeName = "type", Type = typeof (string))]
+        /// <summary>
+        /// The volume attribute as written, since .NET's XmlSerializer reads no nullable attribute.
+        /// </summary>
+        [XmlAttribute(AttributeName = "volume")]
+        public string VolumeText
+        {
+            get { return Volume.HasValue ? XmlConvert.ToString(Volume.Value) : null; }
+            set { Volume = XmlConvert.ToSingle(value); }
+        }
+
+        [XmlAttribute(AttributeName = "type")]
         public string SoundType { get; set; }
     }
 }

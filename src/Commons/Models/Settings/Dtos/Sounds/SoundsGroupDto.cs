@@ -18,10 +18,10 @@ namespace Commons.Models.Settings.Dtos.Sounds
         [XmlElement(ElementName = "sound", Namespace = "http://www.calnorex.com/schema/game/sound")]
         public List<SoundDto> Sound = null;
 
-        [XmlAttribute(AttributeName = "name", Type = typeof(string))]
+        [XmlAttribute(AttributeName = "name")]
         public string Name { get; set; }
 
-        [XmlAttribute(AttributeName = "id", Type = typeof(int))]
+        [XmlAttribute(AttributeName = "id")]
         public int Id { get; set; }
     }
 }
