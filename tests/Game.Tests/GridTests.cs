@@ -14,8 +14,10 @@ using Commons.Models.Locks;
 using Commons.Models.Markets;
 using Commons.Models.Users;
 using Commons.Models.OperationsContext;
+using Commons.Models.Settings;
 using Commons.Models.StateMachines;
 using Commons.Models.StateMachines.Definitions;
+using Commons.Models.StateMachines.Transitions.Conditions;
 using Commons.Models.TradeValues;
 using Commons.Services.Randoms;
 using Commons.Services.TradeValues;
@@ -105,6 +107,21 @@ namespace Game.Tests
 			Assert.Equal(1, service.GetItem(31).GetCapability<Placeable>().StackLimit.CurrentValue);
 			service.PlaceItem(At(35, Def(301, 1, 1, TileCollision.Ground, 2), 30, 30));
 			Assert.Equal(3, service.GetGrid(1).GetItemsAt(30, 30).Count);
+		}
+
+		[Fact]
+		public void ItemSettingsLoadAtStartFromTheShippedFile()
+		{
+			Boot.Context();
+			var items = SettingsModel.Instance.GetSettings<ItemSettings>();
+			var cow = items.GetItemsByTag("animal").Single(d => d.Name == "cow");
+			Assert.Equal(601, cow.GetCapability<DataViewableDefinition>().GetIntValueOf(ItemProperties.AmbientSound));
+			var wheat = items.GetItemDefinition(201).GetCapability<IStatefulDefinition>();
+			var grow = wheat.GetInitialState().GetTransition("grow");
+			var ripen = grow.ToState.GetTransition("ripen");
+			Assert.Equal("ripe", ripen.ToState.Name);
+			Assert.Equal(new[] { 3600, 7200 }, new[] { grow, ripen }.Select(t => ((TimeTransitionCondition)t.Condition.Conditions.Single()).Seconds));
+			Assert.Equal(202, wheat.GetState("harvested").TransformTo);
 		}
 
 		/// <summary>A machine that an internal "clean" action takes from "dirty" to "clean".</summary>

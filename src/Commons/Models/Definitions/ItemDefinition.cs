@@ -1,4 +1,5 @@
 using Commons.Models.Capabilities;
+using Commons.Models.Locks;
 
 namespace Commons.Models.Definitions {
 	/// <summary>
@@ -12,5 +13,15 @@ namespace Commons.Models.Definitions {
 
 		public int Code { get; protected set; }
 		public string Name { get; protected set; }
+
+		/// <summary>
+		/// The item type named in the settings (for example "animal" or "building").
+		/// </summary>
+		public string Type { get; set; }
+
+		/// <summary>
+		/// Keeps the item from the player until open; null for none.
+		/// </summary>
+		public Lock Lock { get; set; }
 	}
 }

@@ -9,10 +9,10 @@ namespace Commons.Models.Settings.Dtos
     /// </summary>
     public class OfferableDto
     {
-        [XmlAttribute(AttributeName = "level", Type=typeof(int))]
+        [XmlAttribute(AttributeName = "level")]
         public int Level { get; set; }
 
-        [XmlAttribute(AttributeName = "progress", Type = typeof (int))]
+        [XmlAttribute(AttributeName = "progress")]
         public int Progress { get; set; }
 
         [XmlElement(ElementName = "reward", Namespace = "http://www.calnorex.com/schema/game/tradevalue")]

@@ -14,37 +14,37 @@ namespace Commons.Models.Settings.Dtos
                                   multiplace,
                                   clientIgnoreNPC;
 
-        [XmlAttribute(AttributeName = "collision", Type = typeof (string))]
+        [XmlAttribute(AttributeName = "collision")]
         public string Collision { get; set; }
 
-        [XmlAttribute(AttributeName = "length", Type = typeof (int))]
+        [XmlAttribute(AttributeName = "length")]
         public int Length { get; set; }
 
-        [XmlAttribute(AttributeName = "width", Type = typeof (int))]
+        [XmlAttribute(AttributeName = "width")]
         public int Width { get; set; }
 
-        [XmlAttribute(AttributeName = "moveable", Type = typeof (bool))]
+        [XmlAttribute(AttributeName = "moveable")]
         public bool Moveable
         {
             get{ return moveable;} 
             set { moveable = value;}
         }
 
-        [XmlAttribute(AttributeName = "rotatable", Type = typeof (bool))]
+        [XmlAttribute(AttributeName = "rotatable")]
         public bool Rotatable
         {
             get { return rotatable; }
             set { rotatable = value; }
         }
 
-        [XmlAttribute(AttributeName = "multiplace", Type = typeof (bool))]
+        [XmlAttribute(AttributeName = "multiplace")]
         public bool Multiplace
         {
             get { return multiplace; }
                 set { multiplace = value; }
         }
 
-        [XmlAttribute(AttributeName = "clientIgnoreNPC", Type = typeof(bool))]
+        [XmlAttribute(AttributeName = "clientIgnoreNPC")]
         public bool ClientIgnoreNPC
         {
             get { return clientIgnoreNPC; }

@@ -7,10 +7,10 @@ namespace Commons.Models.Settings.Dtos
     /// </summary>
     public class ResourceSupplierDto
     {
-        [XmlAttribute(AttributeName = "quantity", Type = typeof (int))]
+        [XmlAttribute(AttributeName = "quantity")]
         public int Quantity { get; set; }
 
-        [XmlAttribute(AttributeName = "type", Type = typeof (string))]
+        [XmlAttribute(AttributeName = "type")]
         public string Type { get; set; }
     }
 }

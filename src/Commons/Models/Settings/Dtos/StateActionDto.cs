@@ -16,10 +16,10 @@ namespace Commons.Models.Settings.Dtos
             SoundId = null;
         }
 
-        [XmlAttribute(AttributeName = "type", Type = typeof(string))]
+        [XmlAttribute(AttributeName = "type")]
         public string Type { get; set; }
 
-        [XmlAttribute(AttributeName = "internal", Type = typeof(bool))]
+        [XmlAttribute(AttributeName = "internal")]
         public bool Internal { get; set; }
 
         /// <summary>
@@ -32,7 +32,7 @@ namespace Commons.Models.Settings.Dtos
         [XmlElement(ElementName = "help", Namespace = "http://www.calnorex.com/schema/game/stateful", Type = typeof(StateActionHelpDto))]
         public StateActionHelpDto HelpAction { get; set; }
 
-        [XmlAttribute(AttributeName = "time", Type = typeof(int))]
+        [XmlAttribute(AttributeName = "time")]
         public int TimeInSecs { get; set; }
 
         [XmlElement(ElementName = "cost", Namespace = "http://www.calnorex.com/schema/game/tradevalue")]
@@ -44,8 +44,18 @@ namespace Commons.Models.Settings.Dtos
         [XmlElement(ElementName = "lock", Namespace = "http://www.calnorex.com/schema/game/lock")]
         public LockDto Lock { get; set; }
 
-        [XmlAttribute(AttributeName = "soundId", Type = typeof(int?))]
+        [XmlIgnore]
         public int? SoundId { get; set; }
+
+        /// <summary>
+        /// The soundId attribute as written, since .NET's XmlSerializer reads no nullable attribute.
+        /// </summary>
+        [XmlAttribute(AttributeName = "soundId")]
+        public string SoundIdText
+        {
+            get { return SoundId.HasValue ? XmlConvert.ToString(SoundId.Value) : null; }
+            set { SoundId = XmlConvert.ToInt32(value); }
+        }
 
         /// <summary>
         /// Collects every attribute that no other member maps. For example, an extra wood="3" lands

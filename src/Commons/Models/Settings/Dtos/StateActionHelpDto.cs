@@ -10,7 +10,7 @@ namespace Commons.Models.Settings.Dtos
     /// </summary>
     public class StateActionHelpDto : StateActionDto
     {
-        [XmlAttribute(AttributeName = "acceptable", Type = typeof(bool))]
+        [XmlAttribute(AttributeName = "acceptable")]
         public bool Acceptable { get; set; }
     }
 }

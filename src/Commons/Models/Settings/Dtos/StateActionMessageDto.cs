@@ -4,16 +4,16 @@ namespace Commons.Models.Settings.Dtos
 {
     public class StateActionMessageDto
     {
-        [XmlAttribute(AttributeName = "type", Type = typeof (string))]
+        [XmlAttribute(AttributeName = "type")]
         public string Type { get; set; }
 
         /// <summary>
         /// The params attribute is kept as one unparsed string.
         /// </summary>
-        [XmlAttribute(AttributeName = "params", Type = typeof(string))]
+        [XmlAttribute(AttributeName = "params")]
         public string Parameters { get; set; }
 
-        [XmlAttribute(AttributeName = "action", Type = typeof (string))]
+        [XmlAttribute(AttributeName = "action")]
         public string Action { get; set; }
     }
 }

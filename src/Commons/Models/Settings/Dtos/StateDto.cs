@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Xml;
 using System.Xml.Serialization;
 
 namespace Commons.Models.Settings.Dtos
@@ -14,16 +15,26 @@ namespace Commons.Models.Settings.Dtos
             TransformTo = null;
         }
 
-        [XmlAttribute(AttributeName = "id", Type = typeof(int))]
+        [XmlAttribute(AttributeName = "id")]
         public int Id { get; set; }
 
         /// <summary>
         /// Null when transformTo is absent, which keeps it apart from a transform to state 0.
         /// </summary>
-        [XmlAttribute(AttributeName = "transformTo", Type = typeof(int?))]
+        [XmlIgnore]
         public int? TransformTo { get; set; }
 
-        [XmlAttribute(AttributeName = "name", Type = typeof(string))]
+        /// <summary>
+        /// The transformTo attribute as written, since .NET's XmlSerializer reads no nullable attribute.
+        /// </summary>
+        [XmlAttribute(AttributeName = "transformTo")]
+        public string TransformToText
+        {
+            get { return TransformTo.HasValue ? XmlConvert.ToString(TransformTo.Value) : null; }
+            set { TransformTo = XmlConvert.ToInt32(value); }
+        }
+
+        [XmlAttribute(AttributeName = "name")]
         public string Name { get; set; }
 
         [XmlElement(ElementName = "step", Namespace = "http://www.calnorex.com/schema/game/stateful")]
@@ -38,7 +49,7 @@ namespace Commons.Models.Settings.Dtos
         /// <summary>
         /// Kept as a raw string.
         /// </summary>
-        [XmlAttribute(AttributeName = "keep", Type = typeof(string))]
+        [XmlAttribute(AttributeName = "keep")]
         public string Keep { get; set; }
 
     }

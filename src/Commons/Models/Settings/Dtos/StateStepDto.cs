@@ -8,10 +8,10 @@ namespace Commons.Models.Settings.Dtos
     /// </summary>
     public class StateStepDto
     {
-        [XmlAttribute(AttributeName = "name", Type = typeof (string))]
+        [XmlAttribute(AttributeName = "name")]
         public string Name { get; set; }
 
-        [XmlAttribute(AttributeName = "time", Type = typeof (int))]
+        [XmlAttribute(AttributeName = "time")]
         public int TimeInSecs { get; set; }
 
         [XmlAnyAttribute]

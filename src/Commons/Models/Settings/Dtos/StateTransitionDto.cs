@@ -10,17 +10,27 @@ namespace Commons.Models.Settings.Dtos
     /// </summary>
     public class StateTransitionDto
     {
-        [XmlAttribute(AttributeName = "name", Type = typeof(string))]
+        [XmlAttribute(AttributeName = "name")]
         public string Name { get; set; }
 
-        [XmlAttribute(AttributeName = "to", Type = typeof(int))]
+        [XmlAttribute(AttributeName = "to")]
         public int To { get; set; }
         
         /// <summary>
         /// Unlike step and action times, this is nullable, so an absent time stays null.
         /// </summary>
-        [XmlAttribute(AttributeName = "time", Type = typeof(int?))]
+        [XmlIgnore]
         public int? TimeInSecs { get; set; }
+
+        /// <summary>
+        /// The time attribute as written, since .NET's XmlSerializer reads no nullable attribute.
+        /// </summary>
+        [XmlAttribute(AttributeName = "time")]
+        public string TimeInSecsText
+        {
+            get { return TimeInSecs.HasValue ? XmlConvert.ToString(TimeInSecs.Value) : null; }
+            set { TimeInSecs = XmlConvert.ToInt32(value); }
+        }
 
         [XmlElement(ElementName = "cost", Namespace = "http://www.calnorex.com/schema/game/tradevalue")]
         public CostDto Cost { get; set; }
@@ -35,13 +45,13 @@ namespace Commons.Models.Settings.Dtos
         /// Date and dynamic are raw strings and are not parsed here. A missing retroactive reads as
         /// false.
         /// </summary>
-        [XmlAttribute(AttributeName = "date", Type = typeof(string))]
+        [XmlAttribute(AttributeName = "date")]
         public string Date { get; set; }
 
-        [XmlAttribute(AttributeName = "retroactive", Type = typeof(bool))]
+        [XmlAttribute(AttributeName = "retroactive")]
         public bool Retroactive { get; set; }
 
-        [XmlAttribute(AttributeName = "dynamic", Type = typeof(string))]
+        [XmlAttribute(AttributeName = "dynamic")]
         public string Dynamic { get; set; }
 
         /// <summary>

@@ -17,6 +17,7 @@ namespace Commons.Models.Settings.Parsers
 		{
 			ISettingsParser[] parsers = {
 				new SwitchSettingsParser(),
+				new ItemSettingsParser(),
 			};
 			foreach (ISettingsParser parser in parsers)
 			{

@@ -10,23 +10,23 @@ namespace Commons.Models.Settings.Dtos.Items {
     /// </summary>
     public class ItemDefinitionDto {
 
-        [XmlAttribute(AttributeName="code", Type=typeof(int))]
+        [XmlAttribute(AttributeName="code")]
         public int Code {get; set;}
 
-        [XmlAttribute(AttributeName="name", Type=typeof(string))]
+        [XmlAttribute(AttributeName="name")]
         public string Name {get; set;}
 
-        [XmlAttribute(AttributeName="type", Type=typeof(string))]
+        [XmlAttribute(AttributeName="type")]
         public string Type {get; set;}
 
-        [XmlAttribute(AttributeName="offsetGroup", Type=typeof(string))]
+        [XmlAttribute(AttributeName="offsetGroup")]
         public string OffsetGroup {get; set;}
 
         /// <summary>
         /// The XML attribute is onlyForDevelopment even though the property is named Test. A
         /// missing attribute reads as false.
         /// </summary>
-        [XmlAttribute(AttributeName="onlyForDevelopment", Type=typeof(bool))]
+        [XmlAttribute(AttributeName="onlyForDevelopment")]
         public bool Test {get; set;}
 
 

@@ -11,16 +11,16 @@ namespace Commons.Models.Settings.Dtos.Items {
 			Weight = 1;
 		}
 
-		[XmlAttribute(AttributeName="name", Type=typeof(string))]
+		[XmlAttribute(AttributeName="name")]
 		public string Name {get; set;}
 		
-		[XmlAttribute(AttributeName="path", Type=typeof(string))]
+		[XmlAttribute(AttributeName="path")]
 		public string Path {get; set;}
 
         [XmlElement(ElementName="view", Namespace="http://www.calnorex.com/schema/game/item")]
         public TypeViewDto View{get; set;}
 
-        [XmlAttribute(AttributeName="weight", Type=typeof(int))]
+        [XmlAttribute(AttributeName="weight")]
         public int Weight {get; set;}
     }
 }

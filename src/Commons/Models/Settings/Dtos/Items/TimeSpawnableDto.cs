@@ -1,0 +1,9 @@
+namespace Commons.Models.Settings.Dtos.Items
+{
+	/// <summary>
+	/// The timeSpawnable element of an item. Nothing reads its content yet, so the serializer skips it.
+	/// </summary>
+	public class TimeSpawnableDto
+	{
+	}
+}
