@@ -46,6 +46,7 @@ public class GameLoader : MonoBehaviour
 			managers.AddComponent<MarketController>();
 			managers.AddComponent<HudController>();
 			managers.AddComponent<SoundManager>();
+			managers.AddComponent<AmbientSounds>();
 			managers.AddComponent<Commons.Managers.EffectsManager>();
 			managers.AddComponent<TutorialManager>();
 			managers.AddComponent<GooglePlusEventManager>();

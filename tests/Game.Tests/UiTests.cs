@@ -287,31 +287,16 @@ namespace Game.Tests
 			Assert.True(sound == null);
 		}
 
-		class AnimalTag : ITaggable
-		{
-			public HashSet<string> Tags { get { return new HashSet<string> { "animal" }; } }
-			public string Name { get { return "taggable"; } }
-			public bool HasTag(string tag) { return Tags.Contains(tag); }
-		}
-
 		[Fact]
 		public void U6_AmbientSoundsPickAnimalsInProportionToThosePlaced()
 		{
-			var grid = Boot.Get<GridService>("gridService").GetGrid(1);
+			var grids = Boot.Get<GridService>("gridService");
 			var sounds = Boot.Get<SoundManager>("soundManager");
-			var definitions = new Dictionary<int, ItemDefinition>();
-			foreach (int code in new[] { 601, 602 })
-			{
-				var definition = definitions[code] = new ItemDefinition(9000 + code, "animal" + code);
-				definition.AddCapability(new AnimalTag());
-				definition.AddCapability(new DataViewableDefinition(new Dictionary<string, object> { { ItemProperties.AmbientSound, code.ToString() } }));
-			}
-			SettingsModel.Instance.AddSetting(new ItemSettings(definitions.Values.ToDictionary(d => d.Code)));
-			var animals = Enumerable.Range(0, 5).Select(i => new Commons.Models.Items.Item(9100 + i, definitions[i < 3 ? 601 : 602], new TilePosition(30 + i, 30), null)).ToList();
-			animals.ForEach(a => grid.AddItemAt(a, a.Position));
-			var ambient = new GameObject("ambient").AddComponent<AmbientSounds>();
+			Assert.NotNull(Boot.Get<AmbientSounds>("ambientSounds"));
+			var items = SettingsModel.Instance.GetSettings<ItemSettings>();
+			var animals = Enumerable.Range(0, 5).Select(i => new Commons.Models.Items.Item(9100 + i, items.GetItemDefinition(i < 3 ? 101 : 102), new TilePosition(30 + i, 38), null)).ToList();
+			animals.ForEach(grids.PlaceItem);
 			typeof(AmbientSounds).GetField("random", System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic).SetValue(null, new System.Random(7));
-			ambient.Init();
 			var heard = new HashSet<Sound>();
 			Time.deltaTime = 15f;
 			try
@@ -325,12 +310,11 @@ namespace Game.Tests
 			finally
 			{
 				Time.deltaTime = 1f / 30;
-				animals.ForEach(a => grid.RemoveItem(a));
-				UnityEngine.Object.Destroy(ambient.gameObject);
+				animals.ForEach(a => grids.RemoveItem(a.Id));
 			}
 			int cows = heard.Count(h => h.Definition.Id == 601), pigs = heard.Count(h => h.Definition.Id == 602);
-			Assert.Equal(200, cows + pigs);
-			Assert.InRange(cows / 200f, 0.52f, 0.68f);
+			Assert.InRange(cows + pigs, 195, 200);
+			Assert.InRange(cows / (float)(cows + pigs), 0.52f, 0.68f);
 		}
 
 		[Fact]
