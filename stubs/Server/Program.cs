@@ -178,7 +178,9 @@ Reply Online(JsonNode q)
     var visitors = new JsonArray();
     foreach (var v in st.Accounts.Where(x => x != me).OrderByDescending(x => x.Tid).Take(amount))
     {
-        var good = goods[visitors.Count % goods.Count];
+        // Each good is sold from its own slot of the truck; nobody has bought it yet.
+        int slot = visitors.Count % goods.Count;
+        var good = goods[slot];
         int item = (int)good["itemCode"], qty = (int)good["quantity"], price = (int)good["price"];
         visitors.Add(new JsonObject
         {
@@ -187,8 +189,8 @@ Reply Online(JsonNode q)
             ["bond"] = "NONE",
             ["offers"] = new JsonArray(new JsonObject
             {
-                ["sellerId"] = v.Uid, ["marketId"] = 1, ["slot"] = 0, ["dwellTime"] = dwell, ["itemCode"] = item,
-                ["quantity"] = qty, ["price"] = price, ["buyerId"] = me.Uid, ["statUnit"] = (string)good["statUnit"],
+                ["sellerId"] = v.Uid, ["marketId"] = 1, ["slot"] = slot, ["dwellTime"] = dwell, ["itemCode"] = item,
+                ["quantity"] = qty, ["price"] = price, ["buyerId"] = 0, ["statUnit"] = (string)good["statUnit"],
                 ["checkSum"] = (item * 31 + qty) * 31 + price, ["label"] = (string)good["label"]
             })
         });
