@@ -6,6 +6,7 @@ using Commons.Backend;
 using Commons.Commands;
 using Commons.Commands.Results;
 using Commons.Exceptions;
+using Commons.Geom;
 using Commons.Models.Capabilities;
 using Commons.Models.Definitions;
 using Commons.Models.Grids;
@@ -19,6 +20,7 @@ using Commons.Models.StateMachines;
 using Commons.Models.StateMachines.Definitions;
 using Commons.Models.StateMachines.Transitions.Conditions;
 using Commons.Models.TradeValues;
+using Commons.Preferences;
 using Commons.Services.Randoms;
 using Commons.Services.TradeValues;
 using Commons.PathFinding;
@@ -31,8 +33,22 @@ namespace Game.Tests
 {
 	/// <summary>G1 pathfinding, G2 grid and items, G4 item-interaction rewards, G5/B5/U10 market truck.</summary>
 	[Collection("engine")]
-	public class GridTests
+	public class GridTests : IDisposable
 	{
+		readonly long signedIn;
+
+		public GridTests()
+		{
+			Boot.Context();
+			signedIn = GamePrefs.UserId;
+		}
+
+		/// <summary>Tests that pay or earn take a user of their own; the signed-in user is current again afterwards.</summary>
+		public void Dispose()
+		{
+			GamePrefs.UserId = signedIn;
+		}
+
 		static ItemDefinition Def(int code, int width, int length, TileCollision collision, int stackLimit = 0)
 		{
 			var def = new ItemDefinition(code, "item" + code);
@@ -86,6 +102,7 @@ namespace Game.Tests
 			Assert.Null(service.GetGrid(42));
 			Assert.Same(service.GetItem(8), service.GetGrid(1).GetFirstItemAt(11, 4));
 			Assert.Throws<ConflictException>(() => service.PlaceItem(At(10, Def(206, 1, 1, TileCollision.Solid), 4, 4)));
+			Assert.Null(service.GetItem(10));
 			service.MoveItem(7, new TilePosition(6, 6));
 			Assert.Equal(new TilePosition(6, 6), service.GetItem(7).Position);
 			Assert.True(service.GetGrid(1).IsEmptyTile(3, 3));
@@ -96,24 +113,41 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void StackLimitLetsTwoItemsOnTopThenRefuses()
+		public void StackLimitLetsTwoItemsOnTopThenRefusesUntilOneLeaves()
 		{
 			var service = Boot.Get<GridService>("gridService");
-			var hay = Def(301, 1, 1, TileCollision.Ground, 2);
+			var hay = Items().GetItemDefinition(301);
 			for (int id = 31; id <= 33; id++) service.PlaceItem(At(id, hay, 30, 30));
 			Assert.Equal(2, service.GetItem(31).GetCapability<Placeable>().StackLimit.CurrentValue);
 			Assert.Throws<ConflictException>(() => service.PlaceItem(At(34, hay, 30, 30)));
 			service.RemoveItem(33);
 			Assert.Equal(1, service.GetItem(31).GetCapability<Placeable>().StackLimit.CurrentValue);
-			service.PlaceItem(At(35, Def(301, 1, 1, TileCollision.Ground, 2), 30, 30));
+			service.PlaceItem(At(35, hay, 30, 30));
+			service.MoveItem(35, new TilePosition(31, 30));
+			service.PlaceItem(At(36, hay, 30, 30));
 			Assert.Equal(3, service.GetGrid(1).GetItemsAt(30, 30).Count);
+		}
+
+		[Fact]
+		public void ExpansionAddsTheTilesOfItsArea()
+		{
+			var service = Boot.Get<GridService>("gridService");
+			Assert.False(service.GetGrid(1).IsValidPoint(44, 3));
+			service.ExpandGrid(1, new ExpansionDefinition(1, new Rectangle(40, 0, 8, 8)));
+			Assert.True(service.GetGrid(1).IsEmptyTile(44, 3));
+			Assert.False(service.GetGrid(1).IsValidPoint(44, 9));
+		}
+
+		/// <summary>The item settings loaded at start.</summary>
+		static ItemSettings Items()
+		{
+			return SettingsModel.Instance.GetSettings<ItemSettings>();
 		}
 
 		[Fact]
 		public void ItemSettingsLoadAtStartFromTheShippedFile()
 		{
-			Boot.Context();
-			var items = SettingsModel.Instance.GetSettings<ItemSettings>();
+			var items = Items();
 			var cow = items.GetItemsByTag("animal").Single(d => d.Name == "cow");
 			Assert.Equal(601, cow.GetCapability<DataViewableDefinition>().GetIntValueOf(ItemProperties.AmbientSound));
 			var wheat = items.GetItemDefinition(201).GetCapability<IStatefulDefinition>();

@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using Commons.Geom;
 using Commons.Models.Capabilities;
@@ -29,6 +30,23 @@ namespace Commons.Models.Grids {
 		public int GridCode { get; protected set; }
 		public GridArea Area { get; protected set; }
 		public Dimension Dimension { get; protected set; }
+
+		/// <summary>
+		/// Adds the rectangle to the area, first growing the grid so that every tile of it exists.
+		/// </summary>
+		public void Expand(Rectangle rectangle) {
+			int width = Math.Max(Dimension.Width, rectangle.x + rectangle.width);
+			int length = Math.Max(Dimension.Length, rectangle.y + rectangle.height);
+			Tile[,] grown = new Tile[width, length];
+			for (int x = 0; x < width; x++) {
+				for (int y = 0; y < length; y++) {
+					grown[x, y] = x < Dimension.Width && y < Dimension.Length ? tiles[x, y] : new Tile(x, y);
+				}
+			}
+			tiles = grown;
+			Dimension = new Dimension(width, length);
+			Area.Rectangles.Add(rectangle);
+		}
 
 		public bool IsValidPoint(int x, int y) {
 			return x >= 0 && y >= 0 && x < Dimension.Width && y < Dimension.Length && Area.Contains(x, y);

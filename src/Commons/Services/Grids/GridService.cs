@@ -44,9 +44,12 @@ namespace Commons.Services.Grids
             return grid;
         }
 
+        /// <summary>
+        /// The grid grows to hold the tiles of the expansion's area.
+        /// </summary>
         public void ExpandGrid(int gridCode, ExpansionDefinition expansion)
         {
-            GetGrid(gridCode).Area.Rectangles.Add(expansion.Area);
+            ((Grid) GetGrid(gridCode)).Expand(expansion.Area);
         }
 
         public Item GetItem(int itemId)
@@ -75,7 +78,10 @@ namespace Commons.Services.Grids
             {
                 throw new ConflictException("Item " + itemId + " cannot move to " + to);
             }
+            TilePosition from = item.Position;
             grid.MoveItemTo(item, to);
+            new StackLimitMap().Update(grid.GetItemsAt(from.x, from.y));
+            UpdateStackLimit(itemId);
         }
 
         public void MoveItemStack(int itemId, TilePosition to)
@@ -88,13 +94,16 @@ namespace Commons.Services.Grids
             }
         }
 
+        /// <summary>
+        /// The item is found by GetItem only once placed or stocked, so a refused one is not.
+        /// </summary>
         public void PlaceItem(Item item)
         {
-            items[item.Id] = item;
             TilePosition position = item.GetCapability<Placeable>().Position;
             if (position == null)
             {
                 stocked.Add(item);
+                items[item.Id] = item;
             }
             else
             {
@@ -201,6 +210,7 @@ namespace Commons.Services.Grids
                 throw new ConflictException("No room for item " + item.Id + " at " + position);
             }
             grid.AddItemAt(item, position);
+            items[item.Id] = item;
             UpdateStackLimit(item.Id);
         }
 
