@@ -15,6 +15,7 @@ using Commons.Models.Locks;
 using Commons.Models.Markets;
 using Commons.Models.Users;
 using Commons.Models.OperationsContext;
+using Commons.Models.Stats;
 using Commons.Models.Settings;
 using Commons.Models.StateMachines;
 using Commons.Models.StateMachines.Definitions;
@@ -22,6 +23,8 @@ using Commons.Models.StateMachines.Transitions.Conditions;
 using Commons.Models.TradeValues;
 using Commons.Preferences;
 using Commons.Services.Randoms;
+using Commons.Services.StateMachines;
+using Commons.Services.Stats;
 using Commons.Services.TradeValues;
 using Commons.PathFinding;
 using Commons.PathFinding.Map.Implementation;
@@ -142,6 +145,60 @@ namespace Game.Tests
 		static ItemSettings Items()
 		{
 			return SettingsModel.Instance.GetSettings<ItemSettings>();
+		}
+
+		/// <summary>A user's stat, after the test made a user of its own (at its initial stats) the current one.</summary>
+		static int Stat(StatUnit unit, long newUser = 0)
+		{
+			var stats = Boot.Get<UserStatsService>("userStatsService");
+			if (newUser != 0) GamePrefs.UserId = newUser;
+			return stats.GetStats().GetStat<IStat>(unit).Value;
+		}
+
+		[Fact]
+		public void HarvestPaysItsCostAndRewardsAndTurnsTheCropIntoAField()
+		{
+			Stat(StatUnit.Coins, 8201);
+			var grid = Boot.Get<GridService>("gridService");
+			var wheat = At(71, Items().GetItemDefinition(201), 20, 25);
+			grid.PlaceItem(wheat);
+			var stateful = wheat.GetCapability<IStateful>();
+			stateful.ApplyTransition(stateful.LasKnownState.GetTransition("grow"));
+			stateful.ApplyTransition(stateful.LasKnownState.GetTransition("ripen"));
+			var field = Boot.Get<IStateService>("stateService").PerformAction(wheat, "harvest");
+			Assert.Equal(new[] { 19, 520, 5 }, new[] { StatUnit.Energy, StatUnit.Coins, StatUnit.Xp }.Select(u => Stat(u)));
+			Assert.Equal(202, field.Definition.Code);
+			Assert.Same(field, grid.GetItem(71));
+			Assert.Equal(new TilePosition(20, 25), field.Position);
+			grid.RemoveItem(71);
+		}
+
+		[Fact]
+		public void CropPlantedLongAgoCatchesUpStateByState()
+		{
+			var wheat = new Item(72, Items().GetItemDefinition(201), null, null);
+			var stateful = wheat.GetCapability<IStateful>();
+			var planted = DateTime.UtcNow.AddHours(-4);
+			stateful.Since = planted;
+			Boot.Get<IStateService>("stateService").UpdateToCurrentState(wheat);
+			Assert.Equal("ripe", stateful.LasKnownState.Name);
+			Assert.Equal(planted.AddHours(3), stateful.Since);
+		}
+
+		[Fact]
+		public void LockedRewardIsPaidOnlyOnceItsLockOpens()
+		{
+			Stat(StatUnit.Coins, 8202);
+			var honey = Items().GetItemDefinition(501).GetCapability<IStatefulDefinition>().GetInitialState().GetAction("collect").Reward;
+			var trade = Boot.Get<ITradeService>("tradeService");
+			Assert.Empty(trade.ProcessReward(honey, new BasicOperationContext()));
+			Assert.Equal(500, Stat(StatUnit.Coins));
+			var service = Boot.Get<UserStatsService>("userStatsService");
+			var stats = service.GetStats();
+			stats.GetStat<LeveledStat>(StatUnit.Xp).Add(1000);
+			service.UpdateStats(stats);
+			trade.ProcessReward(honey, new BasicOperationContext());
+			Assert.Equal(530, Stat(StatUnit.Coins));
 		}
 
 		[Fact]

@@ -3,6 +3,7 @@ using System.Linq;
 using Commons.Models.OperationsContext;
 using Commons.Models.Stats;
 using Commons.Models.TradeValues;
+using Commons.Services.Locks;
 using Commons.Services.Stats;
 
 namespace Commons.Services.TradeValues
@@ -10,11 +11,14 @@ namespace Commons.Services.TradeValues
     /// <summary>
     /// Applies costs and rewards at once (callers may drop the returned values). Stat values go
     /// onto the user's stats through UserStatsService; any other type goes to the processor
-    /// registered for it. A null value or a type with no processor trades nothing.
+    /// registered for it. A null value or a type with no processor trades nothing, nor does a
+    /// reward whose lock is closed (LockService).
     /// </summary>
     public class TradeService : ITradeService
     {
         public IUserStatsService UserStatsService { private get; set; }
+
+        public ILockService LockService { private get; set; }
 
         public Dictionary<string, IRewardProcessor> RewardProcessors { private get; set; }
 
@@ -76,6 +80,10 @@ namespace Commons.Services.TradeValues
 
         public IEnumerable<ITradeValue> ProcessReward(ITradeValue value, IOperationContext context, int quantity = 1)
         {
+            if (value != null && !LockService.CheckLock(value.Lock, context))
+            {
+                return new List<ITradeValue>();
+            }
             UserStatTradeValue stat = value as UserStatTradeValue;
             if (stat != null)
             {
