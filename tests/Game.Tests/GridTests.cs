@@ -5,6 +5,8 @@ using System.Net.Http;
 using Commons.Backend;
 using Commons.Commands;
 using Commons.Commands.Results;
+using Commons.Daos;
+using Commons.Daos.Locks;
 using Commons.Exceptions;
 using Commons.Geom;
 using Commons.Models.Capabilities;
@@ -22,6 +24,7 @@ using Commons.Models.StateMachines.Definitions;
 using Commons.Models.StateMachines.Transitions.Conditions;
 using Commons.Models.TradeValues;
 using Commons.Preferences;
+using Commons.Services.Locks;
 using Commons.Services.Randoms;
 using Commons.Services.StateMachines;
 using Commons.Services.Stats;
@@ -199,6 +202,20 @@ namespace Game.Tests
 			service.UpdateStats(stats);
 			trade.ProcessReward(honey, new BasicOperationContext());
 			Assert.Equal(530, Stat(StatUnit.Coins));
+		}
+
+		[Fact]
+		public void BoughtUnlockOpensTheLockAndOutlivesItsDao()
+		{
+			Stat(StatUnit.Credits, 8203);
+			var locks = Boot.Get<ILockService>("lockService");
+			var barn = Items().GetItemDefinition(401).Lock;
+			Assert.False(locks.CheckLock(barn));
+			Assert.Throws<NotSupportedException>(() => locks.BuyUnlock(barn.Id, "coins", new BasicOperationContext()));
+			locks.BuyUnlock(barn.Id, "credits", new BasicOperationContext());
+			Assert.Equal(5, Stat(StatUnit.Credits));
+			Assert.True(locks.CheckLock(barn));
+			Assert.Contains(barn.Id, new EarlyUnlockDao { DaoSupport = Boot.Get<DaoSupport>("daoSupport") }.GetAll());
 		}
 
 		[Fact]

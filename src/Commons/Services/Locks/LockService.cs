@@ -4,6 +4,8 @@ using Commons.Daos.Locks;
 using Commons.Models.Locks;
 using Commons.Models.OperationsContext;
 using Commons.Models.Settings;
+using Commons.Models.TradeValues;
+using Commons.Services.TradeValues;
 
 namespace Commons.Services.Locks
 {
@@ -17,6 +19,8 @@ namespace Commons.Services.Locks
 		public IDictionary<string, IUnlockConditionChecker> Checkers { protected get; set; }
 
 		public IEarlyUnlockDao EarlyUnlockDao { protected get; set; }
+
+		public ITradeService TradeService { protected get; set; }
 
 		public bool CheckLock(Lock lockObject)
 		{
@@ -80,11 +84,27 @@ namespace Commons.Services.Locks
 		}
 
 		/// <summary>
-		/// No settings define buy methods for locks, so there is nothing to pay with.
+		/// Takes the lock's price for the buy method through TradeService, then opens the lock for
+		/// the current user. Refused, taking nothing, when the lock has no such buy method or the
+		/// player cannot pay it.
 		/// </summary>
 		public void BuyUnlock(int lockId, string buyMethod, BasicOperationContext context)
 		{
-			throw new NotSupportedException("Lock " + lockId + " has no buy method " + buyMethod);
+			Lock lockObject = GetLock(lockId);
+			ITradeValue price;
+			if (lockObject == null || !lockObject.BuyPrices.TryGetValue(buyMethod, out price))
+			{
+				throw new NotSupportedException("Lock " + lockId + " has no buy method " + buyMethod);
+			}
+			foreach (CostStatus status in TradeService.GetCostsStatus(price, context))
+			{
+				if (!status.Affordable)
+				{
+					throw new InvalidOperationException("Lock " + lockId + ": cannot pay " + buyMethod);
+				}
+			}
+			TradeService.ProcessCost(price, context);
+			Unlock(lockId);
 		}
 
 		/// <summary>

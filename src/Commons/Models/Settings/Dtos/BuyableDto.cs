@@ -1,8 +1,12 @@
+using System.Collections.Generic;
+using System.Xml.Serialization;
+
 namespace Commons.Models.Settings.Dtos {
 	/// <summary>
-	/// The buyable element of a lock or item (ways to pay for it). Nothing reads its content yet,
-	/// so the serializer skips it.
+	/// The buyable element of a lock or item: the ways to pay for it, one buyMethod element each.
 	/// </summary>
 	public class BuyableDto {
+		[XmlElement(ElementName = "buyMethod", Namespace = "http://www.calnorex.com/schema/game/commerce")]
+		public List<BuyMethodDto> BuyMethods;
 	}
 }

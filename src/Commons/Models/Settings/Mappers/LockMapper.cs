@@ -1,6 +1,8 @@
 using System;
+using System.Collections.Generic;
 using System.Globalization;
 using Commons.Models.Locks;
+using Commons.Models.Settings.Dtos;
 using Commons.Models.Settings.Dtos.Locks;
 using Commons.Models.Settings.Matchers.Operators;
 using Commons.Models.Settings.Parsers;
@@ -10,7 +12,8 @@ namespace Commons.Models.Settings.Mappers
 	/// <summary>
 	/// Maps a lock element to a Lock. A lock with id-ref is the one defined earlier with that id;
 	/// a lock with an id is recorded in the parser context for later references. Condition kinds
-	/// with no checker (goal, feature, placedItem, ...) are refused when read.
+	/// with no checker (goal, feature, placedItem, ...) are refused when read. The buy methods of
+	/// its buyable element give its buy prices.
 	/// </summary>
 	public class LockMapper : IMapper<LockDto, Lock>
 	{
@@ -43,6 +46,13 @@ namespace Commons.Models.Settings.Mappers
 			foreach (IUnlockConditionDto dto in config.GetAllUnlockConditionDto())
 			{
 				lockObject.UnlockConditions.Add(MapCondition(dto));
+			}
+			if (config.Buyable != null)
+			{
+				foreach (BuyMethodDto method in config.Buyable.BuyMethods ?? new List<BuyMethodDto>())
+				{
+					lockObject.BuyPrices[method.Name] = new TradeValueMapper(this).Map(method.Cost);
+				}
 			}
 			if (config.Id >= 0)
 			{

@@ -7,12 +7,9 @@ using Commons.Models.Definitions;
 using Commons.Models.Grids;
 using Commons.Models.Settings.Dtos;
 using Commons.Models.Settings.Dtos.Items;
-using Commons.Models.Settings.Dtos.TradeValues;
 using Commons.Models.Settings.Mappers;
 using Commons.Models.StateMachines.Definitions;
 using Commons.Models.StateMachines.Transitions.Conditions;
-using Commons.Models.Stats;
-using Commons.Models.TradeValues;
 using Commons.Parser;
 
 namespace Commons.Models.Settings.Parsers
@@ -20,8 +17,8 @@ namespace Commons.Models.Settings.Parsers
 	/// <summary>
 	/// Reads the item file (Data/items) into ItemSettings, one item per step: its code, name, type
 	/// and lock, and the capabilities the game has definitions for (tags, view data, placement,
-	/// stock, storage, states with their actions and transitions). A cost or reward is an amount of
-	/// one user stat; a transition with a time is due that many seconds after its state began.
+	/// stock, storage, states with their actions and transitions with their costs and rewards); a
+	/// transition with a time is due that many seconds after its state began.
 	/// </summary>
 	public class ItemSettingsParser : BaseXmlParser<ItemConfigDto>, ISettingsParser
 	{
@@ -30,6 +27,8 @@ namespace Commons.Models.Settings.Parsers
 		private ItemConfigDto config;
 
 		private LockMapper lockMapper;
+
+		private TradeValueMapper tradeValueMapper;
 
 		public int NumObjects { get; private set; }
 
@@ -50,6 +49,7 @@ namespace Commons.Models.Settings.Parsers
 		{
 			Dictionary<int, ItemDefinition> items = new Dictionary<int, ItemDefinition>();
 			lockMapper = new LockMapper(context);
+			tradeValueMapper = new TradeValueMapper(lockMapper);
 			for (NumObjects = 0; NumObjects < TotalObjects; )
 			{
 				ItemDefinition definition = Map(config.Items[NumObjects]);
@@ -127,8 +127,8 @@ namespace Commons.Models.Settings.Parsers
 				foreach (StateActionDto actionDto in dto.Actions ?? new List<StateActionDto>())
 				{
 					StateActionDefinition action = new StateActionDefinition(actionDto.Type, lockMapper.Map(actionDto.Lock), actionDto.Internal);
-					action.Cost = MapCost(actionDto.Cost);
-					action.Reward = MapReward(actionDto.Reward);
+					action.Cost = tradeValueMapper.Map(actionDto.Cost);
+					action.Reward = tradeValueMapper.Map(actionDto.Reward);
 					state.AddAction(action.Type, action);
 				}
 				states.Add(state);
@@ -139,8 +139,8 @@ namespace Commons.Models.Settings.Parsers
 				foreach (StateTransitionDto dto in dtos[i].Transitions ?? new List<StateTransitionDto>())
 				{
 					TransitionDefinition transition = new TransitionDefinition(dto.Name, states[i], stateful.GetState(dto.To), lockMapper.Map(dto.Lock));
-					transition.Cost = MapCost(dto.Cost);
-					transition.Reward = MapReward(dto.Reward);
+					transition.Cost = tradeValueMapper.Map(dto.Cost);
+					transition.Reward = tradeValueMapper.Map(dto.Reward);
 					if (dto.TimeInSecs.HasValue)
 					{
 						transition.Condition.Conditions.Add(new TimeTransitionCondition(dto.TimeInSecs.Value));
@@ -149,32 +149,6 @@ namespace Commons.Models.Settings.Parsers
 				}
 			}
 			return stateful;
-		}
-
-		private static ITradeValue MapCost(CostDto dto)
-		{
-			return dto == null ? null : new UserStatTradeValue(Stat(dto.Stat), dto.Amount);
-		}
-
-		private ITradeValue MapReward(RewardDto dto)
-		{
-			if (dto == null)
-			{
-				return null;
-			}
-			UserStatTradeValue reward = new UserStatTradeValue(Stat(dto.Stat), dto.Amount);
-			reward.Lock = lockMapper.Map(dto.Lock);
-			return reward;
-		}
-
-		private static StatUnit Stat(string name)
-		{
-			StatUnit unit = StatUnit.GetByName(name);
-			if (unit == null)
-			{
-				throw new FormatException("Unknown stat " + name);
-			}
-			return unit;
 		}
 	}
 }
