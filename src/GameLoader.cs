@@ -48,6 +48,7 @@ public class GameLoader : MonoBehaviour
 			managers.AddComponent<MarketController>();
 			managers.AddComponent<HudController>();
 			managers.AddComponent<SoundManager>();
+			managers.AddComponent<AmbientSounds>();
 			managers.AddComponent<Commons.Managers.EffectsManager>();
 			managers.AddComponent<TutorialManager>();
 			managers.AddComponent<GooglePlusEventManager>();

@@ -5,7 +5,10 @@ using System.Net.Http;
 using Commons.Backend;
 using Commons.Commands;
 using Commons.Commands.Results;
+using Commons.Daos;
+using Commons.Daos.Locks;
 using Commons.Exceptions;
+using Commons.Geom;
 using Commons.Models.Capabilities;
 using Commons.Models.Definitions;
 using Commons.Models.Grids;
@@ -14,10 +17,17 @@ using Commons.Models.Locks;
 using Commons.Models.Markets;
 using Commons.Models.Users;
 using Commons.Models.OperationsContext;
+using Commons.Models.Stats;
+using Commons.Models.Settings;
 using Commons.Models.StateMachines;
 using Commons.Models.StateMachines.Definitions;
+using Commons.Models.StateMachines.Transitions.Conditions;
 using Commons.Models.TradeValues;
+using Commons.Preferences;
+using Commons.Services.Locks;
 using Commons.Services.Randoms;
+using Commons.Services.StateMachines;
+using Commons.Services.Stats;
 using Commons.Services.TradeValues;
 using Commons.PathFinding;
 using Commons.PathFinding.Map.Implementation;
@@ -29,8 +39,22 @@ namespace Game.Tests
 {
 	/// <summary>G1 pathfinding, G2 grid and items, G4 item-interaction rewards, G5/B5/U10 market truck.</summary>
 	[Collection("engine")]
-	public class GridTests
+	public class GridTests : IDisposable
 	{
+		readonly long signedIn;
+
+		public GridTests()
+		{
+			Boot.Context();
+			signedIn = GamePrefs.UserId;
+		}
+
+		/// <summary>Tests that pay or earn take a user of their own; the signed-in user is current again afterwards.</summary>
+		public void Dispose()
+		{
+			GamePrefs.UserId = signedIn;
+		}
+
 		static ItemDefinition Def(int code, int width, int length, TileCollision collision, int stackLimit = 0)
 		{
 			var def = new ItemDefinition(code, "item" + code);
@@ -84,6 +108,7 @@ namespace Game.Tests
 			Assert.Null(service.GetGrid(42));
 			Assert.Same(service.GetItem(8), service.GetGrid(1).GetFirstItemAt(11, 4));
 			Assert.Throws<ConflictException>(() => service.PlaceItem(At(10, Def(206, 1, 1, TileCollision.Solid), 4, 4)));
+			Assert.Null(service.GetItem(10));
 			service.MoveItem(7, new TilePosition(6, 6));
 			Assert.Equal(new TilePosition(6, 6), service.GetItem(7).Position);
 			Assert.True(service.GetGrid(1).IsEmptyTile(3, 3));
@@ -94,17 +119,117 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void StackLimitLetsTwoItemsOnTopThenRefuses()
+		public void StackLimitLetsTwoItemsOnTopThenRefusesUntilOneLeaves()
 		{
 			var service = Boot.Get<GridService>("gridService");
-			var hay = Def(301, 1, 1, TileCollision.Ground, 2);
+			var hay = Items().GetItemDefinition(301);
 			for (int id = 31; id <= 33; id++) service.PlaceItem(At(id, hay, 30, 30));
 			Assert.Equal(2, service.GetItem(31).GetCapability<Placeable>().StackLimit.CurrentValue);
 			Assert.Throws<ConflictException>(() => service.PlaceItem(At(34, hay, 30, 30)));
 			service.RemoveItem(33);
 			Assert.Equal(1, service.GetItem(31).GetCapability<Placeable>().StackLimit.CurrentValue);
-			service.PlaceItem(At(35, Def(301, 1, 1, TileCollision.Ground, 2), 30, 30));
+			service.PlaceItem(At(35, hay, 30, 30));
+			service.MoveItem(35, new TilePosition(31, 30));
+			service.PlaceItem(At(36, hay, 30, 30));
 			Assert.Equal(3, service.GetGrid(1).GetItemsAt(30, 30).Count);
+		}
+
+		[Fact]
+		public void ExpansionAddsTheTilesOfItsArea()
+		{
+			var service = Boot.Get<GridService>("gridService");
+			Assert.False(service.GetGrid(1).IsValidPoint(44, 3));
+			service.ExpandGrid(1, new ExpansionDefinition(1, new Rectangle(40, 0, 8, 8)));
+			Assert.True(service.GetGrid(1).IsEmptyTile(44, 3));
+			Assert.False(service.GetGrid(1).IsValidPoint(44, 9));
+		}
+
+		/// <summary>The item settings loaded at start.</summary>
+		static ItemSettings Items()
+		{
+			return SettingsModel.Instance.GetSettings<ItemSettings>();
+		}
+
+		/// <summary>A user's stat, after the test made a user of its own (at its initial stats) the current one.</summary>
+		static int Stat(StatUnit unit, long newUser = 0)
+		{
+			var stats = Boot.Get<UserStatsService>("userStatsService");
+			if (newUser != 0) GamePrefs.UserId = newUser;
+			return stats.GetStats().GetStat<IStat>(unit).Value;
+		}
+
+		[Fact]
+		public void HarvestPaysItsCostAndRewardsAndTurnsTheCropIntoAField()
+		{
+			Stat(StatUnit.Coins, 8201);
+			var grid = Boot.Get<GridService>("gridService");
+			var wheat = At(71, Items().GetItemDefinition(201), 20, 25);
+			grid.PlaceItem(wheat);
+			var stateful = wheat.GetCapability<IStateful>();
+			stateful.ApplyTransition(stateful.LasKnownState.GetTransition("grow"));
+			stateful.ApplyTransition(stateful.LasKnownState.GetTransition("ripen"));
+			var field = Boot.Get<IStateService>("stateService").PerformAction(wheat, "harvest");
+			Assert.Equal(new[] { 19, 520, 5 }, new[] { StatUnit.Energy, StatUnit.Coins, StatUnit.Xp }.Select(u => Stat(u)));
+			Assert.Equal(202, field.Definition.Code);
+			Assert.Same(field, grid.GetItem(71));
+			Assert.Equal(new TilePosition(20, 25), field.Position);
+			grid.RemoveItem(71);
+		}
+
+		[Fact]
+		public void CropPlantedLongAgoCatchesUpStateByState()
+		{
+			var wheat = new Item(72, Items().GetItemDefinition(201), null, null);
+			var stateful = wheat.GetCapability<IStateful>();
+			var planted = DateTime.UtcNow.AddHours(-4);
+			stateful.Since = planted;
+			Boot.Get<IStateService>("stateService").UpdateToCurrentState(wheat);
+			Assert.Equal("ripe", stateful.LasKnownState.Name);
+			Assert.Equal(planted.AddHours(3), stateful.Since);
+		}
+
+		[Fact]
+		public void LockedRewardIsPaidOnlyOnceItsLockOpens()
+		{
+			Stat(StatUnit.Coins, 8202);
+			var honey = Items().GetItemDefinition(501).GetCapability<IStatefulDefinition>().GetInitialState().GetAction("collect").Reward;
+			var trade = Boot.Get<ITradeService>("tradeService");
+			Assert.Empty(trade.ProcessReward(honey, new BasicOperationContext()));
+			Assert.Equal(500, Stat(StatUnit.Coins));
+			var service = Boot.Get<UserStatsService>("userStatsService");
+			var stats = service.GetStats();
+			stats.GetStat<LeveledStat>(StatUnit.Xp).Add(1000);
+			service.UpdateStats(stats);
+			trade.ProcessReward(honey, new BasicOperationContext());
+			Assert.Equal(530, Stat(StatUnit.Coins));
+		}
+
+		[Fact]
+		public void BoughtUnlockOpensTheLockAndOutlivesItsDao()
+		{
+			Stat(StatUnit.Credits, 8203);
+			var locks = Boot.Get<ILockService>("lockService");
+			var barn = Items().GetItemDefinition(401).Lock;
+			Assert.False(locks.CheckLock(barn));
+			Assert.Throws<NotSupportedException>(() => locks.BuyUnlock(barn.Id, "coins", new BasicOperationContext()));
+			locks.BuyUnlock(barn.Id, "credits", new BasicOperationContext());
+			Assert.Equal(5, Stat(StatUnit.Credits));
+			Assert.True(locks.CheckLock(barn));
+			Assert.Contains(barn.Id, new EarlyUnlockDao { DaoSupport = Boot.Get<DaoSupport>("daoSupport") }.GetAll());
+		}
+
+		[Fact]
+		public void ItemSettingsLoadAtStartFromTheShippedFile()
+		{
+			var items = Items();
+			var cow = items.GetItemsByTag("animal").Single(d => d.Name == "cow");
+			Assert.Equal(601, cow.GetCapability<DataViewableDefinition>().GetIntValueOf(ItemProperties.AmbientSound));
+			var wheat = items.GetItemDefinition(201).GetCapability<IStatefulDefinition>();
+			var grow = wheat.GetInitialState().GetTransition("grow");
+			var ripen = grow.ToState.GetTransition("ripen");
+			Assert.Equal("ripe", ripen.ToState.Name);
+			Assert.Equal(new[] { 3600, 7200 }, new[] { grow, ripen }.Select(t => ((TimeTransitionCondition)t.Condition.Conditions.Single()).Seconds));
+			Assert.Equal(202, wheat.GetState("harvested").TransformTo);
 		}
 
 		/// <summary>A machine that an internal "clean" action takes from "dirty" to "clean".</summary>
