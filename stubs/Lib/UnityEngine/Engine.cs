@@ -66,8 +66,11 @@ namespace UnityEngine
 		/// <summary>
 		/// "&lt;path&gt;.prefab" gives a template GameObject (not in the scene) named after the file, with the
 		/// component types its lines name; a line "field: Type, Type" adds a child named field with those
-		/// components and sets the root components' field of that name to it; any other "&lt;path&gt;.*" file gives a TextAsset (or a blank
-		/// asset of the asked type, e.g. Texture2D, AudioClip). Missing: null. Names ignore case.
+		/// components and sets the root components' field of that name to it ("a/b: Type" a child b of
+		/// the child a); "Type name=value" also sets the named field of that component, a GameObject or
+		/// component field to the object at a path from the root ("." the root); any other "&lt;path&gt;.*"
+		/// file gives a TextAsset (or a blank asset of the asked type, e.g. Texture2D, AudioClip). Missing:
+		/// null. Names ignore case.
 		/// </summary>
 		public static Object Load(string path, Type type)
 		{
@@ -78,23 +81,33 @@ namespace UnityEngine
 			if (prefab != null && (type == typeof(Object) || type == typeof(GameObject) || typeof(Component).IsAssignableFrom(type)))
 			{
 				var go = new GameObject(name, false);
+				var values = new List<(Component, string)>();
 				foreach (var line in File.ReadAllLines(prefab).Select(l => l.Trim()).Where(l => l.Length > 0 && !l.StartsWith("#")))
 				{
 					int colon = line.IndexOf(':');
 					var target = go;
 					if (colon > 0)
+						foreach (var part in line.Substring(0, colon).Split('/').Select(x => x.Trim()))
+						{
+							var child = target.transform.FindChild(part);
+							if (child == null)
+							{
+								child = new GameObject(part, false).transform;
+								child.SetParentRaw(target.transform);
+							}
+							target = child.gameObject;
+						}
+					foreach (var words in line.Substring(colon + 1).Split(',').Select(x => x.Split((char[])null, StringSplitOptions.RemoveEmptyEntries)).Where(x => x.Length > 0))
 					{
-						target = new GameObject(line.Substring(0, colon).Trim(), false);
-						target.transform.SetParentRaw(go.transform);
-					}
-					foreach (var typeName in line.Substring(colon + 1).Split(',').Select(x => x.Trim()).Where(x => x.Length > 0 && x != "GameObject"))
-					{
-						var t = FindType(typeName);
-						if (t == null) Debug.LogWarning("Prefab " + path + ": unknown component type " + typeName);
-						else target.AddComponent(t);
+						if (words[0] == "GameObject") continue;
+						var t = FindType(words[0]);
+						if (t == null) { Debug.LogWarning("Prefab " + path + ": unknown component type " + words[0]); continue; }
+						var c = target.GetComponent(t) ?? target.AddComponent(t);
+						values.AddRange(words.Skip(1).Select(w => (c, w)));
 					}
 					if (target != go) Wire(go, target);
 				}
+				foreach (var (c, value) in values) Set(go, path, c, value);
 				return type == typeof(Object) || type == typeof(GameObject) ? go : (Object)go.GetComponent(type);
 			}
 			var file = files.FirstOrDefault(f => !f.EndsWith(".prefab", StringComparison.OrdinalIgnoreCase));
@@ -107,17 +120,36 @@ namespace UnityEngine
 			return asset;
 		}
 
+		const System.Reflection.BindingFlags Fields = System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.DeclaredOnly;
+
 		// Sets the root components' fields named after the child to the child (GameObject) or its component.
 		static void Wire(GameObject root, GameObject child)
 		{
 			foreach (var c in root.components)
 				for (var t = c.GetType(); t != null && t != typeof(Component); t = t.BaseType)
 				{
-					var f = t.GetField(child.name, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.DeclaredOnly);
+					var f = t.GetField(child.name, Fields);
 					if (f == null) continue;
 					object v = f.FieldType == typeof(GameObject) ? child : (object)child.GetComponent(f.FieldType);
 					if (v != null) f.SetValue(c, v);
 				}
+		}
+
+		// "name=value": the component's field of that name; an object field takes the object at the path from the root.
+		static void Set(GameObject root, string path, Component c, string assignment)
+		{
+			int eq = assignment.IndexOf('=');
+			var fieldName = eq > 0 ? assignment.Substring(0, eq) : assignment;
+			System.Reflection.FieldInfo f = null;
+			for (var t = c.GetType(); f == null && t != null && t != typeof(Component); t = t.BaseType) f = t.GetField(fieldName, Fields);
+			if (eq <= 0 || f == null) { Debug.LogWarning("Prefab " + path + ": no field " + assignment + " on " + c.GetType().Name); return; }
+			var value = assignment.Substring(eq + 1);
+			if (f.FieldType == typeof(GameObject) || typeof(Component).IsAssignableFrom(f.FieldType))
+			{
+				var o = value == "." ? root : root.transform.FindChild(value)?.gameObject;
+				f.SetValue(c, o == null || f.FieldType == typeof(GameObject) ? o : (object)o.GetComponent(f.FieldType));
+			}
+			else f.SetValue(c, f.FieldType.IsEnum ? Enum.Parse(f.FieldType, value) : Convert.ChangeType(value, f.FieldType, System.Globalization.CultureInfo.InvariantCulture));
 		}
 
 		static readonly string[] textFirst = { ".xml", ".txt", ".json", ".csv", ".bytes" };
