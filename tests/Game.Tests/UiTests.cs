@@ -143,8 +143,6 @@ namespace Game.Tests
 			Assert.False(tip == null);
 			int accelerated = 0;
 			tip.OnAccelerate += (s, e) => accelerated++;
-			tip.accelerateButton.target = tip.gameObject;
-			tip.accelerateButton.functionName = "OnAcceleratePressed";
 			tip.accelerateButton.SendMessage("OnClick");
 			PlayerLoop.Tick();
 			Assert.Equal(1, accelerated);
@@ -179,6 +177,15 @@ namespace Game.Tests
 			Assert.Equal(0.667f, tip.progressBar.sliderValue, 2);
 			Frames(5.5f);
 			Assert.True(tip == null);
+
+			var pressed = Tooltip<LandClearingTooltip>();
+			pressed.Init(30, 60f, "rock", "clear.rock", 3, "market");
+			int accelerated = 0;
+			pressed.OnAccelerate += (s, e) => accelerated++;
+			pressed.transform.FindChild("accelerateButton").SendMessage("OnClick");
+			PlayerLoop.Tick();
+			Assert.Equal(1, accelerated);
+			Assert.True(pressed == null);
 		}
 
 		[Fact]
@@ -224,8 +231,8 @@ namespace Game.Tests
 			Assert.Equal(cameras.WorldToUI(new Vector3(4, 2.5f, 0), world, ui).y, single.transform.position.y, 3);
 			Assert.Equal(1f, single.icon.alpha);
 			Assert.Equal(1.3f, ready.transform.localScale.x, 3);
-			ready.SendMessage("IconClicked");
-			single.SendMessage("IconClicked");
+			ready.SendMessage("OnClick");
+			single.SendMessage("OnClick");
 			PlayerLoop.Tick();
 			Assert.Equal(2, item.activated);
 			Assert.True(single == null);
