@@ -26,7 +26,7 @@ public class GameLoader : MonoBehaviour
 
 	/// <summary>
 	/// The scene services the context finds with FindObjectOfType live on one object that
-	/// survives scene loads; it is made once.
+	/// survives scene loads (the UI layers and the HUD under its UI Root); it is made once.
 	/// </summary>
 	void Awake()
 	{
@@ -39,12 +39,14 @@ public class GameLoader : MonoBehaviour
 			managers.AddComponent<Commons.Services.Stats.UserStatsService>();
 			managers.AddComponent<CoroutineRunner>();
 			managers.AddComponent<Commons.Cam.CameraManager>();
-			managers.AddComponent<Commons.Managers.LayerManager>();
+			GameObject uiRoot = new GameObject("UI Root", typeof(UIRoot));
+			uiRoot.transform.parent = managers.transform;
+			uiRoot.AddComponent<Commons.Managers.LayerManager>();
 			new GameObject("PopupHolder", typeof(PopupHolder)).transform.parent = managers.transform;
 			managers.AddComponent<PopupManager>();
 			managers.AddComponent<Commons.Controllers.ScreenController>();
 			managers.AddComponent<MarketController>();
-			managers.AddComponent<HudController>();
+			uiRoot.AddComponent<HudController>();
 			managers.AddComponent<SoundManager>();
 			managers.AddComponent<Commons.Managers.EffectsManager>();
 			managers.AddComponent<TutorialManager>();

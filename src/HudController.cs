@@ -26,6 +26,7 @@ public class HudController : MonoBehaviour
 	{
 		GameObject go = new GameObject(counterName);
 		go.transform.parent = transform;
+		go.transform.localScale = Vector3.one;
 		return go.AddComponent<UIMagicLabel>();
 	}
 }

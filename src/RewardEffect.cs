@@ -131,7 +131,7 @@ public class RewardEffect : MonoBehaviour {
 		flyingTween.startTime = Time.realtimeSinceStartup;
 		flyingTween.startX = transform.localPosition.x;
 		flyingTween.startY = transform.localPosition.y;
-		flyingTween.Z = zOffset;
+		flyingTween.Z = startPoint.z + zOffset;
 		// Scale was just set to one, so the flight scales from 2 down to 1.2.
 		flyingTween.originalScale = transform.localScale*2;
 		flyingTween.finalScale = flyingTween.originalScale*0.6f;

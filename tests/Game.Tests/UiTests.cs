@@ -189,23 +189,43 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void U4_RewardsFlyToTheirOwnHudCounters()
+		public void U4_RewardsFlyFromWhereTheyWereEarnedToTheirOwnHudCountersAndSound()
 		{
 			Boot.Context();
 			var hud = Boot.Get<HudController>("hudController");
-			hud.xp.transform.localPosition = new Vector3(-100, 300, 0);
-			hud.coins.transform.localPosition = new Vector3(100, 300, 0);
-			hud.credits.transform.localPosition = new Vector3(300, 300, 0);
-			var layer = LayerManager.instance.layerPopups.transform;
-			RewardEffect.DisplayCoinsRewards(7, Vector3.zero, false);
-			RewardEffect.DisplayRewards(new StatsTradeValueInfo { XP = 3, Credits = 2 }, Vector3.zero, false);
-			var effects = UnityEngine.Object.FindObjectsOfType(typeof(RewardEffect)).Cast<RewardEffect>().ToArray();
+			var ui = Boot.Get<Camera>("nguiCamera");
+			var sounds = Boot.Get<SoundManager>("soundManager");
+			hud.xp.transform.localPosition = new Vector3(-500, 300, 0);
+			hud.coins.transform.localPosition = new Vector3(-300, 300, 0);
+			hud.credits.transform.localPosition = new Vector3(-100, 300, 0);
+			var earned = new Vector3(3, -2, 0);
+			Vector3 origin = Boot.Get<CameraManager>("cameraManager").main.ScreenPosition(earned);
+			RewardEffect.DisplayCoinsRewards(7, earned);
+			RewardEffect.DisplayRewards(new StatsTradeValueInfo { XP = 3, Credits = 2 }, earned);
+			var effects = LayerManager.instance.layerTooltips.GetComponentsInChildren<RewardEffect>();
 			Assert.Equal(new[] { "7", "3", "2" }, effects.Select(r => r.message.text));
-			Frames(1.2f);
-			Assert.Equal(new[] { 280f, -100f + 180, 480f }, effects.Select(r => r.transform.localPosition.x));
-			Assert.All(effects, r => Assert.False(r.gameObject.activeSelf));
-			RewardEffect.DisplayCoinsRewards(1, Vector3.zero, false);
-			Assert.Contains(effects[0], layer.GetComponentsInChildren<RewardEffect>());
+			foreach (var start in effects.Select(r => ui.WorldToScreenPoint(r.transform.position)))
+			{
+				Assert.Equal(Mathf.Round(origin.x), start.x, 2);
+				Assert.Equal(Mathf.Round(origin.y), start.y, 2);
+			}
+			var heard = new HashSet<int>();
+			for (int f = 0; f < 40; f++)
+			{
+				PlayerLoop.Tick();
+				heard.UnionWith(sounds.GetComponentsInChildren<Sound>().Select(s => s.Definition.Id));
+			}
+			// Each ends on its counter, at the 180 px offset RewardEffect adds, and keeps its depth.
+			var counters = new[] { hud.coins, hud.xp, hud.credits };
+			for (int i = 0; i < 3; i++)
+			{
+				Vector3 end = ui.WorldToScreenPoint(effects[i].transform.position), counter = ui.WorldToScreenPoint(counters[i].transform.position);
+				Assert.Equal(counter.x + 180, end.x, 2);
+				Assert.Equal(counter.y, end.y, 2);
+				Assert.Equal(-100f, effects[i].transform.localPosition.z);
+				Assert.False(effects[i].gameObject.activeSelf);
+			}
+			Assert.Equal(new[] { 501, 502 }, heard.Where(id => id < 600).OrderBy(id => id));
 		}
 
 		class Item : ItemController

@@ -13,6 +13,11 @@ namespace Commons.Managers
 	{
 		public Camera UiCamera { get; set; }
 
+		/// <summary>
+		/// The NGUI root that UI effects (those with widgets) are made under, in its pixel space.
+		/// </summary>
+		public UIRoot UiRoot { get; set; }
+
 		private Dictionary<EffectId, List<GameObject>> pool = new Dictionary<EffectId, List<GameObject>>();
 
 		public void Init()
@@ -43,6 +48,15 @@ namespace Commons.Managers
 			}
 
 			spawned = (GameObject) Instantiate(Resources.Load("Prefabs/Effects/" + effect));
+
+			if (spawned.GetComponentInChildren<UIWidget>() != null)
+			{
+				// Parenting keeps the world scale; the prefab's scale is meant in the root's pixels.
+				Vector3 scale = spawned.transform.localScale;
+				spawned.transform.parent = UiRoot.transform;
+				spawned.transform.localScale = scale;
+			}
+
 			instances.Add(spawned);
 			return spawned;
 		}

@@ -26,6 +26,7 @@ namespace Commons.Managers
 		{
 			GameObject go = new GameObject(layerName);
 			go.transform.parent = transform;
+			go.transform.localScale = Vector3.one;
 			return go;
 		}
 	}

@@ -1,5 +1,5 @@
 // Stand-in for NGUI (global namespace): widgets, sprites, labels, atlas, slider, button message,
-// event listener, UI camera, grid and the alpha tween. Nothing is drawn; a click is simulated by
+// event listener, UI camera, UI root, grid and the alpha tween. Nothing is drawn; a click is simulated by
 // go.SendMessage("OnClick"), which UIButtonMessage and UIEventListener answer.
 using UnityEngine;
 
@@ -80,6 +80,14 @@ public class UICamera : MonoBehaviour
 	}
 
 	public static GameObject hoveredObject;
+}
+
+/// <summary>Scales itself to 2/Screen.height, so that under a UI camera of orthographic size 1 a unit of its children is a pixel.</summary>
+public class UIRoot : MonoBehaviour
+{
+	void Awake() { Scale(); }
+	void Update() { Scale(); }
+	void Scale() { float s = 2f / Screen.height; transform.localScale = new Vector3(s, s, s); }
 }
 
 public class UIGrid : MonoBehaviour
