@@ -298,40 +298,26 @@ namespace Game.Tests
 		[Fact]
 		public void XPromoPopupListsTheRewardsAndClaimsThem()
 		{
-			Boot.Context();
-			var row = new GameObject("goal");
-			row.AddComponent<LocaleFiller>();
-			Child(row, "lockIcon");
-			Child(Child(row, "iconHolder"), "icon").AddComponent<UISprite>();
-			GameObject button = Child(row, "btnSend");
-			button.AddComponent<DataComponent>();
-			button.AddComponent<UIButtonDisbale>();
-			Child(button, "checkIcon");
-			Child(button, "btnSendTxt");
-			var popup = new GameObject(XPromoRewardsPopUp.PopupPrefabName).AddComponent<XPromoRewardsPopUp>();
-			popup.goalsLayer = new GameObject("goals").AddComponent<UIGrid>();
-			popup.goalDisplayer = row;
-			popup.Init();
+			var popups = Boot.Get<PopupManager>("popupManager");
+			popups.ForceCloseAll();
+			PlayerLoop.Tick();
+			var popup = popups.CreatePopup<XPromoRewardsPopUp>(XPromoRewardsPopUp.PopupPrefabName);
+			popups.ShowPopup(popup);
+			PlayerLoop.Tick();
 			var rows = popup.goalsLayer.transform.Cast<Transform>().Select(t => t.gameObject).ToList();
 			Assert.Equal(2, rows.Count);
-			Assert.Equal("xpromoinfruitninja1", rows[0].GetComponent<LocaleFiller>().Values["actionName"]);
+			Assert.Equal("Reach level 1 in Fruit Ninja", rows[0].GetComponent<LocaleFiller>().label.text);
 			Assert.Equal("xpromoFruitNinjaIcon2", rows[1].GetItemByName<UISprite>("iconHolder/icon").spriteName);
 			Assert.True(rows[0].GetItemByName<UIButtonDisbale>("btnSend").isEnabled);
 			Assert.False(rows[1].GetItemByName<UIButtonDisbale>("btnSend").isEnabled);
 			GameObject send = rows[0].GetGameObjectByName("btnSend");
 			Assert.False(send.GetGameObjectByName("checkIcon").activeSelf);
-			UIEventListener.Get(send).onClick(send);
+			send.SendMessage("OnClick");
 			Assert.True(send.GetGameObjectByName("checkIcon").activeSelf);
 			List<XPromoIn> xPromos = Boot.Get<XPromoService>("xPromoService").GetXPromoInAvailables();
 			Assert.True(xPromos[0].WasClaimed);
 			Assert.False(xPromos[1].WasClaimed);
-		}
-
-		static GameObject Child(GameObject parent, string name)
-		{
-			var child = new GameObject(name);
-			child.transform.parent = parent.transform;
-			return child;
+			popups.ForceCloseAll();
 		}
 
 		[Fact]

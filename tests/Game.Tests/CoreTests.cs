@@ -365,8 +365,10 @@ namespace Game.Tests
 			Assert.True(Boot.RunUntil(() => done));
 			var events = Boot.Get<EventService>("eventService");
 			string tracked = null;
-			events.Tracked += (source, values) => tracked = source + values["n"];
+			Action<string, Dictionary<string, object>> track = (source, values) => tracked = source + values["n"];
+			events.Tracked += track;
 			events.trackEvent("core", new Dictionary<string, object> { { "n", 1 } });
+			events.Tracked -= track;
 			Assert.Equal("core1", tracked);
 		}
 	}
