@@ -54,6 +54,7 @@ public class GameLoader : MonoBehaviour
 			managers.AddComponent<GUIFacebookToken>();
 			managers.AddComponent<GUIUpdateFacebookToken>();
 			DontDestroyOnLoad(new GameObject("FacebookManager", typeof(Prime31.FacebookManager)));
+			DontDestroyOnLoad(new GameObject("MoPubEventManager", typeof(MoPubEventManager)));
 		}
 	}
 

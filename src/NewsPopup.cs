@@ -1,11 +1,13 @@
 using System.Collections.Generic;
+using Commons.Injector;
 using UnityEngine;
 
 /// <summary>
-/// A news popup built from a template name and filled with texts (title, body, button caption and
-/// link) and textures by key. ActionButton is the button the player clicks.
+/// A news popup made from its template's prefab and filled with texts (title, body, button caption
+/// and link) and textures by key: each label or texture named after a key shows its value.
+/// ActionButton is the button the player clicks; it opens the link.
 /// </summary>
-public class NewsPopup : MonoBehaviour
+public class NewsPopup : Popup
 {
 	public GameObject ActionButton;
 
@@ -13,14 +15,41 @@ public class NewsPopup : MonoBehaviour
 	public Dictionary<string, string> Parameters { get; private set; }
 	public Dictionary<string, Texture> Textures { get; private set; }
 
+	/// <summary>
+	/// Made through the popup manager from Prefabs/Popups/&lt;template&gt; and queued to show.
+	/// </summary>
 	public static NewsPopup Create(string template, Dictionary<string, string> parameters, Dictionary<string, Texture> textures)
 	{
-		NewsPopup popup = new GameObject(template).AddComponent<NewsPopup>();
+		PopupManager popupManager = Context.Instance.GetObject<PopupManager>("popupManager");
+		NewsPopup popup = popupManager.CreatePopup<NewsPopup>(template);
 		popup.Template = template;
 		popup.Parameters = parameters;
 		popup.Textures = textures;
-		popup.ActionButton = new GameObject("actionButton");
-		popup.ActionButton.transform.parent = popup.transform;
+		foreach (UILabel label in popup.GetComponentsInChildren<UILabel>(true))
+		{
+			string text;
+			if (parameters.TryGetValue(label.name, out text))
+			{
+				label.text = text;
+			}
+		}
+		foreach (UITexture image in popup.GetComponentsInChildren<UITexture>(true))
+		{
+			Texture texture;
+			if (textures.TryGetValue(image.name, out texture))
+			{
+				image.mainTexture = texture;
+			}
+		}
+		popupManager.ShowPopup(popup);
 		return popup;
+	}
+
+	/// <summary>
+	/// The ActionButton's message.
+	/// </summary>
+	private void OpenLink()
+	{
+		HTTPUtils.OpenURL(Parameters["button.link"]);
 	}
 }

@@ -266,9 +266,11 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void NativeAdLoadFailsOffAndroidAndArrivesOnAndroid()
+		public void NativeAdLoadFailsOffAndroidAndOnAndroidArrivesAsItsNewsPopup()
 		{
 			var facade = Boot.Get<MoPubFacade>("moPubFacade");
+			var popups = Boot.Get<PopupManager>("popupManager");
+			popups.ForceCloseAll();
 			Assert.True(Boot.Get<MoPubNative>("moPubNative").Load(GameSettings.MoPubAdUnit).HasError);
 			var switches = Boot.Get<SwitchService>("switchService");
 			switches.Set("ads.mopub", true);
@@ -280,7 +282,7 @@ namespace Game.Tests
 				Assert.False(facade.ShowNativeAd());
 				string json = "{\"title\":\"Fresh eggs\",\"text\":\"Visit the farm\",\"mainimage\":\"" + Boot.ServerUrl + "\\/ads\\/egg.png\"," +
 					"\"ctatext\":\"Play\",\"clk\":\"market://details?id=eggs\",\"imptracker\":[],\"clktracker\":\"\"}";
-				new GameObject("MoPubEventManager").AddComponent<MoPubEventManager>().onNativeLoad(json);
+				GameObject.Find("MoPubEventManager").SendMessage("onNativeLoad", json);
 				bool shown = false;
 				Assert.True(Boot.RunUntil(() => shown = shown || facade.ShowNativeAd()));
 			}
@@ -289,10 +291,20 @@ namespace Game.Tests
 				Application.platform = platform;
 				switches.UnSet("ads.mopub");
 			}
-			NewsPopup popup = UnityEngine.Object.FindObjectOfType<NewsPopup>();
-			Assert.Equal("Fresh eggs", popup.Parameters["title"]);
-			Assert.Equal(Boot.ServerUrl + "/ads/egg.png", popup.Parameters["image"]);
+			PlayerLoop.Tick();
+			var popup = Assert.IsType<NewsPopup>(popups.currentPopup);
+			Assert.Equal("Fresh eggs", popup.gameObject.GetItemByName<UILabel>("title").text);
+			Assert.Equal("Visit the farm", popup.gameObject.GetItemByName<UILabel>("body").text);
+			Assert.Equal("Play", popup.ActionButton.GetItemByName<UILabel>("button.caption").text);
+			Assert.Same(popup.Textures["image"], popup.gameObject.GetItemByName<UITexture>("image").mainTexture);
 			Assert.NotNull(popup.Textures["image"]);
+			var log = new System.IO.StringWriter();
+			var console = Console.Out;
+			Console.SetOut(log);
+			try { popup.ActionButton.SendMessage("OnClick"); }
+			finally { Console.SetOut(console); }
+			Assert.Contains("Application.OpenURL: market://details?id=eggs", log.ToString());
+			popups.ForceCloseAll();
 		}
 
 		[Fact]

@@ -1,4 +1,4 @@
-// Stand-in for NGUI (global namespace): widgets, sprites, labels, atlas, slider, button message,
+// Stand-in for NGUI (global namespace): widgets, sprites, labels, textures, atlas, slider, button message,
 // event listener, UI camera, UI root, grid and the alpha tween. Nothing is drawn; a click is simulated by
 // go.SendMessage("OnClick"), which UIButtonMessage and UIEventListener answer.
 using UnityEngine;
@@ -26,6 +26,11 @@ public class UISprite : UIWidget
 public class UILabel : UIWidget
 {
 	public string text;
+}
+
+public class UITexture : UIWidget
+{
+	public Texture mainTexture;
 }
 
 public class UIAtlas : MonoBehaviour { }
