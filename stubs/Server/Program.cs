@@ -141,7 +141,16 @@ Reply Login(JsonNode q)
             a = mayHaveGame ? st.NewAccount() : target;   // drop the target's progress, or carry it over
             a.Ids[net] = sid;
         }
-        else if (a != target && !mayHaveGame) return Json(200, HadError(409, MergeInfo(a, target, net, sid)));
+        else if (a != target && !mayHaveGame)
+        {
+            // The first such login asks the player which account to go on with; the same login
+            // again is the answer to keep the target's progress: the target takes the social id.
+            if (st.MergesAsked.Add((net, sid, target.Tid))) return Json(200, HadError(409, MergeInfo(a, target, net, sid)));
+            st.MergesAsked.Remove((net, sid, target.Tid));
+            a.Ids.Remove(net);
+            a = target;
+            a.Ids[net] = sid;
+        }
     }
     else if (a == null)
     {
@@ -467,6 +476,7 @@ class State
     public List<Account> Accounts = new List<Account>();
     public Dictionary<string, (Account Account, DateTime Expires)> Sessions = new Dictionary<string, (Account, DateTime)>();
     public Dictionary<string, string> GoogleTokens = new Dictionary<string, string>();
+    public HashSet<(string, string, long)> MergesAsked = new HashSet<(string, string, long)>();   // network, social id, target asked about
     public Dictionary<string, List<string>> Achievements = new Dictionary<string, List<string>>();
     public Dictionary<string, long> Orders = new Dictionary<string, long>();
     public Dictionary<string, long> RedeemedPins = new Dictionary<string, long>();

@@ -198,33 +198,6 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void CredentialsOfAnotherAccountRaiseStartMergeUsers()
-		{
-			Boot.Context();
-			var auth = Auth;
-			long anonymousTelrilorId = auth.GetCurrentSession().TelrilorId;
-			var facebook = new Credentials(SocialNetwork.Facebook, "fb-" + Guid.NewGuid(), "fb-token", "Fb", "", SocialNetworking.Gender.Other, null);
-			var owner = Wait(Boot.Get<IBackendConnector>("backendConnector").NativeLogin(facebook, null)).Data.Session;
-			MergeUsersEventArgs merge = null;
-			StartMergeUsersHandler handler = (s, e) => merge = e;
-			auth.StartMergeUsers += handler;
-			try
-			{
-				auth.AuthenticateWithCredentials(facebook, MergeAction.SwitchAccounts(anonymousTelrilorId));
-				Assert.True(Boot.RunUntil(() => merge != null));
-			}
-			finally
-			{
-				auth.StartMergeUsers -= handler;
-			}
-			Assert.Equal(owner.TelrilorId, merge.MergeUsersDef.TelrilorId);
-			Assert.Equal(anonymousTelrilorId, merge.MergeUsersDef.TargetTelrilorId);
-			Assert.Same(facebook, merge.MergeUsersDef.Credentials);
-			var unhandled = Wait(auth.AuthenticateWithCredentials(facebook, MergeAction.SwitchAccounts(anonymousTelrilorId)));
-			Assert.Equal("Merge users conflict not handled", unhandled.Error);
-		}
-
-		[Fact]
 		public void SessionInfoAndLogoutOfAnAnonymousUser()
 		{
 			Boot.Context();

@@ -88,6 +88,19 @@ namespace Game.Tests
 			gplus.Init();
 		}
 
+		/// <summary>A Facebook login aimed at this device's account, whose identity another player holds: the merge popup opens.</summary>
+		static SocialMergeConfirmationPopup MergeConflict(long device, out long other, out Credentials facebook)
+		{
+			string id = "fb-" + Guid.NewGuid().ToString("N").Substring(0, 8);
+			other = OtherPlayer("facebook", id);
+			var credentials = facebook = new Credentials(SocialNetwork.Facebook, id, "t-" + id, "Fb", "", SocialNetworking.Gender.Other, null);
+			Auth.AuthenticateWithCredentials(facebook, MergeAction.SwitchAccounts(device));
+			var popups = Boot.Get<PopupManager>("popupManager");
+			SocialMergeConfirmationPopup popup = null;
+			Assert.True(Boot.RunUntil(() => (popup = popups.currentPopup as SocialMergeConfirmationPopup) != null && popup.MergeUsersDef.Credentials == credentials));
+			return popup;
+		}
+
 		public void Dispose()
 		{
 			if (GameLoader.Done && Auth.CurrentSocialNetwork != SocialNetwork.Anonymous)
@@ -114,6 +127,40 @@ namespace Game.Tests
 			Assert.Equal(1, clicks);
 			Assert.False(screen.Visible);
 			Assert.Equal("typed-token", FacebookDesktopAdapter.EditorToken);
+		}
+
+		[Fact]
+		public void S3AMergeConflictOpensThePopupAndEachChoiceCompletesTheLogin()
+		{
+			Boot.Context();
+			Boot.Get<PopupManager>("popupManager").ForceCloseAll();
+			var results = new List<bool>();
+			AuthenticationHandler done = (s, e) => results.Add(e.Success);
+			Auth.AuthenticationDone += done;
+			try
+			{
+				long device = Auth.GetCurrentSession().TelrilorId, user = GamePrefs.UserId, other;
+				Credentials facebook;
+				SocialMergeConfirmationPopup popup = MergeConflict(device, out other, out facebook);
+				Assert.StartsWith("This device: player " + device + ", ", popup.deviceAccount.label.text);
+				Assert.Equal("Another account: player " + other, popup.otherAccount.label.text);
+				popup.transform.FindChild("deviceAccount/keepButton").SendMessage("OnClick");
+				Assert.True(Boot.RunUntil(() => results.Count == 1));
+				Assert.Equal(device, Auth.GetCurrentSession().TelrilorId);
+				Assert.Equal(user, GamePrefs.UserId);
+				Assert.True(facebook.SameUser(Auth.GetCurrentCredentials()));
+
+				popup = MergeConflict(device, out other, out facebook);
+				popup.transform.FindChild("otherAccount/switchButton").SendMessage("OnClick");
+				Assert.True(Boot.RunUntil(() => GamePrefs.UserId != user && GameLoader.Done));
+				Assert.Equal(other, Auth.GetCurrentSession().TelrilorId);
+				Assert.True(facebook.SameUser(Auth.GetCurrentCredentials()));
+				Assert.DoesNotContain(false, results);
+			}
+			finally
+			{
+				Auth.AuthenticationDone -= done;
+			}
 		}
 
 		[Fact]
