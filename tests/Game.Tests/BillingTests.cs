@@ -279,9 +279,11 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void NativeAdLoadFailsOffAndroidAndArrivesOnAndroid()
+		public void NativeAdLoadFailsOffAndroidAndOnAndroidArrivesAsItsNewsPopup()
 		{
 			var facade = Boot.Get<MoPubFacade>("moPubFacade");
+			var popups = Boot.Get<PopupManager>("popupManager");
+			popups.ForceCloseAll();
 			Assert.True(Boot.Get<MoPubNative>("moPubNative").Load(GameSettings.MoPubAdUnit).HasError);
 			var switches = Boot.Get<SwitchService>("switchService");
 			switches.Set("ads.mopub", true);
@@ -293,7 +295,7 @@ namespace Game.Tests
 				Assert.False(facade.ShowNativeAd());
 				string json = "{\"title\":\"Fresh eggs\",\"text\":\"Visit the farm\",\"mainimage\":\"" + Boot.ServerUrl + "\\/ads\\/egg.png\"," +
 					"\"ctatext\":\"Play\",\"clk\":\"market://details?id=eggs\",\"imptracker\":[],\"clktracker\":\"\"}";
-				new GameObject("MoPubEventManager").AddComponent<MoPubEventManager>().onNativeLoad(json);
+				GameObject.Find("MoPubEventManager").SendMessage("onNativeLoad", json);
 				bool shown = false;
 				Assert.True(Boot.RunUntil(() => shown = shown || facade.ShowNativeAd()));
 			}
@@ -302,49 +304,45 @@ namespace Game.Tests
 				Application.platform = platform;
 				switches.UnSet("ads.mopub");
 			}
-			NewsPopup popup = UnityEngine.Object.FindObjectOfType<NewsPopup>();
-			Assert.Equal("Fresh eggs", popup.Parameters["title"]);
-			Assert.Equal(Boot.ServerUrl + "/ads/egg.png", popup.Parameters["image"]);
+			PlayerLoop.Tick();
+			var popup = Assert.IsType<NewsPopup>(popups.currentPopup);
+			Assert.Equal("Fresh eggs", popup.gameObject.GetItemByName<UILabel>("title").text);
+			Assert.Equal("Visit the farm", popup.gameObject.GetItemByName<UILabel>("body").text);
+			Assert.Equal("Play", popup.ActionButton.GetItemByName<UILabel>("button.caption").text);
+			Assert.Same(popup.Textures["image"], popup.gameObject.GetItemByName<UITexture>("image").mainTexture);
 			Assert.NotNull(popup.Textures["image"]);
+			var log = new System.IO.StringWriter();
+			var console = Console.Out;
+			Console.SetOut(log);
+			try { popup.ActionButton.SendMessage("OnClick"); }
+			finally { Console.SetOut(console); }
+			Assert.Contains("Application.OpenURL: market://details?id=eggs", log.ToString());
+			popups.ForceCloseAll();
 		}
 
 		[Fact]
 		public void XPromoPopupListsTheRewardsAndClaimsThem()
 		{
-			Boot.Context();
-			var row = new GameObject("goal");
-			row.AddComponent<LocaleFiller>();
-			Child(row, "lockIcon");
-			Child(Child(row, "iconHolder"), "icon").AddComponent<UISprite>();
-			GameObject button = Child(row, "btnSend");
-			button.AddComponent<DataComponent>();
-			button.AddComponent<UIButtonDisbale>();
-			Child(button, "checkIcon");
-			Child(button, "btnSendTxt");
-			var popup = new GameObject(XPromoRewardsPopUp.PopupPrefabName).AddComponent<XPromoRewardsPopUp>();
-			popup.goalsLayer = new GameObject("goals").AddComponent<UIGrid>();
-			popup.goalDisplayer = row;
-			popup.Init();
+			var popups = Boot.Get<PopupManager>("popupManager");
+			popups.ForceCloseAll();
+			PlayerLoop.Tick();
+			var popup = popups.CreatePopup<XPromoRewardsPopUp>(XPromoRewardsPopUp.PopupPrefabName);
+			popups.ShowPopup(popup);
+			PlayerLoop.Tick();
 			var rows = popup.goalsLayer.transform.Cast<Transform>().Select(t => t.gameObject).ToList();
 			Assert.Equal(2, rows.Count);
-			Assert.Equal("xpromoinfruitninja1", rows[0].GetComponent<LocaleFiller>().Values["actionName"]);
+			Assert.Equal("Reach level 1 in Fruit Ninja", rows[0].GetComponent<LocaleFiller>().label.text);
 			Assert.Equal("xpromoFruitNinjaIcon2", rows[1].GetItemByName<UISprite>("iconHolder/icon").spriteName);
 			Assert.True(rows[0].GetItemByName<UIButtonDisbale>("btnSend").isEnabled);
 			Assert.False(rows[1].GetItemByName<UIButtonDisbale>("btnSend").isEnabled);
 			GameObject send = rows[0].GetGameObjectByName("btnSend");
 			Assert.False(send.GetGameObjectByName("checkIcon").activeSelf);
-			UIEventListener.Get(send).onClick(send);
+			send.SendMessage("OnClick");
 			Assert.True(send.GetGameObjectByName("checkIcon").activeSelf);
 			List<XPromoIn> xPromos = Boot.Get<XPromoService>("xPromoService").GetXPromoInAvailables();
 			Assert.True(xPromos[0].WasClaimed);
 			Assert.False(xPromos[1].WasClaimed);
-		}
-
-		static GameObject Child(GameObject parent, string name)
-		{
-			var child = new GameObject(name);
-			child.transform.parent = parent.transform;
-			return child;
+			popups.ForceCloseAll();
 		}
 
 		[Fact]
