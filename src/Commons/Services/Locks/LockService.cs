@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using Commons.Daos.Locks;
 using Commons.Models.Locks;
 using Commons.Models.OperationsContext;
@@ -96,12 +97,9 @@ namespace Commons.Services.Locks
 			{
 				throw new NotSupportedException("Lock " + lockId + " has no buy method " + buyMethod);
 			}
-			foreach (CostStatus status in TradeService.GetCostsStatus(price, context))
+			if (!TradeService.GetCostsStatus(price, context).All(status => status.Affordable))
 			{
-				if (!status.Affordable)
-				{
-					throw new InvalidOperationException("Lock " + lockId + ": cannot pay " + buyMethod);
-				}
+				throw new InvalidOperationException("Lock " + lockId + ": cannot pay " + buyMethod);
 			}
 			TradeService.ProcessCost(price, context);
 			Unlock(lockId);

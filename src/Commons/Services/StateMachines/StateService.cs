@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using Commons.Models.Items;
 using Commons.Models.OperationsContext;
 using Commons.Models.Settings;
@@ -149,14 +150,7 @@ namespace Commons.Services.StateMachines
 
         private bool CanPay(ITradeValue cost, BasicOperationContext context)
         {
-            foreach (CostStatus status in TradeService.GetCostsStatus(cost, context))
-            {
-                if (!status.Affordable)
-                {
-                    return false;
-                }
-            }
-            return true;
+            return TradeService.GetCostsStatus(cost, context).All(status => status.Affordable);
         }
 
         /// <summary>
