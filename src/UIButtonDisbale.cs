@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// A button that can be shown enabled or disabled; a disabled one ignores clicks.
+/// A button that can be shown enabled or disabled; a disabled one has its collider off, so no click reaches it.
 /// </summary>
 public class UIButtonDisbale : MonoBehaviour
 {
@@ -14,6 +14,11 @@ public class UIButtonDisbale : MonoBehaviour
 		if (message != null)
 		{
 			message.enabled = enable;
+		}
+		Collider buttonCollider = GetComponent<Collider>();
+		if (buttonCollider != null)
+		{
+			buttonCollider.enabled = enable;
 		}
 	}
 }

@@ -346,6 +346,22 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void ALockedXPromoRowClaimsNothingWhenClicked()
+		{
+			var popups = Boot.Get<PopupManager>("popupManager");
+			popups.ForceCloseAll();
+			PlayerLoop.Tick();
+			var popup = popups.CreatePopup<XPromoRewardsPopUp>(XPromoRewardsPopUp.PopupPrefabName);
+			popups.ShowPopup(popup);
+			PlayerLoop.Tick();
+			GameObject locked = popup.goalsLayer.transform.Cast<Transform>().ElementAt(1).gameObject;
+			Assert.True(locked.GetGameObjectByName("lockIcon").activeSelf);
+			locked.GetGameObjectByName("btnSend").SendMessage("OnClick");
+			Assert.False(Boot.Get<XPromoService>("xPromoService").GetXPromoInAvailables()[1].WasClaimed);
+			popups.ForceCloseAll();
+		}
+
+		[Fact]
 		public void PaymentJournalRowsSurviveANewDao()
 		{
 			var daoSupport = Boot.Get<DaoSupport>("daoSupport");

@@ -1,6 +1,6 @@
 // Stand-in for NGUI (global namespace): widgets, sprites, labels, textures, atlas, slider, button message,
 // event listener, UI camera, UI root, grid and the alpha tween. Nothing is drawn; a click is simulated by
-// go.SendMessage("OnClick"), which UIButtonMessage and UIEventListener answer.
+// go.SendMessage("OnClick"), which UIButtonMessage and UIEventListener answer unless the object's collider is off.
 using UnityEngine;
 
 public class UIWidget : MonoBehaviour
@@ -48,7 +48,7 @@ public class UIButtonMessage : MonoBehaviour
 
 	void OnClick()
 	{
-		if (!enabled || string.IsNullOrEmpty(functionName)) return;
+		if (!enabled || !UICamera.Hits(gameObject) || string.IsNullOrEmpty(functionName)) return;
 		(target != null ? target : gameObject).SendMessage(functionName, gameObject);
 	}
 }
@@ -59,7 +59,7 @@ public class UIEventListener : MonoBehaviour
 
 	public VoidDelegate onClick;
 
-	void OnClick() { if (onClick != null) onClick(gameObject); }
+	void OnClick() { if (onClick != null && UICamera.Hits(gameObject)) onClick(gameObject); }
 
 	public static UIEventListener Get(GameObject go)
 	{
@@ -85,6 +85,9 @@ public class UICamera : MonoBehaviour
 	}
 
 	public static GameObject hoveredObject;
+
+	/// <summary>A click's ray hits an object unless its collider is off.</summary>
+	internal static bool Hits(GameObject go) { var c = go.GetComponent<Collider>(); return c == null || c.enabled; }
 }
 
 /// <summary>Scales itself to 2/Screen.height, so that under a UI camera of orthographic size 1 a unit of its children is a pixel.</summary>

@@ -64,9 +64,11 @@ namespace UnityEngine
 		public void Stop(bool withChildren = true) => isPlaying = false;
 	}
 
-	/// <summary>No physics: Raycast never hits.</summary>
+	/// <summary>No physics: Raycast never hits. NGUI's simulated click reaches no listener of an object whose collider is off.</summary>
 	public class Collider : Component
 	{
+		public bool enabled { get; set; } = true;
+
 		public bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance)
 		{
 			hitInfo = default(RaycastHit);
