@@ -320,16 +320,22 @@ namespace Game.Tests
 			popups.ForceCloseAll();
 		}
 
-		[Fact]
-		public void XPromoPopupListsTheRewardsAndClaimsThem()
+		/// <summary>The cross-promo popup made from its prefab through popupManager and shown; its rows.</summary>
+		static List<GameObject> ShowXPromoRows(PopupManager popups)
 		{
-			var popups = Boot.Get<PopupManager>("popupManager");
 			popups.ForceCloseAll();
 			PlayerLoop.Tick();
 			var popup = popups.CreatePopup<XPromoRewardsPopUp>(XPromoRewardsPopUp.PopupPrefabName);
 			popups.ShowPopup(popup);
 			PlayerLoop.Tick();
-			var rows = popup.goalsLayer.transform.Cast<Transform>().Select(t => t.gameObject).ToList();
+			return popup.goalsLayer.transform.Cast<Transform>().Select(t => t.gameObject).ToList();
+		}
+
+		[Fact]
+		public void XPromoPopupListsTheRewardsAndClaimsThem()
+		{
+			var popups = Boot.Get<PopupManager>("popupManager");
+			var rows = ShowXPromoRows(popups);
 			Assert.Equal(2, rows.Count);
 			Assert.Equal("Reach level 1 in Fruit Ninja", rows[0].GetComponent<LocaleFiller>().label.text);
 			Assert.Equal("xpromoFruitNinjaIcon2", rows[1].GetItemByName<UISprite>("iconHolder/icon").spriteName);
@@ -349,12 +355,7 @@ namespace Game.Tests
 		public void ALockedXPromoRowClaimsNothingWhenClicked()
 		{
 			var popups = Boot.Get<PopupManager>("popupManager");
-			popups.ForceCloseAll();
-			PlayerLoop.Tick();
-			var popup = popups.CreatePopup<XPromoRewardsPopUp>(XPromoRewardsPopUp.PopupPrefabName);
-			popups.ShowPopup(popup);
-			PlayerLoop.Tick();
-			GameObject locked = popup.goalsLayer.transform.Cast<Transform>().ElementAt(1).gameObject;
+			GameObject locked = ShowXPromoRows(popups)[1];
 			Assert.True(locked.GetGameObjectByName("lockIcon").activeSelf);
 			locked.GetGameObjectByName("btnSend").SendMessage("OnClick");
 			Assert.False(Boot.Get<XPromoService>("xPromoService").GetXPromoInAvailables()[1].WasClaimed);
