@@ -152,10 +152,11 @@ public class TimerManager : MonoBehaviour, ITimerManager, ITransactional
 	public void Commit()
 	{
 		// Removals from the transaction are merged before additions, so in the next Update a
-		// re-added id is still activated.
+		// re-added id is still activated; a removal also drops an add staged before the transaction.
 		withinTransaction = false;
 		foreach (string id in timersToRemoveTx)
 		{
+			timersToAdd.Remove(id);
 			timersToRemove.Add(id);
 		}
 		timersToRemoveTx.Clear();

@@ -53,6 +53,12 @@ namespace Game.Tests
 			manager.Remove("b");
 			PlayerLoop.Tick();
 			Assert.False(manager.Exists("b"));
+			manager.Add(new Timer("d", DateTime.UtcNow.AddHours(1)));
+			manager.BeginTransaction();
+			manager.Remove("d");
+			manager.Commit();
+			PlayerLoop.Tick();
+			Assert.False(manager.Exists("d"));
 			manager.Add(new Timer("c", DateTime.UtcNow.AddHours(1)));
 			manager.Clear();
 			PlayerLoop.Tick();
