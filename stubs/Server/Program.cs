@@ -94,6 +94,8 @@ Reply Route(HttpListenerRequest req, byte[] body)
         }
     }
     if (m == "GET" && path == "/uploads/i18n.zip") return I18nZip();
+    // A native ad's main image: a blank 1x1 PNG under any name.
+    if (m == "GET" && Regex.IsMatch(path, @"^/ads/[^/]+\.png$")) return new Reply(200, "image/png", Convert.FromBase64String("iVBORw0KGgoAAAANSUhEUgAAAAEAAAABCAYAAAAfFcSJAAAADUlEQVR42mNkYPhfDwAChwGA60e6kgAAAABJRU5ErkJggg=="));
     if (m == "POST" && path == "/batch") return GoogleBatch(req.QueryString["key"], req.ContentType, text, req.Url.Authority);
     if (m == "GET" && (g = Regex.Match(path, @"^/plus/v1/people/([^/]+)$")).Success)
     {

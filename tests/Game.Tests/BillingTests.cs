@@ -293,11 +293,13 @@ namespace Game.Tests
 			{
 				facade.MoPubNative = new MoPubNative();
 				Assert.False(facade.ShowNativeAd());
-				string json = "{\"title\":\"Fresh eggs\",\"text\":\"Visit the farm\",\"mainimage\":\"" + Boot.ServerUrl + "\\/ads\\/egg.png\"," +
+				Func<string, string, string> ad = (title, folder) => "{\"title\":\"" + title + "\",\"text\":\"Visit the farm\",\"mainimage\":\"" + Boot.ServerUrl + "\\/" + folder + "\\/egg.png\"," +
 					"\"ctatext\":\"Play\",\"clk\":\"market://details?id=eggs\",\"imptracker\":[],\"clktracker\":\"\"}";
-				GameObject.Find("MoPubEventManager").SendMessage("onNativeLoad", json);
+				var events = GameObject.Find("MoPubEventManager");
+				// The first ad's image is not found, so that ad is dropped and the next load brings the second.
+				events.SendMessage("onNativeLoad", ad("Stale eggs", "nowhere"));
 				bool shown = false;
-				Assert.True(Boot.RunUntil(() => shown = shown || facade.ShowNativeAd()));
+				Assert.True(Boot.RunUntil(() => { if (!(shown = shown || facade.ShowNativeAd())) events.SendMessage("onNativeLoad", ad("Fresh eggs", "ads")); return shown; }));
 			}
 			finally
 			{

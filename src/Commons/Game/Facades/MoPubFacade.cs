@@ -68,8 +68,15 @@ namespace Commons.Game.Facades {
             WWW www = new WWW(mainImageUrl);
             yield return www;
             // The ad becomes showable only after its image has downloaded, so the popup never
-            // opens without its texture.
+            // opens without its texture; a failed download drops the ad as a failed load does.
+            if (www.error != null) {
+                Debug.LogWarningFormat("Cannot load native ad image because: {0}", www.error);
+                www.Dispose();
+                fetching = false;
+                yield break;
+            }
             data.MainImageTex = www.texture;
+            www.Dispose();
             nativeData = data;
             fetching = false;
         }
