@@ -309,6 +309,8 @@ namespace Game.Tests
 			var sound = sounds.PlayNow(603);
 			Assert.Equal(0.5f, sound.Definition.Delay);
 			Assert.Equal(0.6f, sound.GetComponent<AudioSource>().volume);
+			// Its delay parts the passes, so the source does not loop on its own.
+			Assert.False(sound.GetComponent<AudioSource>().loop);
 			Assert.Null(sounds.PlayNow(999));
 			Frames(1.5f);
 			Assert.True(sound == null);

@@ -85,9 +85,9 @@ namespace Commons.Managers.Sounds
 
 			if (!isInternal)
 			{
-				// The source loops whenever repeats remain; the coroutine counts the passes and
-				// stops it.
-				GetComponent<AudioSource>().loop = repeatSound.CanReplay();
+				// The source loops whenever repeats remain and no delay parts the passes; the
+				// coroutine counts the passes and stops it.
+				GetComponent<AudioSource>().loop = repeatSound.CanReplay() && definition.Delay == null;
 				GetComponent<AudioSource>().Play();
 				// Started by name, so Complete's StopCoroutine("DoCoroutines") reaches it.
 				StartCoroutine("DoCoroutines");
@@ -97,6 +97,9 @@ namespace Commons.Managers.Sounds
 				if (repeatSound.CanReplay())
 				{
 					repeatSound.Replay();
+					// With a delay the source does not loop, so each further pass plays it again.
+					if (definition.Delay != null)
+						GetComponent<AudioSource>().Play();
 					return true;
 				}
 			return false;
@@ -157,7 +160,7 @@ namespace Commons.Managers.Sounds
 					yield return new WaitForSeconds(definition.Delay.Value);
 				}
 
-				if(definition.FadeTime != null)
+				if(definition.FadeTime != null && GetComponent<AudioSource>().clip != null)
 				{
 					StartCoroutine(DoFadeCoroutine(true, definition.FadeTime.Value));
 					// Fades in from zero and waits the clip length minus the fade. For example, a
