@@ -100,6 +100,17 @@ public class CropTooltip : MonoBehaviour
 		UnityEngine.Object.Destroy(base.gameObject);
 	}
 
+	/// <summary>
+	/// A tooltip destroyed another way, with its parent or the scene, leaves the shared controllers
+	/// here.
+	/// </summary>
+	private void OnDestroy()
+	{
+		this.screenController.input.inputChangedEvent -= this.OnInputEvent;
+		this.marketController.OnOpened -= this.OnInputEvent;
+		this.popupManager.onPopupShown -= this.OnPopupShown;
+	}
+
 	private void Update()
 	{
 		if (this.time != null)

@@ -86,6 +86,16 @@ public class LandClearingTooltip : MonoBehaviour {
 		Destroy (this.gameObject);
 	}
 
+	/// <summary>
+	/// A tooltip destroyed another way, with its parent or the scene, leaves the shared controllers
+	/// here.
+	/// </summary>
+	private void OnDestroy() {
+		this.screenController.input.inputChangedEvent -= OnInputEvent;
+		this.marketController.OnOpened -= OnInputEvent;
+		this.popupManager.onPopupShown -= OnPopupShown;
+	}
+
 	// Update is called once per frame
 	void Update () {
 		if (this.time != null) {

@@ -189,6 +189,22 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void U2_U3_TooltipsDestroyedWithTheirParentLeaveTheSharedControllers()
+		{
+			Boot.Context();
+			var parent = new GameObject("tooltips");
+			var crop = Tooltip<CropTooltip>();
+			var land = Tooltip<LandClearingTooltip>();
+			crop.Init(10f, 10f, new ItemTradeValueInfo { atlasName = "market", iconName = "corn", type = "Crop", name = "Corn" }, "market");
+			land.Init(30, 60f, "rock", "clear.rock", 3, "market");
+			crop.transform.parent = land.transform.parent = parent.transform;
+			UnityEngine.Object.Destroy(parent);
+			PlayerLoop.Tick();
+			var shown = (Delegate)typeof(PopupManager).GetField("onPopupShown", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(Boot.Get<PopupManager>("popupManager"));
+			Assert.DoesNotContain(shown?.GetInvocationList() ?? new Delegate[0], d => ReferenceEquals(d.Target, crop) || ReferenceEquals(d.Target, land));
+		}
+
+		[Fact]
 		public void U4_RewardsFlyFromWhereTheyWereEarnedToTheirOwnHudCountersAndSound()
 		{
 			Boot.Context();
