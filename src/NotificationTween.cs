@@ -23,8 +23,12 @@ public class NotificationTween : MonoBehaviour {
 	/// </summary>
 	public virtual IEnumerator Start() {
 		enabled = startEnabled;
-		// The jump base LaunchJump would take, for a jump that starts enabled without it.
+		// The jump base and ignored position LaunchJump would take, for a jump that starts enabled
+		// without it.
 		startPosition = new Vector3(transform.localPosition.x, 0, transform.localPosition.z);
+		if(ignored != null){
+			ignoredPos = ignored.localPosition;
+		}
 		yield return null;
 	}	
 	

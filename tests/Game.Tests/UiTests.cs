@@ -439,8 +439,11 @@ namespace Game.Tests
 			jump.transform.localPosition = new Vector3(5, 0, 1);
 			var notification = jump.AddComponent<NotificationTween>();
 			notification.startEnabled = true;
+			notification.ignored = new GameObject("label").transform;
+			notification.ignored.localPosition = new Vector3(2, 3, 0);
 			Frames(0.3f);
 			Assert.Equal(5f, jump.transform.localPosition.x);
+			Assert.Equal(new Vector3(2, 3, 0), notification.ignored.localPosition);
 			Assert.True(jump.transform.localPosition.y > 0);
 
 			var plot = new GameObject("plot").AddComponent<PlotController>();
