@@ -189,6 +189,22 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void U2_U3_TooltipsDestroyedWithTheirParentLeaveTheSharedControllers()
+		{
+			Boot.Context();
+			var parent = new GameObject("tooltips");
+			var crop = Tooltip<CropTooltip>();
+			var land = Tooltip<LandClearingTooltip>();
+			crop.Init(10f, 10f, new ItemTradeValueInfo { atlasName = "market", iconName = "corn", type = "Crop", name = "Corn" }, "market");
+			land.Init(30, 60f, "rock", "clear.rock", 3, "market");
+			crop.transform.parent = land.transform.parent = parent.transform;
+			UnityEngine.Object.Destroy(parent);
+			PlayerLoop.Tick();
+			var shown = (Delegate)typeof(PopupManager).GetField("onPopupShown", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(Boot.Get<PopupManager>("popupManager"));
+			Assert.DoesNotContain(shown?.GetInvocationList() ?? new Delegate[0], d => ReferenceEquals(d.Target, crop) || ReferenceEquals(d.Target, land));
+		}
+
+		[Fact]
 		public void U4_RewardsFlyFromWhereTheyWereEarnedToTheirOwnHudCountersAndSound()
 		{
 			Boot.Context();
@@ -309,6 +325,8 @@ namespace Game.Tests
 			var sound = sounds.PlayNow(603);
 			Assert.Equal(0.5f, sound.Definition.Delay);
 			Assert.Equal(0.6f, sound.GetComponent<AudioSource>().volume);
+			// Its delay parts the passes, so the source does not loop on its own.
+			Assert.False(sound.GetComponent<AudioSource>().loop);
 			Assert.Null(sounds.PlayNow(999));
 			Frames(1.5f);
 			Assert.True(sound == null);
@@ -421,8 +439,11 @@ namespace Game.Tests
 			jump.transform.localPosition = new Vector3(5, 0, 1);
 			var notification = jump.AddComponent<NotificationTween>();
 			notification.startEnabled = true;
+			notification.ignored = new GameObject("label").transform;
+			notification.ignored.localPosition = new Vector3(2, 3, 0);
 			Frames(0.3f);
 			Assert.Equal(5f, jump.transform.localPosition.x);
+			Assert.Equal(new Vector3(2, 3, 0), notification.ignored.localPosition);
 			Assert.True(jump.transform.localPosition.y > 0);
 
 			var plot = new GameObject("plot").AddComponent<PlotController>();
