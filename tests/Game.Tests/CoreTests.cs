@@ -28,6 +28,7 @@ namespace Game.Tests
 	/// <summary>An object for the test context: constructor by value and by ref, properties, init, an event, Dispose.</summary>
 	public class CorePart : IDisposable
 	{
+		public CorePart() { }
 		public CorePart(string name) { Name = name; }
 		public CorePart(string name, CorePart link) { Name = name; Link = link; }
 		public string Name { get; private set; }
@@ -161,6 +162,18 @@ namespace Game.Tests
 				context.definitions.Remove("core.bad");
 				GamePrefs.Test = false;
 			}
+		}
+
+		[Fact]
+		public void InitializeInjectsAnObjectItMakesOnDemand()
+		{
+			var context = (Context)Activator.CreateInstance(typeof(Context), true);
+			var owner = new ObjectDefinition { id = "core.g", className = Part, scope = Context.GlobalScope, singleton = true };
+			owner.properties["Other"] = new PropertyDefinition { name = "Other", refId = "core.s" };
+			context.AddDefinition(owner);
+			context.AddDefinition(new ObjectDefinition { id = "core.s", className = Part, scope = "core.test", singleton = true });
+			Drain(context.Initialize());
+			Assert.Same(context.GetObjectIfExists<CorePart>("core.s", null), context.GetObject<CorePart>("core.g").Other);
 		}
 
 		class TestTask : BasicLoadingTask

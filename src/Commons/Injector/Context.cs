@@ -119,20 +119,22 @@ namespace Commons.Injector {
 			TotalInitSteps = definitions.Count + _instances.Count * 3;
 			
 			// Injection, init and event wiring are separate passes so every instance exists before
-			// any reference is set, and every property is set before any init method runs.
-			foreach (string objRef in _instances.Keys) {
+			// any reference is set, and every property is set before any init method runs. They go
+			// over the instances made above: one made on demand meanwhile has had all three already.
+			List<string> created = new List<string>(_instances.Keys);
+			foreach (string objRef in created) {
 				Inject(definitions[objRef], _instances[objRef], localInstances);
 				NumInitSteps++;
 				yield return null;
 			}
 
-			foreach (string objRef in _instances.Keys) {
+			foreach (string objRef in created) {
 				Init(definitions[objRef], _instances[objRef]);
 				NumInitSteps++;
 				yield return null;
 			}
 			
-			foreach (string objRef in _instances.Keys) {
+			foreach (string objRef in created) {
 				AddEventHandlers(definitions[objRef], _instances[objRef], true);
 				NumInitSteps++;
 				yield return null;
@@ -476,6 +478,7 @@ namespace Commons.Injector {
 			_instances.Clear();
 			definitions.Clear();
 			_scopeReferences.Clear();
+			_initActions.Clear();
 			Initialized = false;
 		}
 	}
