@@ -91,7 +91,7 @@ namespace Commons.Injector
             Func<object> creator;
             if ( ctorDef == null ) {
                 creator = GetCreator( Type.EmptyTypes );
-                return creator();
+                return creator?.Invoke();
             } else {
                 Type t = ReflectionHelper.GetCustomType( className );
 
@@ -150,7 +150,7 @@ namespace Commons.Injector
 
                 // factoryMethodGenerics comes from the parse step and must not be null here.
                 if ( factoryMethodGenerics.Length > 0 ) {
-                    return info.MakeGenericMethod( factoryMethodGenerics );
+                    return info?.MakeGenericMethod( factoryMethodGenerics );
                 } else {
                     return info;
                 }
@@ -182,7 +182,7 @@ namespace Commons.Injector
                 try {
                     // Invoke with a null target, so the factory method must be static. Only
                     // TargetException is caught. Other exceptions propagate.
-                    res = factoryMethod.Invoke( null, instantiatedValues );
+                    res = factoryMethod?.Invoke( null, instantiatedValues );
                 } catch ( TargetException ex ) {
                     UnityEngine.Debug.LogErrorFormat( "Error while calling factory of '{0}': {1}", id, ex.Message );
                     res = null;
