@@ -315,12 +315,15 @@ namespace Game.Tests
 			var log = new List<string>();
 			bool halted = false;
 			var seq = new Sequence { TimerManager = Boot.Get<TimerManager>("timerManager") };
-			seq.Add("wait", Run(c => c.MarkAsPending())).Timeout(50, Run(c => c.Halt()));
+			seq.Add("gate", Run(c => { })).Detach();
+			seq.Add("wait", Run(c => c.MarkAsPending())).Timeout(50, Run(c => { c.Unlock(new List<string> { "gate" }); c.Halt(); }));
 			seq.Add("after", Run(c => log.Add("after"))).Requires("wait");
+			seq.Add("report", Run(c => log.Add("report"))).Requires("gate");
 			seq.Start(new Dictionary<string, Delegate> { { SequenceEvent.HALT, (Action<object>)(src => halted = true) } });
 			Assert.True(Boot.RunUntil(() => halted));
 			Assert.True(seq.GetStep("wait").timedout);
-			Assert.Empty(log);
+			// The step the halting one unlocked starts with the halt and runs before the halt is told.
+			Assert.Equal(new[] { "report" }, log);
 		}
 
 		[Fact]

@@ -179,9 +179,10 @@ namespace Commons.Loading.Sequencer
             _starting = false;
 
             // A halt raised while starting these steps is reported only if nothing else is still
-            // running.
+            // running, the steps just started included.
             if (_halt) {
-                if (state == STATE_HALT) {
+                if (GetOverallState () == STATE_HALT) {
+                    _completed = true;
                     _callback.SequenceHalt (this);
                 }
                 return;
@@ -208,7 +209,7 @@ namespace Commons.Loading.Sequencer
         /// <summary>
         /// Started and detached steps are skipped, and a step with no requirements is always
         /// startable. Here "complete" means "blocked by an unmet requirement" and is reset per
-        /// step. Required names are looked up with the indexer, so each must exist.
+        /// step. A required name that is no step is logged and passed over.
         /// </summary>
         protected List<SequenceStep> GetStartableSteps ()
         {
