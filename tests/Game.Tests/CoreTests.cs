@@ -266,11 +266,14 @@ namespace Game.Tests
 			Boot.Context();
 			var zip = new MemoryStream();
 			using (var archive = new ZipArchive(zip, ZipArchiveMode.Create, true))
+			{
+				archive.CreateEntry("core-dir/");
 				foreach (var name in new[] { "../core-outside.txt", "core-inside.txt" })
 					using (var w = new StreamWriter(archive.CreateEntry(name).Open())) w.Write("k=v");
+			}
 			UpgradeI18nTask.upgradeVersion = 0;
 			RunI18nTask(ServeOnce(200, zip.ToArray()));
-			Assert.True(File.Exists(Unpacked("core-inside.txt")));
+			Assert.True(File.Exists(Unpacked("core-inside.txt")) && Directory.Exists(Unpacked("core-dir")));
 			Assert.False(File.Exists(Path.Combine(Application.persistentDataPath, "core-outside.txt")));
 			Assert.Equal(2, UpgradeI18nTask.upgradeVersion);
 

@@ -82,6 +82,12 @@ namespace Commons.Loading
                             }
                             var outPath = Path.GetDirectoryName(outFn);
                             Directory.CreateDirectory(outPath);
+                            // A directory entry has no file to write; creating its folder is all.
+                            if (entry.IsDirectory)
+                            {
+                                entry = zis.GetNextEntry();
+                                continue;
+                            }
 
                             Logger.Debug("outFn: {0} outPath: {1}", outFn, outPath);
 
