@@ -9,10 +9,10 @@ namespace Commons.Models.Settings.Dtos.Grids {
     public class AreaDefinitionDto
     {
 
-        [XmlAttribute(AttributeName="x", Type=typeof(int))]
+        [XmlAttribute(AttributeName="x")]
         public int X {get; set;}
 
-        [XmlAttribute(AttributeName="y", Type=typeof(int))]
+        [XmlAttribute(AttributeName="y")]
         public int Y {get; set;}
 
         /// <summary>

@@ -8,7 +8,7 @@ namespace Commons.Models.Settings.Dtos.Grids {
     /// </summary>
     public class ExpansionDefinitionDto
     {
-        [XmlAttribute(AttributeName="code", Type=typeof(int))]
+        [XmlAttribute(AttributeName="code")]
         public int Code {get; set;}
 
         [XmlElement(ElementName="buyable", Namespace="http://www.calnorex.com/schema/game/commerce")]

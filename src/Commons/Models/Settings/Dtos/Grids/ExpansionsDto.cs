@@ -14,10 +14,10 @@ namespace Commons.Models.Settings.Dtos.Grids {
         /// <summary>
         /// DefaultWidth and DefaultLength read as 0 when absent.
         /// </summary>
-        [XmlAttribute(AttributeName="defaultWidth", Type=typeof(int))]
+        [XmlAttribute(AttributeName="defaultWidth")]
         public int DefaultWidth {get; set;}
 
-        [XmlAttribute(AttributeName="defaultLength", Type=typeof(int))]
+        [XmlAttribute(AttributeName="defaultLength")]
         public int DefaultLength {get; set;}
 
     }

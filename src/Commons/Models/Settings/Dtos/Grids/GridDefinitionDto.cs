@@ -9,16 +9,16 @@ namespace Commons.Models.Settings.Dtos.Grids {
     /// </summary>
     public class GridDefinitionDto
     {
-        [XmlAttribute(AttributeName="code", Type=typeof(int))]
+        [XmlAttribute(AttributeName="code")]
         public int Code {get; set;}
         
         /// <summary>
         /// Width and length read as 0 when their attributes are absent.
         /// </summary>
-        [XmlAttribute(AttributeName="width", Type=typeof(int))]
+        [XmlAttribute(AttributeName="width")]
         public int Width {get; set;}
 
-        [XmlAttribute(AttributeName="length", Type=typeof(int))]
+        [XmlAttribute(AttributeName="length")]
         public int Length {get; set;}
 
         [XmlElement(ElementName="area", Namespace="http://www.calnorex.com/schema/game/grid")]

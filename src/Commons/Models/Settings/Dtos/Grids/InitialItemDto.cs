@@ -12,35 +12,35 @@ namespace Commons.Models.Settings.Dtos.Grids {
         /// <summary>
         /// The XML attribute is clientId, and renaming this property does not change that name.
         /// </summary>
-        [XmlAttribute(AttributeName="clientId", Type=typeof(int))]
+        [XmlAttribute(AttributeName="clientId")]
         public int Id {get; set;}
 
-        [XmlAttribute(AttributeName="code", Type=typeof(int))]
+        [XmlAttribute(AttributeName="code")]
         public int Code {get; set;}
 
-        [XmlAttribute(AttributeName="x", Type=typeof(int))]
+        [XmlAttribute(AttributeName="x")]
         public int X {get; set;}
 
-        [XmlAttribute(AttributeName="y", Type=typeof(int))]
+        [XmlAttribute(AttributeName="y")]
         public int Y {get; set;}
 
-        [XmlAttribute(AttributeName="z", Type=typeof(int))]
+        [XmlAttribute(AttributeName="z")]
         public int Z {get; set;}
 
-        [XmlAttribute(AttributeName="orientation", Type=typeof(string))]
+        [XmlAttribute(AttributeName="orientation")]
         public string Orientation {get; set;}
         
-        [XmlAttribute(AttributeName="stateId", Type=typeof(int))]
+        [XmlAttribute(AttributeName="stateId")]
         public int StateId {get; set;}
 
         /// <summary>
         /// A missing gameFeature or fixedPosition reads as false. Values other than true, false, 1
         /// or 0 make deserialization fail.
         /// </summary>
-        [XmlAttribute(AttributeName="gameFeature", Type=typeof(bool))]
+        [XmlAttribute(AttributeName="gameFeature")]
         public bool GameFeature {get; set;}
 
-        [XmlAttribute(AttributeName="fixedPosition", Type=typeof(bool))]
+        [XmlAttribute(AttributeName="fixedPosition")]
         public bool FixedPosition {get; set;}
 
         [XmlElement(ElementName="lock", Namespace="http://www.calnorex.com/schema/game/lock")]

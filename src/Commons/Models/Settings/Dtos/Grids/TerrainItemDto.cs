@@ -10,25 +10,25 @@ namespace Commons.Models.Settings.Dtos.Grids {
         /// <summary>
         /// Property Id maps to the clientId attribute.
         /// </summary>
-        [XmlAttribute(AttributeName="clientId", Type=typeof(int))]
+        [XmlAttribute(AttributeName="clientId")]
         public int Id {get; set;}
 
-        [XmlAttribute(AttributeName="code", Type=typeof(int))]
+        [XmlAttribute(AttributeName="code")]
         public int Code {get; set;}
         
-        [XmlAttribute(AttributeName="x", Type=typeof(int))]
+        [XmlAttribute(AttributeName="x")]
         public int X {get; set;}
 
-        [XmlAttribute(AttributeName="y", Type=typeof(int))]
+        [XmlAttribute(AttributeName="y")]
         public int Y {get; set;}
 
-        [XmlAttribute(AttributeName="z", Type=typeof(int))]
+        [XmlAttribute(AttributeName="z")]
         public int Z {get; set;}
 
-        [XmlAttribute(AttributeName="orientation", Type=typeof(string))]
+        [XmlAttribute(AttributeName="orientation")]
         public string Orientation {get; set;}
 
-        [XmlAttribute(AttributeName="stateId", Type=typeof(int))]
+        [XmlAttribute(AttributeName="stateId")]
         public int StateId {get; set;}
     }
 }

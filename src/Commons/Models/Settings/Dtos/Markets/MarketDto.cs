@@ -11,16 +11,16 @@ namespace Commons.Models.Settings.Dtos.Markets
     /// </summary>
     public class MarketDto
     {
-        [XmlAttribute(AttributeName = "code", Type = typeof (int))]
+        [XmlAttribute(AttributeName = "code")]
         public int Code { get; set; }
 
-        [XmlAttribute(AttributeName = "maxQuantityPerOffer", Type = typeof (int))]
+        [XmlAttribute(AttributeName = "maxQuantityPerOffer")]
         public int MaxQuantityPerOffer { get; set; }
 
-        [XmlAttribute(AttributeName = "maxPriceMultiplier", Type = typeof (float))]
+        [XmlAttribute(AttributeName = "maxPriceMultiplier")]
         public float MaxPriceMultiplier { get; set; }
 
-        [XmlAttribute(AttributeName = "deleteOfferCost", Type = typeof (int))]
+        [XmlAttribute(AttributeName = "deleteOfferCost")]
         public int DeleteOfferCost { get; set; }
 
         /// <summary>

@@ -1,3 +1,4 @@
+using System.Xml;
 using System.Xml.Serialization;
 using Commons.Models.Settings.Dtos.Locks;
 
@@ -17,8 +18,18 @@ namespace Commons.Models.Settings.Dtos.Markets
         /// <summary>
         /// The attribute name here is limit. StackLimitDto uses limitValue for its own limit.
         /// </summary>
-        [XmlAttribute(AttributeName = "limit", Type = typeof (int?))]
+        [XmlIgnore]
         public int? LimitValue { get; set; }
+
+        /// <summary>
+        /// The limit attribute as written, since .NET's XmlSerializer reads no nullable attribute.
+        /// </summary>
+        [XmlAttribute(AttributeName = "limit")]
+        public string LimitValueText
+        {
+            get { return LimitValue.HasValue ? XmlConvert.ToString(LimitValue.Value) : null; }
+            set { LimitValue = XmlConvert.ToInt32(value); }
+        }
 
         [XmlElement(ElementName = "lock", Namespace = "http://www.calnorex.com/schema/game/lock")]
         public LockDto Lock { get; set; }
