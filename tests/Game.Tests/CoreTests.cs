@@ -28,6 +28,7 @@ namespace Game.Tests
 	/// <summary>An object for the test context: constructor by value and by ref, properties, init, an event, Dispose.</summary>
 	public class CorePart : IDisposable
 	{
+		public CorePart() { }
 		public CorePart(string name) { Name = name; }
 		public CorePart(string name, CorePart link) { Name = name; Link = link; }
 		public string Name { get; private set; }
@@ -163,6 +164,18 @@ namespace Game.Tests
 			}
 		}
 
+		[Fact]
+		public void InitializeInjectsAnObjectItMakesOnDemand()
+		{
+			var context = (Context)Activator.CreateInstance(typeof(Context), true);
+			var owner = new ObjectDefinition { id = "core.g", className = Part, scope = Context.GlobalScope, singleton = true };
+			owner.properties["Other"] = new PropertyDefinition { name = "Other", refId = "core.s" };
+			context.AddDefinition(owner);
+			context.AddDefinition(new ObjectDefinition { id = "core.s", className = Part, scope = "core.test", singleton = true });
+			Drain(context.Initialize());
+			Assert.Same(context.GetObjectIfExists<CorePart>("core.s", null), context.GetObject<CorePart>("core.g").Other);
+		}
+
 		class TestTask : BasicLoadingTask
 		{
 			readonly List<string> log;
@@ -253,11 +266,14 @@ namespace Game.Tests
 			Boot.Context();
 			var zip = new MemoryStream();
 			using (var archive = new ZipArchive(zip, ZipArchiveMode.Create, true))
+			{
+				archive.CreateEntry("core-dir/");
 				foreach (var name in new[] { "../core-outside.txt", "core-inside.txt" })
 					using (var w = new StreamWriter(archive.CreateEntry(name).Open())) w.Write("k=v");
+			}
 			UpgradeI18nTask.upgradeVersion = 0;
 			RunI18nTask(ServeOnce(200, zip.ToArray()));
-			Assert.True(File.Exists(Unpacked("core-inside.txt")));
+			Assert.True(File.Exists(Unpacked("core-inside.txt")) && Directory.Exists(Unpacked("core-dir")));
 			Assert.False(File.Exists(Path.Combine(Application.persistentDataPath, "core-outside.txt")));
 			Assert.Equal(2, UpgradeI18nTask.upgradeVersion);
 
@@ -302,12 +318,15 @@ namespace Game.Tests
 			var log = new List<string>();
 			bool halted = false;
 			var seq = new Sequence { TimerManager = Boot.Get<TimerManager>("timerManager") };
-			seq.Add("wait", Run(c => c.MarkAsPending())).Timeout(50, Run(c => c.Halt()));
+			seq.Add("gate", Run(c => { })).Detach();
+			seq.Add("wait", Run(c => c.MarkAsPending())).Timeout(50, Run(c => { c.Unlock(new List<string> { "gate" }); c.Halt(); }));
 			seq.Add("after", Run(c => log.Add("after"))).Requires("wait");
+			seq.Add("report", Run(c => log.Add("report"))).Requires("gate");
 			seq.Start(new Dictionary<string, Delegate> { { SequenceEvent.HALT, (Action<object>)(src => halted = true) } });
 			Assert.True(Boot.RunUntil(() => halted));
 			Assert.True(seq.GetStep("wait").timedout);
-			Assert.Empty(log);
+			// The step the halting one unlocked starts with the halt and runs before the halt is told.
+			Assert.Equal(new[] { "report" }, log);
 		}
 
 		[Fact]
