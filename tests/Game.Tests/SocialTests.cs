@@ -306,6 +306,8 @@ namespace Game.Tests
 			SignInFacebook();
 			string pat = "fbp-" + Guid.NewGuid().ToString("N").Substring(0, 8), quin = "fbq-" + Guid.NewGuid().ToString("N").Substring(0, 8);
 			long patTid = OtherPlayer("facebook", pat), quinTid = OtherPlayer("facebook", quin);
+			Facebook.ArmGraph("/", "{\"error\":{\"message\":\"Unknown field {nick}\"}}");
+			Assert.Contains("Unknown field {nick}", Wait(Auth.GetSocial(patTid)).Error);
 			Facebook.ArmGraph("/", "{\"" + quin + "\":{\"id\":\"" + quin + "\",\"name\":\"Quin\"," + Picture("http://p/quin.png", false) + "},\"" + pat + "\":{\"id\":\"" + pat + "\",\"name\":\"Pat\"," + Picture("http://p/pat.png", false) + "}}");
 			var users = Wait(Auth.GetSocial(new[] { patTid, quinTid })).Data;
 			Assert.Equal("Pat", users.Single(u => u.TelrilorId == patTid).Name);

@@ -436,7 +436,7 @@ namespace Commons.Services.Social {
 		        }
 		        if (!socialResult.HasData) {
 			        var errorMessage = String.Format("SocialService {0} GetSocial failed for socialIds={1}; error={2}", net.Name, String.Join(",", socialIds.ToArray()), socialResult.Error);
-			        Debug.LogErrorFormat(errorMessage);
+			        Debug.LogError(errorMessage);
 			        result.SetError(errorMessage);
 			        yield break;
 		        }

@@ -196,7 +196,7 @@ namespace Commons.Services.Social
 			if (!String.IsNullOrEmpty(www.error))
 			{
 				errorMessage = string.Format("Error getting social info: {0}", www.error);
-				Debug.LogErrorFormat(errorMessage);
+				Debug.LogError(errorMessage);
 				socialResult.SetError(errorMessage);
 				yield break;
 			}
@@ -222,7 +222,7 @@ namespace Commons.Services.Social
 					catch (Exception e)
 					{
 						errorMessage = string.Format("There was an error parsing JSON: {0}", e.Message);
-						Debug.LogErrorFormat(errorMessage);
+						Debug.LogError(errorMessage);
 						socialResult.SetError(errorMessage);
 					}
 
@@ -230,7 +230,7 @@ namespace Commons.Services.Social
 				else
 				{
 					errorMessage = string.Format("Found invalid response in part: {0}", part);
-					Debug.LogErrorFormat(errorMessage);
+					Debug.LogError(errorMessage);
 					socialResult.SetError(errorMessage);
 				}
 			}
