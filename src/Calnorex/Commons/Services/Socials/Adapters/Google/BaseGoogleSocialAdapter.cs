@@ -452,11 +452,13 @@ namespace Calnorex.Commons.Services.Socials.Adapters.Google
 						error = string.Format ("There was an error parsing JSON={0}; ERROR={1}", json, error);
 						logger.Error (error);
 						socialResult.SetError ("resp", error);
+						yield break;
 					}
 				} else {
 					string error = string.Format ("Found invalid response in part: {0}", part);
 					logger.Error (error);
 					socialResult.SetError ("resp", error);
+					yield break;
 				}
 			}
 			socialResult.FillData (list);

@@ -497,18 +497,19 @@ namespace Calnorex.Commons.Services.Socials.Adapters.GooglePlus {
                         errorMessage = string.Format("There was an error parsing JSON={0}; ERROR={1}", subPart,
                             exceptionMessage);
                         Debug.LogError(errorMessage);
-                        // A bad part records an error, but the loop goes on with the remaining
-                        // parts.
+                        // A bad part fails the whole result, which then gets no data.
                         socialResult.SetError(errorMessage);
+                        yield break;
                     }
                 }
                 else {
                     errorMessage = string.Format("Found invalid response in part: {0}", part);
                     Debug.LogError(errorMessage);
                     socialResult.SetError(errorMessage);
+                    yield break;
                 }
             }
-            // Reached after every part, even when errors were recorded above or the list is empty.
+            // Reached only when every part mapped; the list is empty when there were no ids.
             socialResult.FillData(list);
         }
 
