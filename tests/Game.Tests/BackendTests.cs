@@ -303,6 +303,18 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void WebPageStartSettingsAreLoggedWithoutTheirTokens()
+		{
+			var log = new StringWriter();
+			TextWriter console = Console.Out;
+			Console.SetOut(log);
+			try { UnityWebVars.Instance.Raw = new Dictionary<string, object> { { "userId", 7L }, { "telrilorToken", "tt-secret" }, { "fbToken", "fb-secret" }, { "sk", "sk-secret" } }; }
+			finally { Console.SetOut(console); }
+			Assert.Contains("UserId=7,", log.ToString());
+			Assert.DoesNotContain("-secret", log.ToString());
+		}
+
+		[Fact]
 		public void CacheCredentialsDaoReportsNothingBeforeASave()
 		{
 			Boot.Context();

@@ -43,7 +43,8 @@ namespace Commons.Daos.Users
 				// Assigning null keeps the previously parsed properties untouched.
 				if (raw != null)
 				{
-					// The raw dump and the summary below include login tokens in the log output.
+					// Neither the raw dump (a dictionary shows only its type) nor the summary below
+					// logs the login tokens or the session key.
 					Debug.LogFormat("Set UnityWebVars RAW={0}", raw);
 
 					UserId = TryGetValue<long>(raw, "userId");
@@ -76,14 +77,11 @@ namespace Commons.Daos.Users
 
 		public override string ToString()
 		{
-			return string.Format("[UnityWebVars: UserId={0}, TelrilorId={1}, TelrilorToken={2}, FbToken={3}, FirstRun={4}, Language={5}, SK={6}, Env={7}, BuildRevision={8}, AssetBundles={9}]",
+			return string.Format("[UnityWebVars: UserId={0}, TelrilorId={1}, FirstRun={2}, Language={3}, Env={4}, BuildRevision={5}, AssetBundles={6}]",
 				UserId,
 				TelrilorId,
-				TelrilorToken,
-				FbToken,
 				FirstRun,
 				Language,
-				SK,
 				Env,
 				BuildRevision,
 				CollectionsHelper.ToString<string, AssetBundleRef>(AssetBundles)
