@@ -253,6 +253,11 @@ namespace Game.Tests
 			Assert.Equal("[ERROR IN RESULT FB DATA: 'boom']", Wait(Auth.GetFriends()).Error);
 			Facebook.ArmGraph("me/friends", "{\"data\":[{\"id\":\"" + friend + "\",\"name\":\"Bob\",\"installed\":true," + Picture("http://p/bob.png", false)
 				+ "},{\"id\":\"not-a-player\",\"name\":\"Eve\"," + Picture("http://p/eve.png", true) + "}]}");
+			// A backend answer without an ids array fails the friends result.
+			string path = Commons.Config.Instance.Get("telrilor.to.telrilor.ids.path");
+			Commons.Config.Instance.Set("telrilor.to.telrilor.ids.path", "/telrilor/toSocialIds");
+			try { Assert.Equal("No telrilor ids found", Wait(Auth.GetFriends()).Error); }
+			finally { Commons.Config.Instance.Set("telrilor.to.telrilor.ids.path", path); }
 			var friends = Wait(Auth.GetFriends()).Data;
 			Assert.Equal(tid, friends.Single().TelrilorId);
 			Assert.Equal("Bob", friends[0].Name);

@@ -57,7 +57,13 @@ namespace Commons.Services.Social
             }
 
             var rawResponse = JSONObject.Parse(www.text);
-            var jTelrilorIds = rawResponse.GetArray("ids");
+            var jTelrilorIds = rawResponse != null ? rawResponse.GetArray("ids") : null;
+            if (jTelrilorIds == null)
+            {
+                Debug.LogErrorFormat("Error parsing toTelrilorIds: {0}", www.text);
+                callback(null);
+                yield break;
+            }
             // On a count mismatch the callback gets null, as on a transport error.
             if (socialIds.Count != jTelrilorIds.Length)
             {
