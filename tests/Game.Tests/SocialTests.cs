@@ -369,6 +369,7 @@ namespace Game.Tests
 				}
 				Assert.Equal("first-harvest", list.Single().id);
 				Assert.True(list[0].completed);
+				Assert.Equal(100, list[0].percentCompleted);
 				Assert.True(Wait(gplus.GetAchievements(c.RefreshToken("unknown"))).HasError);
 			}
 			finally

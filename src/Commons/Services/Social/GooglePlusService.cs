@@ -495,8 +495,7 @@ namespace Commons.Services.Social
         }
 
         /// <summary>
-        /// Only Unlocked sets completed and 100 percent; percentCompleted uses the 0 to 1 range, so
-        /// Unlocked gives 1.0.
+        /// Only Unlocked sets completed and 100 percent; percentCompleted uses the 0 to 100 range.
         /// </summary>
         public GooglePlayAchievement(string id, GooglePlusAchievementState state)
         {
@@ -505,7 +504,7 @@ namespace Commons.Services.Social
             if (state == GooglePlusAchievementState.Unlocked)
             {
                 this.completed = true;
-                this.percentCompleted = 1d;
+                this.percentCompleted = 100d;
             }
             
         }
