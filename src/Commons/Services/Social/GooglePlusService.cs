@@ -496,11 +496,13 @@ namespace Commons.Services.Social
 
         /// <summary>
         /// Only Unlocked sets completed and 100 percent; percentCompleted uses the 0 to 100 range.
+        /// Only Hidden sets hidden.
         /// </summary>
         public GooglePlayAchievement(string id, GooglePlusAchievementState state)
         {
             this.id = id;
             this.state = state;
+            this.hidden = state == GooglePlusAchievementState.Hidden;
             if (state == GooglePlusAchievementState.Unlocked)
             {
                 this.completed = true;
