@@ -344,6 +344,9 @@ namespace Game.Tests
 			Assert.True(Wait(Auth.InviteFriends(ids, invitation)).Data);
 			Assert.True(Wait(Auth.SendToFriends(ids, invitation)).Data);
 			Assert.True(Wait(Auth.AskForFriends(ids, invitation)).Data);
+			object url = null;
+			Boot.Get<FacebookService>("facebookService").AppRequest("hi", new[] { "f1" }, excludeIds: new[] { "f2", "f3" }, completionHandler: (u, e) => url = u);
+			Assert.Contains("exclude_ids=f2%2Cf3", (string) url);
 			bool called = false;
 			Boot.Get<GooglePlusService>("googlePlusService").AppRequest("hi", new[] { "g1" }, "", null, null, "", "", null, null, (data, error) => called = error == null);
 			Assert.True(called);

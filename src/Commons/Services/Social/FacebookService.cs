@@ -177,6 +177,9 @@ namespace Commons.Services.Social {
             if (!string.IsNullOrEmpty(filters)) {
                 parameters.Add("filters", filters);
             }
+            if (excludeIds != null && excludeIds.Length > 0) {
+                parameters.Add("exclude_ids", string.Join(",", excludeIds));
+            }
             if (maxRecipients.HasValue) { 
                 parameters.Add("max_recipients", maxRecipients.Value.ToString());
             }
