@@ -107,6 +107,11 @@ namespace Commons.Services.Social.FacebookAdapters
 
 		private void DoGraphRequestHandler(string error, object obj)
 		{
+			if(cancelledGraphs > 0)
+			{
+				cancelledGraphs--;
+				return;
+			}
 			if(pendingGraph == null)
 			{
 				Debug.LogWarning("Ignoring Graph response.");

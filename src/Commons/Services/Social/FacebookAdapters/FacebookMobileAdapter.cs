@@ -19,6 +19,8 @@ namespace Commons.Services.Social.FacebookAdapters
 		protected System.Action<object, string> showDialogCallback;
 		protected AsyncResult<string> pendingLogin;
 		protected AsyncResult<object> pendingGraph;
+		// Answers still due for graph requests that a newer one cancelled; they come in order.
+		protected int cancelledGraphs;
 
 		protected bool pendingReauthorization;
 
@@ -132,6 +134,7 @@ namespace Commons.Services.Social.FacebookAdapters
 			if(pendingGraph != null)
 			{
 				pendingGraph.SetError("Graph Request cancelled because new request");
+				cancelledGraphs++;
 			}
             Debug.LogFormat("Graph request {0}", path);
 			AsyncResult<object> result = new AsyncResult<object>();
@@ -306,13 +309,18 @@ namespace Commons.Services.Social.FacebookAdapters
 		}
 
 		/// <summary>
-		/// A result that arrives with nothing pending is logged and dropped, which includes
-		/// responses to a request cancelled by a newer one.
+		/// A result that arrives with nothing pending is logged and dropped; the answer of a request
+		/// cancelled by a newer one is dropped too.
 		/// </summary>
 		public void OnGraphCompleted(object obj)
 		{
 			Debug.LogFormat("OnGraphCompleted");
 
+			if(cancelledGraphs > 0)
+			{
+				cancelledGraphs--;
+				return;
+			}
 			if(pendingGraph == null)
 			{
 				Debug.LogErrorFormat("OnGraphCompleted received without pending graph. {0}", Json.encode(obj));
@@ -324,6 +332,11 @@ namespace Commons.Services.Social.FacebookAdapters
 
 		public void OnGraphFailed(P31Error error)
 		{
+			if(cancelledGraphs > 0)
+			{
+				cancelledGraphs--;
+				return;
+			}
 			if(pendingGraph == null)
 			{
 				Debug.LogErrorFormat("OnGraphFailed received without pending graph. {0}", error.message);
