@@ -79,8 +79,8 @@ namespace SocialNetworking {
 
         /// <summary>
         /// Outside Android, or when the thread cannot attach to the JVM, this returns without a
-        /// client. Login, GetFriends and GetInvitableFriends then return an error result, and
-        /// Logout only logs.
+        /// client. Login, GetFriends and GetInvitableFriends then return an error result, Logout
+        /// only logs, IsLoggedIn answers false and the other calls do nothing.
         /// </summary>
         public void Init(string[] scopes) {
             if (Application.platform != RuntimePlatform.Android) {
@@ -154,7 +154,7 @@ namespace SocialNetworking {
         }
 
         public bool IsLoggedIn() {
-            return _googlePlusClient.Call<bool>("isLoggedIn");
+            return _googlePlusClient != null && _googlePlusClient.Call<bool>("isLoggedIn");
         }
 
         public void Logout() {
@@ -210,14 +210,23 @@ namespace SocialNetworking {
         }
 
         public void ShowAchievementsUI() {
+            if (_googlePlusClient == null) {
+                return;
+            }
             _googlePlusClient.Call("showAchievementsUI");
         }
 
         public void Achieve(string achievementId) {
+            if (_googlePlusClient == null) {
+                return;
+            }
             _googlePlusClient.Call("achieve", achievementId);
         }
 
         public void Share(string message, string url, string[] ids) {
+            if (_googlePlusClient == null) {
+                return;
+            }
             _googlePlusClient.Call("share", message, url, ids);
         }
 
