@@ -79,8 +79,8 @@ namespace SocialNetworking {
 
         /// <summary>
         /// Outside Android, or when the thread cannot attach to the JVM, this returns without a
-        /// client. Login, GetFriends and GetInvitableFriends then return an error result, Logout
-        /// only logs, IsLoggedIn answers false and the other calls do nothing.
+        /// client. Login, RefreshToken, GetFriends and GetInvitableFriends then return an error
+        /// result, Logout only logs, IsLoggedIn answers false and the other calls do nothing.
         /// </summary>
         public void Init(string[] scopes) {
             if (Application.platform != RuntimePlatform.Android) {
@@ -137,6 +137,11 @@ namespace SocialNetworking {
         }
 
         public AsyncResult<string> RefreshToken(string accountName) {
+            if (_googlePlusClient == null) {
+                return AsyncResultHelper.CreateError<string>
+                        ("RefreshToken: Client not initialized");
+            }
+
             if (refreshResult != null) {
                 refreshResult.SetError("Cancel previous refresh");
             }
