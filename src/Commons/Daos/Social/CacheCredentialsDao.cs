@@ -10,7 +10,7 @@ namespace Commons.Daos.Social
 	public class CacheCredentialsDao : ICredentialsDao
 	{
 		/// <summary>
-		/// Holds a single credentials object; every id and query maps to it.
+		/// Holds a single credentials object; every id maps to it.
 		/// </summary>
 		protected Credentials c;
 
@@ -40,8 +40,9 @@ namespace Commons.Daos.Social
 		/// <param name="cred">Credentials</param>
 		public KeyValuePair<int, Credentials>? Get (Credentials cred)
 		{
-			// The result is never null, even when no credentials are stored; the value is then
-			// null and the key is the current user id.
+			// Null when nothing is stored or the stored credentials are another user's; a match is
+			// keyed by the current user id.
+			if (c == null || !c.SameUser (cred)) return null;
 			return new KeyValuePair<int, Credentials> ((int)GamePrefs.UserId, c);
 		}
 
