@@ -253,6 +253,11 @@ namespace Game.Tests
 			Assert.Equal("[ERROR IN RESULT FB DATA: 'boom']", Wait(Auth.GetFriends()).Error);
 			Facebook.ArmGraph("me/friends", "{\"data\":[{\"id\":\"" + friend + "\",\"name\":\"Bob\",\"installed\":true," + Picture("http://p/bob.png", false)
 				+ "},{\"id\":\"not-a-player\",\"name\":\"Eve\"," + Picture("http://p/eve.png", true) + "}]}");
+			// A backend answer without an ids array fails the friends result.
+			string path = Commons.Config.Instance.Get("telrilor.to.telrilor.ids.path");
+			Commons.Config.Instance.Set("telrilor.to.telrilor.ids.path", "/telrilor/toSocialIds");
+			try { Assert.Equal("No telrilor ids found", Wait(Auth.GetFriends()).Error); }
+			finally { Commons.Config.Instance.Set("telrilor.to.telrilor.ids.path", path); }
 			var friends = Wait(Auth.GetFriends()).Data;
 			Assert.Equal(tid, friends.Single().TelrilorId);
 			Assert.Equal("Bob", friends[0].Name);
@@ -306,6 +311,8 @@ namespace Game.Tests
 			SignInFacebook();
 			string pat = "fbp-" + Guid.NewGuid().ToString("N").Substring(0, 8), quin = "fbq-" + Guid.NewGuid().ToString("N").Substring(0, 8);
 			long patTid = OtherPlayer("facebook", pat), quinTid = OtherPlayer("facebook", quin);
+			Facebook.ArmGraph("/", "{\"error\":{\"message\":\"Unknown field {nick}\"}}");
+			Assert.Contains("Unknown field {nick}", Wait(Auth.GetSocial(patTid)).Error);
 			Facebook.ArmGraph("/", "{\"" + quin + "\":{\"id\":\"" + quin + "\",\"name\":\"Quin\"," + Picture("http://p/quin.png", false) + "},\"" + pat + "\":{\"id\":\"" + pat + "\",\"name\":\"Pat\"," + Picture("http://p/pat.png", false) + "}}");
 			var users = Wait(Auth.GetSocial(new[] { patTid, quinTid })).Data;
 			Assert.Equal("Pat", users.Single(u => u.TelrilorId == patTid).Name);
@@ -337,6 +344,9 @@ namespace Game.Tests
 			Assert.True(Wait(Auth.InviteFriends(ids, invitation)).Data);
 			Assert.True(Wait(Auth.SendToFriends(ids, invitation)).Data);
 			Assert.True(Wait(Auth.AskForFriends(ids, invitation)).Data);
+			object url = null;
+			Boot.Get<FacebookService>("facebookService").AppRequest("hi", new[] { "f1" }, excludeIds: new[] { "f2", "f3" }, completionHandler: (u, e) => url = u);
+			Assert.Contains("exclude_ids=f2%2Cf3", (string) url);
 			bool called = false;
 			Boot.Get<GooglePlusService>("googlePlusService").AppRequest("hi", new[] { "g1" }, "", null, null, "", "", null, null, (data, error) => called = error == null);
 			Assert.True(called);
@@ -362,6 +372,7 @@ namespace Game.Tests
 				}
 				Assert.Equal("first-harvest", list.Single().id);
 				Assert.True(list[0].completed);
+				Assert.Equal(100, list[0].percentCompleted);
 				Assert.True(Wait(gplus.GetAchievements(c.RefreshToken("unknown"))).HasError);
 			}
 			finally
