@@ -107,9 +107,8 @@ namespace Commons.Services.Social.FacebookAdapters
 
 		private void DoGraphRequestHandler(string error, object obj)
 		{
-			if(cancelledGraphs > 0)
+			if(DropCancelledGraph())
 			{
-				cancelledGraphs--;
 				return;
 			}
 			if(pendingGraph == null)

@@ -316,9 +316,8 @@ namespace Commons.Services.Social.FacebookAdapters
 		{
 			Debug.LogFormat("OnGraphCompleted");
 
-			if(cancelledGraphs > 0)
+			if(DropCancelledGraph())
 			{
-				cancelledGraphs--;
 				return;
 			}
 			if(pendingGraph == null)
@@ -330,11 +329,23 @@ namespace Commons.Services.Social.FacebookAdapters
 			pendingGraph = null;
 		}
 
+		/// <summary>
+		/// True for the answer of a request that a newer one cancelled, which is then dropped.
+		/// </summary>
+		protected bool DropCancelledGraph()
+		{
+			if(cancelledGraphs == 0)
+			{
+				return false;
+			}
+			cancelledGraphs--;
+			return true;
+		}
+
 		public void OnGraphFailed(P31Error error)
 		{
-			if(cancelledGraphs > 0)
+			if(DropCancelledGraph())
 			{
-				cancelledGraphs--;
 				return;
 			}
 			if(pendingGraph == null)
