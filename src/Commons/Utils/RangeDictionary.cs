@@ -39,41 +39,41 @@ namespace Commons.Utils
                 needSort = false;
                 sortedList.Sort();
             }
-            int num = 0;
-            int num5 = sortedList.Count - 1;
-            while (num <= num5)
+            int low = 0;
+            int high = sortedList.Count - 1;
+            while (low <= high)
             {
                 
-                int num2 = num + ((num5 - num) >> 1);
+                int middle = low + ((high - low) >> 1);
                 // A null stored key counts as below any non-null query and equal to a null query.
-                int num3 = (sortedList[num2] == null) ? ((key == null) ? 0 : -1) : sortedList[num2].CompareTo(key);
-                if (num3 == 0)
+                int comparison = (sortedList[middle] == null) ? ((key == null) ? 0 : -1) : sortedList[middle].CompareTo(key);
+                if (comparison == 0)
                 {
-                    return num2;
+                    return middle;
                 }
-                if (num3 < 0)
+                if (comparison < 0)
                 {
-                    num = num2 + 1;
+                    low = middle + 1;
                 }
                 else
                 {
-                    num5 = num2 - 1;
+                    high = middle - 1;
                 }
             }
-            // The loop leaves num at the first key above the query and num5 one below it. With
+            // The loop leaves low at the first key above the query and high one below it. With
             // keys 10, 20, 30 and query 25, this returns index 2 (30) by default, or index 1 (20)
             // with lower limits.
-            return (!this.useLowerLimits) ? num : num5;
+            return (!this.useLowerLimits) ? low : high;
         }
 
         public V Get(K key)
         {
-            int num = this.BinarySearch(key);
+            int index = this.BinarySearch(key);
             // Query 35 gives 3, and query 5 with lower limits gives -1. Both fall outside the keys
             // and return default(V).
-            if ((num >= 0) && (num < this.list.Count))
+            if ((index >= 0) && (index < this.list.Count))
             {
-                return this[num];
+                return this[index];
             }
             return default(V);
         }
