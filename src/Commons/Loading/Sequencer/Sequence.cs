@@ -208,13 +208,13 @@ namespace Commons.Loading.Sequencer
 
         /// <summary>
         /// Started and detached steps are skipped, and a step with no requirements is always
-        /// startable. Here "complete" means "blocked by an unmet requirement" and is reset per
+        /// startable. blocked marks a step held back by an unmet requirement and is reset per
         /// step. A required name that is no step is logged and passed over.
         /// </summary>
         protected List<SequenceStep> GetStartableSteps ()
         {
             List<SequenceStep> result = new List<SequenceStep> ();
-            bool complete = false;
+            bool blocked = false;
             foreach (string name in _steps.Keys) {
                 SequenceStep step = _steps [name];
                 if (step.started || step.detached) {
@@ -228,13 +228,13 @@ namespace Commons.Loading.Sequencer
                             continue;
                         }
                         if (!(reqStep.completed || reqStep.unlocked)) {
-                            complete = true;
+                            blocked = true;
                             break;
                         }
                     }
                 }
-                if (complete) {
-                    complete = false;
+                if (blocked) {
+                    blocked = false;
                 } else {
                     result.Add (step);
                 }
