@@ -247,22 +247,22 @@ namespace Commons.Loading.Sequencer
         /// GetPath(C, A) gives [C, B, A]. It returns null when no link exists and assumes the links
         /// form no cycle.
         /// </summary>
-        internal List<string> GetPath (SequenceStep fromSeq, SequenceStep toSeq)
+        internal List<string> GetPath (SequenceStep fromStep, SequenceStep toStep)
         {
-            if (fromSeq.required == null) {
+            if (fromStep.required == null) {
                 return null;
             }
-            foreach (string name in fromSeq.required) {
-                SequenceStep seq = _steps [name];
-                if (name == toSeq.name) {
+            foreach (string name in fromStep.required) {
+                SequenceStep step = _steps [name];
+                if (name == toStep.name) {
                     List<string> arr = new List<string> ();
-                    arr.Add (fromSeq.name);
+                    arr.Add (fromStep.name);
                     arr.Add (name);
                     return arr;
                 }
-                List<string> path = GetPath (seq, toSeq);
+                List<string> path = GetPath (step, toStep);
                 if (path != null) {
-                    path.Insert (0, fromSeq.name);
+                    path.Insert (0, fromStep.name);
                     return path;
                 }
             }

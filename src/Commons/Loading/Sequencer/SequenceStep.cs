@@ -206,8 +206,8 @@ namespace Commons.Loading.Sequencer
 			// throws otherwise. Clearing detached puts the step back into scheduling.
 			_required = _required == null ? new List<string> () : _required;
 			foreach (string arg in args) {
-				SequenceStep seq = _seq.GetStep(arg);
-				List<string> path = _seq.GetPath(seq, this);
+				SequenceStep step = _seq.GetStep(arg);
+				List<string> path = _seq.GetPath(step, this);
 				_required.Add(arg);
 			}
 			_detached = false;
