@@ -207,7 +207,7 @@ namespace Commons.Loading.Sequencer
 			_required = _required == null ? new List<string> () : _required;
 			foreach (string arg in args) {
 				SequenceStep step = _seq.GetStep(arg);
-				List<string> path = _seq.GetPath(step, this);
+				_seq.GetPath(step, this);
 				_required.Add(arg);
 			}
 			_detached = false;
