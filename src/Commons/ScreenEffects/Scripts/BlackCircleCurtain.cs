@@ -103,7 +103,7 @@ namespace Commons.ScreenEffects.Scripts
 				_animElapsedTime += Time.deltaTime;
 				// Example: 0.3s into a 1.2s animation gives 0.25, or 0.75 when closing. Overshoot
 				// past the total is clamped to 0..1.
-				ratio = (float) _animElapsedTime / (float) _animTotalTime;
+				ratio = _animElapsedTime / _animTotalTime;
 				if (_animOrientation == AnimOrientation.CLOSING) {
 					ratio = 1 - ratio;
 				}
