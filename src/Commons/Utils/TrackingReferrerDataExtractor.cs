@@ -31,8 +31,7 @@ namespace Commons.Utils
                         // A null result is treated as empty text.
                         String javaReferrerData = cls_Calnorex.CallStatic<String>(name);
                         
-                        Dictionary<string, string> parameters = ParseParameters(javaReferrerData);
-                        return parameters;
+                        return ParseParameters(javaReferrerData);
                     }
                 }
             }
