@@ -25,8 +25,8 @@ namespace Commons.Managers.Tutorial
 			IngamePromoFacade ingamePromoFacade = Context.Instance.GetObject<IngamePromoFacade>("ingamePromoFacade");
 			// The popup content comes from promotion data fetched under the code 7006.
 			RainMakerUnlockData data = new RainMakerUnlockData(null, ingamePromoFacade.GetPromoData(7006));
-			RainMakerUnlockPopup outStorePopup = popupManager.CreatePopup("rainMakerUnlockPopup", data) as RainMakerUnlockPopup;
-			popupManager.ShowPopup(outStorePopup);
+			RainMakerUnlockPopup unlockPopup = popupManager.CreatePopup("rainMakerUnlockPopup", data) as RainMakerUnlockPopup;
+			popupManager.ShowPopup(unlockPopup);
 		}
 	}
 }
