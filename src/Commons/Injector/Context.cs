@@ -160,9 +160,9 @@ namespace Commons.Injector {
 		/// </summary>
 		public void LoadScope (string scope, params Reference[] references)
 		{
-			IEnumerator cc = LoadScopeSync(scope, references);
+			IEnumerator steps = LoadScopeSync(scope, references);
 			
-			while(cc.MoveNext()){
+			while(steps.MoveNext()){
 			}
 		}
 
