@@ -208,13 +208,13 @@ namespace Commons.Loading.Sequencer
 
         /// <summary>
         /// Started and detached steps are skipped, and a step with no requirements is always
-        /// startable. Here "complete" means "blocked by an unmet requirement" and is reset per
+        /// startable. blocked marks a step held back by an unmet requirement and is reset per
         /// step. A required name that is no step is logged and passed over.
         /// </summary>
         protected List<SequenceStep> GetStartableSteps ()
         {
             List<SequenceStep> result = new List<SequenceStep> ();
-            bool complete = false;
+            bool blocked = false;
             foreach (string name in _steps.Keys) {
                 SequenceStep step = _steps [name];
                 if (step.started || step.detached) {
@@ -228,13 +228,13 @@ namespace Commons.Loading.Sequencer
                             continue;
                         }
                         if (!(reqStep.completed || reqStep.unlocked)) {
-                            complete = true;
+                            blocked = true;
                             break;
                         }
                     }
                 }
-                if (complete) {
-                    complete = false;
+                if (blocked) {
+                    blocked = false;
                 } else {
                     result.Add (step);
                 }
@@ -247,22 +247,22 @@ namespace Commons.Loading.Sequencer
         /// GetPath(C, A) gives [C, B, A]. It returns null when no link exists and assumes the links
         /// form no cycle.
         /// </summary>
-        internal List<string> GetPath (SequenceStep fromSeq, SequenceStep toSeq)
+        internal List<string> GetPath (SequenceStep fromStep, SequenceStep toStep)
         {
-            if (fromSeq.required == null) {
+            if (fromStep.required == null) {
                 return null;
             }
-            foreach (string name in fromSeq.required) {
-                SequenceStep seq = _steps [name];
-                if (name == toSeq.name) {
+            foreach (string name in fromStep.required) {
+                SequenceStep step = _steps [name];
+                if (name == toStep.name) {
                     List<string> arr = new List<string> ();
-                    arr.Add (fromSeq.name);
+                    arr.Add (fromStep.name);
                     arr.Add (name);
                     return arr;
                 }
-                List<string> path = GetPath (seq, toSeq);
+                List<string> path = GetPath (step, toStep);
                 if (path != null) {
-                    path.Insert (0, fromSeq.name);
+                    path.Insert (0, fromStep.name);
                     return path;
                 }
             }
