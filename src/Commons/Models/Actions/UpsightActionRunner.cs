@@ -8,6 +8,7 @@ using Commons.Models.Billing;
 using Commons.Models.Social;
 using Commons.Models.Stats;
 using Commons.Models.Users;
+using Commons.Native;
 using Commons.Preferences;
 using Commons.Services.Social;
 using Commons.Services.Stats;
@@ -19,8 +20,6 @@ using Commons.Utils;
 using Calnorex.Commons.Daemons;
 
 using UnityEngine;
-
-using IInstance = Commons.Native.INativeAccess;
 
 namespace Commons.Models.Actions
 {
@@ -43,7 +42,7 @@ namespace Commons.Models.Actions
 		public ICoroutineRunner CoroutineRunner { protected get; set; }
 		public IUserStatsService UserStatsService { protected get; set; }
 		public IUserService UserService { protected get; set; }
-		public IInstance NativeAccess { protected get; set; }
+		public INativeAccess NativeAccess { protected get; set; }
 		public DaemonState State { get; private set; }
 
 		public UpsightActionRunner() : base()
