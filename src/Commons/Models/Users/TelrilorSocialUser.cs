@@ -12,7 +12,7 @@ namespace Commons.Models.Users {
         /// Copies the social fields and the TelrilorId from another TelrilorSocialUser.
         /// </summary>
         public TelrilorSocialUser(TelrilorSocialUser social)
-            : this((SocialUser)social, social.TelrilorId) { }
+            : this(social, social.TelrilorId) { }
 
         public long TelrilorId { get; protected set; }
 
