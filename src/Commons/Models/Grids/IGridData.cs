@@ -4,7 +4,7 @@ namespace Commons.Models.Grids {
 	/// </summary>
 	public interface IGridData {
 		ITile GetTileAt( int x, int y );
-		bool IsWalkable( int c, int y );
+		bool IsWalkable( int x, int y );
 		Dimension Dimension { get; }
 	}
 }
