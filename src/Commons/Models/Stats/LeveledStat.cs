@@ -79,12 +79,12 @@ namespace Commons.Models.Stats
 
         public IEnumerable<LevelDefinition> GetUpdatedLevels( bool update )
         {
-            int num = GetLevel().Num;
+            int currentNum = GetLevel().Num;
             // Clamped to zero so a value now at a lower level than the captured one yields an
             // empty list instead of a negative capacity.
-            int size = Math.Max( num - initialNum, 0 );
+            int size = Math.Max( currentNum - initialNum, 0 );
             IList<LevelDefinition> levelDefinitions = new List<LevelDefinition>( size );
-            for( int i = initialNum + 1; i <= num; i++ )
+            for( int i = initialNum + 1; i <= currentNum; i++ )
             {
                 levelDefinitions.Add( LeveledStatDefinition.GetLevelByNum( i ) );
             }
@@ -92,7 +92,7 @@ namespace Commons.Models.Stats
             // Passing false lets callers peek at the new levels without consuming them.
             if( update )
             {
-                initialNum = num;
+                initialNum = currentNum;
             }
 
             return levelDefinitions;
