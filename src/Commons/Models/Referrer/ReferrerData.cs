@@ -9,22 +9,22 @@ namespace Commons.Models.Referrer
         /// </summary>
         public static readonly ReferrerData EMPTY =
             new ReferrerData(
-                i: false,
-                c: string.Empty, 
-                t: string.Empty, 
+                isInstall: false,
+                channel: string.Empty, 
+                tag: string.Empty, 
                 medium: string.Empty,
                 content: string.Empty,
-                r: string.Empty
+                reference: string.Empty
             );
 
-        public ReferrerData(bool i, string c, string t, string medium, string content, string r)
+        public ReferrerData(bool isInstall, string channel, string tag, string medium, string content, string reference)
         {
-            IsInstall = i;
-            Channel = c;
-            Tag = t;
+            IsInstall = isInstall;
+            Channel = channel;
+            Tag = tag;
             Medium = medium;
             Content = content;
-            Ref = r;
+            Ref = reference;
         }
 
         public bool IsInstall { get; private set; }
