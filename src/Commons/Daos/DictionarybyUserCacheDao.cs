@@ -10,7 +10,7 @@ namespace Commons.Daos
     public class DictionarybyUserCacheDao<K, V> : ICacheControl
     {
         protected Func<V, K> keyMapper;
-        protected Dictionary<long, DictionaryCacheDao<K, V>> d = new Dictionary<long, DictionaryCacheDao<K, V>>();
+        protected Dictionary<long, DictionaryCacheDao<K, V>> userCaches = new Dictionary<long, DictionaryCacheDao<K, V>>();
 
         public DictionarybyUserCacheDao(Func<V, K> keyMapper)
         {
@@ -25,7 +25,7 @@ namespace Commons.Daos
         public virtual void Insert(long userId, V value)
         {
             CheckUser(userId);
-            d[userId].Insert(value);
+            userCaches[userId].Insert(value);
         }
 
         /// <summary>
@@ -36,38 +36,38 @@ namespace Commons.Daos
             CheckUser(userId);
             foreach (var item in list)
             {
-                d[userId].Insert(item);
+                userCaches[userId].Insert(item);
             }
         }
         
         public virtual void Update(long userId, V value)
         {
             CheckUser(userId);
-            d[userId].Update(value);
+            userCaches[userId].Update(value);
         }
 
         public virtual void Delete(long userId, K key)
         {
             CheckUser(userId);
-            d[userId].Delete(key);
+            userCaches[userId].Delete(key);
         }
 
         public virtual void DeleteAll(long userId)
         {
             CheckUser(userId);
-            d[userId].DeleteAll();
+            userCaches[userId].DeleteAll();
         }
 
         public virtual V Get(long userId, K key)
         {
             CheckUser(userId);
-            return d[userId].Get(key);
+            return userCaches[userId].Get(key);
         }
 
         public virtual IEnumerable<V> GetAll(long userId)
         {
             CheckUser(userId);
-            return d[userId].GetAll();
+            return userCaches[userId].GetAll();
         }
 
         /// <summary>
@@ -75,7 +75,7 @@ namespace Commons.Daos
         /// </summary>
         public virtual void ClearCache()
         {
-            d.Clear();
+            userCaches.Clear();
         }
 
         /// <summary>
@@ -84,10 +84,10 @@ namespace Commons.Daos
         /// </summary>
         protected void CheckUser(long userId)
         {
-            DictionaryCacheDao<K, V> list;
-            if (!d.TryGetValue(userId, out list))
+            DictionaryCacheDao<K, V> cache;
+            if (!userCaches.TryGetValue(userId, out cache))
             {
-                d[userId] = new ObjectCacheDao<K, V>(keyMapper);
+                userCaches[userId] = new ObjectCacheDao<K, V>(keyMapper);
             }
         }
     }
