@@ -12,7 +12,7 @@ namespace Commons.Daos.Social
 		/// <summary>
 		/// Holds a single credentials object; every id maps to it.
 		/// </summary>
-		protected Credentials c;
+		protected Credentials storedCredentials;
 
 		/// <summary>
 		/// Constructor
@@ -31,7 +31,7 @@ namespace Commons.Daos.Social
 		{
 			// The id is ignored; this returns the one stored value, null before Save or after
 			// Delete.
-			return c;
+			return storedCredentials;
 		}
 
 		/// <summary>
@@ -42,8 +42,8 @@ namespace Commons.Daos.Social
 		{
 			// Null when nothing is stored or the stored credentials are another user's; a match is
 			// keyed by the current user id.
-			if (c == null || !c.SameUser (cred)) return null;
-			return new KeyValuePair<int, Credentials> ((int)GamePrefs.UserId, c);
+			if (storedCredentials == null || !storedCredentials.SameUser (cred)) return null;
+			return new KeyValuePair<int, Credentials> ((int)GamePrefs.UserId, storedCredentials);
 		}
 
 		/// <summary>
@@ -62,7 +62,7 @@ namespace Commons.Daos.Social
 		{
 			IDictionary<int, Credentials> credentials = new Dictionary<int, Credentials> ();
 			// One entry keyed by the current user id, none while nothing is stored.
-			if (c != null) credentials.Add ((int)GamePrefs.UserId, c);
+			if (storedCredentials != null) credentials.Add ((int)GamePrefs.UserId, storedCredentials);
 			return credentials;
 		}
 		
@@ -76,7 +76,7 @@ namespace Commons.Daos.Social
 		public void Save (int id, Credentials credentials)
 		{
 			// Replaces any earlier credentials regardless of id.
-			c = credentials;
+			storedCredentials = credentials;
 		}
 		
 		/// <summary>
@@ -87,7 +87,7 @@ namespace Commons.Daos.Social
 		/// </param>
 		public void Delete (int id)
 		{
-			c = null;
+			storedCredentials = null;
 		}
 	}
 }
