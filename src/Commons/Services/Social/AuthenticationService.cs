@@ -45,8 +45,8 @@ namespace Commons.Services.Social {
         /// </summary>
         public SocialNetwork CurrentSocialNetwork {
 			get {
-				Credentials c = GetCurrentCredentials();
-				return c != null ? c.Network : SocialNetwork.Anonymous;
+				Credentials credentials = GetCurrentCredentials();
+				return credentials != null ? credentials.Network : SocialNetwork.Anonymous;
 			}
 		}
 
@@ -207,13 +207,13 @@ namespace Commons.Services.Social {
         }
 		
 		public void Logout() {
-			SocialNetwork snt = this.CurrentSocialNetwork;
+			SocialNetwork network = this.CurrentSocialNetwork;
 			// An anonymous login has no session to close on a social service.
-			if (snt == SocialNetwork.Anonymous) {
+			if (network == SocialNetwork.Anonymous) {
 				Debug.LogWarning("Cannot logout from Anonymous network");
 				return;
 			}
-			ISocialService social = GetSocialNetworkService(snt);
+			ISocialService social = GetSocialNetworkService(network);
 			social.Logout();
 		}
 
@@ -407,12 +407,12 @@ namespace Commons.Services.Social {
 		        foreach (var pair in telrilorPair.Value) {
 			        SocialNetwork net = pair.Key;
 				    string socialId = pair.Value;
-			        IDictionary<long, string> tmpList;
-			        if (!socialByNet.TryGetValue(net, out tmpList)) {
-				        tmpList = new Dictionary<long, string>();
-						socialByNet.Add(net, tmpList);
+			        IDictionary<long, string> socialByTelrilor;
+			        if (!socialByNet.TryGetValue(net, out socialByTelrilor)) {
+				        socialByTelrilor = new Dictionary<long, string>();
+						socialByNet.Add(net, socialByTelrilor);
 			        }
-			        tmpList.Add(telrilorPair.Key, pair.Value);
+			        socialByTelrilor.Add(telrilorPair.Key, pair.Value);
 			        // Only the first network listed for each player is used, so each id is looked
 			        // up on one network only.
 			        break;
