@@ -106,9 +106,9 @@ namespace Commons.Services.Social
                     callback(null);
                     return;
                 }
-                IDictionary<SocialNetwork, string> nett;
-                nets.TryGetValue(telrilorId, out nett);
-                callback(nett);
+                IDictionary<SocialNetwork, string> socialIdsByNet;
+                nets.TryGetValue(telrilorId, out socialIdsByNet);
+                callback(socialIdsByNet);
             });
         }
 
