@@ -81,12 +81,12 @@ namespace Commons.Services.Social.FacebookAdapters
 
 		private GameObject GetEventManager()
 		{
-			GameObject obj = GameObject.Find("FacebookManager");
-			if(obj == null)
+			GameObject eventManager = GameObject.Find("FacebookManager");
+			if(eventManager == null)
 			{
 				throw new System.NullReferenceException("Cannot find GameObject named FacebookManager");
 			}
-			return obj;
+			return eventManager;
 		}
 
 		protected override void DoLogin(bool forceDialog)
