@@ -459,9 +459,9 @@ namespace Commons.Services.Social {
             // Expects picture as nested maps: picture, then data, then url and is_silhouette.
             Dictionary<string, object> picture = jfriend["picture"] as Dictionary<string, object>;
             Dictionary<string, object> pictureData = picture["data"] as Dictionary<string, object>;
-            string purl = pictureData["url"].ToString();
+            string pictureUrl = pictureData["url"].ToString();
             bool isSilhouette = Convert.ToBoolean(pictureData["is_silhouette"]);
-            SocialUser friend = new SocialUser(SocialNetwork, id, name, purl, isSilhouette, installed);
+            SocialUser friend = new SocialUser(SocialNetwork, id, name, pictureUrl, isSilhouette, installed);
             return friend;
         }
 
