@@ -527,8 +527,7 @@ namespace Commons.Services.Social {
 			if (session != null) {
 				this.SessionDao.Save(userId, session);
 			}
-            bool userChanged = SwitchUser(userId, oldCredentials == null);
-            return userChanged;
+            return SwitchUser(userId, oldCredentials == null);
         }
 
         /// <summary>

@@ -461,8 +461,7 @@ namespace Commons.Services.Social {
             Dictionary<string, object> pictureData = picture["data"] as Dictionary<string, object>;
             string pictureUrl = pictureData["url"].ToString();
             bool isSilhouette = Convert.ToBoolean(pictureData["is_silhouette"]);
-            SocialUser friend = new SocialUser(SocialNetwork, id, name, pictureUrl, isSilhouette, installed);
-            return friend;
+            return new SocialUser(SocialNetwork, id, name, pictureUrl, isSilhouette, installed);
         }
 
         #endregion

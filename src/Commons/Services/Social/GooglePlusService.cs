@@ -292,8 +292,7 @@ namespace Commons.Services.Social
 
 		private SocialUser MapSocialUser(GooglePlusPerson friend)
 		{
-			var u = new SocialUser(SocialNetwork.GooglePlus, friend.Id, friend.Name, friend.PictureUrl, false, true);
-			return u;
+			return new SocialUser(SocialNetwork.GooglePlus, friend.Id, friend.Name, friend.PictureUrl, false, true);
 		}
 
 		private SocialUser MapSocialUser(JSONObject friend)
@@ -548,8 +547,7 @@ namespace Commons.Services.Social
             // Case-insensitive, so "UNLOCKED" maps to Unlocked; an unknown state throws and the
             // item is skipped by the caller.
             var state = (GooglePlusAchievementState) Enum.Parse(typeof(GooglePlusAchievementState), stateStr, true);
-            var ach = new GooglePlayAchievement(id, state);
-            return ach;
+            return new GooglePlayAchievement(id, state);
         }
     }
 }
