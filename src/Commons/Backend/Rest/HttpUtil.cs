@@ -56,23 +56,23 @@ namespace Commons.Backend.Rest {
 				{ "Warning", HttpRequestHeader.Warning },	
 			};
 
-        public static string AppendQueryParams(string url, IDictionary<string, string> p, Encoding encoding) {
-            StringBuilder b = new StringBuilder(url);
+        public static string AppendQueryParams(string url, IDictionary<string, string> parameters, Encoding encoding) {
+            StringBuilder builder = new StringBuilder(url);
             bool first = true;
 
-            foreach (string s in p.Keys) {
+            foreach (string key in parameters.Keys) {
                 if (first) {
                     first = false;
                     // Only the first parameter decides between "?" and "&", depending on whether
                     // the URL already has a query. For example, "a?x=1" plus {y:2} gives
                     // "a?x=1&y=2". Empty parameters leave the URL unchanged.
-                    b.Append(url.IndexOf('?') < 0 ? "?" : "&");
+                    builder.Append(url.IndexOf('?') < 0 ? "?" : "&");
                 } else {
-                    b.Append("&");
+                    builder.Append("&");
                 }
-                b.Append(UrlEncode(s, encoding) + "=" + UrlEncode(p[s], encoding));
+                builder.Append(UrlEncode(key, encoding) + "=" + UrlEncode(parameters[key], encoding));
             }
-            return b.ToString();
+            return builder.ToString();
         }
 
         public static string UrlEncode(string s, Encoding encoding) {
