@@ -301,9 +301,9 @@ namespace Commons.Services.Social
 			var name = friend.GetString("displayName");
 			// Throws if the profile has no "image" object; DoGetSocial catches it per part.
 			var pictureUrl = friend.GetObject("image").GetString("url");
-			var u = new SocialUser(SocialNetwork, id, name, pictureUrl, false, true);
-			Debug.Log("google plus user: " + u);
-			return u;
+			var user = new SocialUser(SocialNetwork, id, name, pictureUrl, false, true);
+			Debug.Log("google plus user: " + user);
+			return user;
 		}
 
 		/// <summary>
