@@ -464,8 +464,7 @@ namespace Commons.Services.Social
                 var obj = item.Obj;
                 try
                 {
-                    IAchievement ach = GooglePlayAchievement.Parse(obj);
-                    resultList.Add(ach);
+                    resultList.Add(GooglePlayAchievement.Parse(obj));
                 }
                 catch (Exception e)
                 {
