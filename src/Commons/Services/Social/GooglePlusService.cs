@@ -292,8 +292,7 @@ namespace Commons.Services.Social
 
 		private SocialUser MapSocialUser(GooglePlusPerson friend)
 		{
-			var u = new SocialUser(SocialNetwork.GooglePlus, friend.Id, friend.Name, friend.PictureUrl, false, true);
-			return u;
+			return new SocialUser(SocialNetwork.GooglePlus, friend.Id, friend.Name, friend.PictureUrl, false, true);
 		}
 
 		private SocialUser MapSocialUser(JSONObject friend)
@@ -302,9 +301,9 @@ namespace Commons.Services.Social
 			var name = friend.GetString("displayName");
 			// Throws if the profile has no "image" object; DoGetSocial catches it per part.
 			var pictureUrl = friend.GetObject("image").GetString("url");
-			var u = new SocialUser(SocialNetwork, id, name, pictureUrl, false, true);
-			Debug.Log("google plus user: " + u);
-			return u;
+			var user = new SocialUser(SocialNetwork, id, name, pictureUrl, false, true);
+			Debug.Log("google plus user: " + user);
+			return user;
 		}
 
 		/// <summary>
@@ -465,8 +464,7 @@ namespace Commons.Services.Social
                 var obj = item.Obj;
                 try
                 {
-                    IAchievement ach = GooglePlayAchievement.Parse(obj);
-                    resultList.Add(ach);
+                    resultList.Add(GooglePlayAchievement.Parse(obj));
                 }
                 catch (Exception e)
                 {
@@ -548,8 +546,7 @@ namespace Commons.Services.Social
             // Case-insensitive, so "UNLOCKED" maps to Unlocked; an unknown state throws and the
             // item is skipped by the caller.
             var state = (GooglePlusAchievementState) Enum.Parse(typeof(GooglePlusAchievementState), stateStr, true);
-            var ach = new GooglePlayAchievement(id, state);
-            return ach;
+            return new GooglePlayAchievement(id, state);
         }
     }
 }
