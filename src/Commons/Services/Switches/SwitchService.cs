@@ -59,8 +59,8 @@ namespace Commons.Services.Switches
 				return new SwitchState(SwitchDefined.UNLOCK, true);
 			}
 			// The state's value is whatever CheckLock returns for the definition's lock.
-			bool isLocked = LockService.CheckLock(def.Lock);
-			return new SwitchState(SwitchDefined.LOCK, isLocked);
+			bool isUnlocked = LockService.CheckLock(def.Lock);
+			return new SwitchState(SwitchDefined.LOCK, isUnlocked);
 		}
 
 		public IEnumerable<string> GetAll()
