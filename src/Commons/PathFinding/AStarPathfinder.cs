@@ -279,7 +279,6 @@ namespace Commons.PathFinding {
         public List<TilePosition> GetPath(Dictionary<TilePosition, TilePosition> fromDict, TilePosition closest, TilePosition orig) {
             List<TilePosition> path = new List<TilePosition>();
 
-            TilePosition nextFromDict;
             while (closest != null) {
                 if (fromDict.ContainsKey(closest)) {
                     // This writes the orientation onto the position shared with fromDict; the
@@ -292,9 +291,7 @@ namespace Commons.PathFinding {
                 }
                 path.Insert(0, closest.Clone());
 
-                nextFromDict = fromDict.ContainsKey(closest) ? fromDict[closest] : null;
-
-                closest = nextFromDict;
+                closest = fromDict.ContainsKey(closest) ? fromDict[closest] : null;
             }
 
             return path;
