@@ -32,8 +32,7 @@ namespace Commons.Services.Referrer.Impl
             {
                 // Install referrer comes from Java "getReferrer", while GetReferrer below maps to
                 // "getActivityReferrer"; the names do not line up.
-                var value = clazz.CallStatic<string>("getReferrer");
-                return value;
+                return clazz.CallStatic<string>("getReferrer");
             }
         }
 
@@ -46,8 +45,7 @@ namespace Commons.Services.Referrer.Impl
 
             using (var clazz = new AndroidJavaClass("com.calnorex.commons.ReferrerHelper"))
             {
-                var value = clazz.CallStatic<string>("getActivityReferrer");
-                return value;
+                return clazz.CallStatic<string>("getActivityReferrer");
             }
         }
 
