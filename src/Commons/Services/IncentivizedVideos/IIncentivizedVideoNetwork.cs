@@ -23,7 +23,7 @@ namespace Commons.Services.IncentivizedVideos
 		/// <summary>
 		/// Takes a list of tags, while Load takes a single tag.
 		/// </summary>
-		void LoadAll(List<string> videoTag);
+		void LoadAll(List<string> videoTags);
 		void Load(string videoTag);
 	}
 }
