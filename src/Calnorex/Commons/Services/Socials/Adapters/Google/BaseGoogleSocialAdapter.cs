@@ -269,10 +269,10 @@ namespace Calnorex.Commons.Services.Socials.Adapters.Google
 				} else {
 					// Everything after "boundary=" is taken as the boundary, so it has to be the
 					// last parameter of the header.
-					string boundary2 = contentType.Substring (pos + "boundary=".Length);
-					logger.InfoFormat ("Boundary word is: {0}", boundary2);
+					string boundary = contentType.Substring (pos + "boundary=".Length);
+					logger.InfoFormat ("Boundary word is: {0}", boundary);
 					
-					string[] splitParts = www.text.Split (new string[]{ string.Format ("--{0}", boundary2) }, StringSplitOptions.RemoveEmptyEntries);
+					string[] splitParts = www.text.Split (new string[]{ string.Format ("--{0}", boundary) }, StringSplitOptions.RemoveEmptyEntries);
 					if (splitParts.Length > 0) {
 						// The last piece follows the closing delimiter and is dropped. With
 						// boundary "b", the body "--b\r\nA--b\r\nB--b--" splits into "\r\nA",
