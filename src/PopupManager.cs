@@ -21,9 +21,9 @@ public class PopupManager : MonoBehaviour
 	public static Vector3 PopupSize = new Vector3(0.9f, 0.9f, 0.9f);
 	
 	/// <summary>
-	/// Despite the name this is a FIFO queue, so popups show in the order they were requested.
+	/// A FIFO queue, so popups show in the order they were requested.
 	/// </summary>
-	private Queue<Popup> _popupStack = new Queue<Popup>();
+	private Queue<Popup> _popupQueue = new Queue<Popup>();
 	private Popup _currentPopup;
 	private float _currentPopupOpenTime;
 	
@@ -165,7 +165,7 @@ public class PopupManager : MonoBehaviour
 	
 	private void AddPopupToShowList(Popup popup)
 	{
-		_popupStack.Enqueue(popup);
+		_popupQueue.Enqueue(popup);
 	}
 	
 	private void TestShowPopup()
@@ -173,8 +173,8 @@ public class PopupManager : MonoBehaviour
 		if (CanShowPopup())
 		{
 			// The current popup must be set before ListenButtonEvents, which reads it.
-			Popup popup = _popupStack.Peek();
-			_popupStack.Dequeue();			
+			Popup popup = _popupQueue.Peek();
+			_popupQueue.Dequeue();			
 			
 			_currentPopup 					= popup;
 			_currentPopupOpenTime 			= Time.realtimeSinceStartup;
@@ -465,7 +465,7 @@ public class PopupManager : MonoBehaviour
 	
 	
 	void Update() {
-		if( _popupStack.Count > 0 ) {
+		if( _popupQueue.Count > 0 ) {
 			TestShowPopup();
 		}
 	}
@@ -482,9 +482,9 @@ public class PopupManager : MonoBehaviour
 			_currentPopup.ForceClose();
 			wasClosed = true;
 		}
-		else if (_popupStack.Count > 0)
+		else if (_popupQueue.Count > 0)
 		{
-			_popupStack.Dequeue().ForceClose();
+			_popupQueue.Dequeue().ForceClose();
 			
 			if (closeAll != null)
 			{
@@ -505,7 +505,7 @@ public class PopupManager : MonoBehaviour
 		wasClosed = ForceClose();
 		
 		// Cleared after closing, so queued popups never show.
-		_popupStack.Clear();
+		_popupQueue.Clear();
 		
 		return wasClosed;
 	}
@@ -537,7 +537,7 @@ public class PopupManager : MonoBehaviour
 			return true;
 		}
 		
-		foreach(Popup p in _popupStack)
+		foreach(Popup p in _popupQueue)
 		{
 			if (popup.GetType() == p.GetType())
 			{
@@ -560,7 +560,7 @@ public class PopupManager : MonoBehaviour
 			return true;
 		}
 		
-		foreach(Popup p in _popupStack)
+		foreach(Popup p in _popupQueue)
 		{
 			if (p is T)
 			{
