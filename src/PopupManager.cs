@@ -375,7 +375,7 @@ public class PopupManager : MonoBehaviour
 		float z 						= popupObj.transform.localPosition.z;
 		popupObj.transform.parent 		= holder;
 		popupObj.transform.localPosition = new Vector3(0.0f, 0.0f, z);
-		popupObj.transform.localScale = new Vector3(0.9f, 0.9f, 0.9f);
+		popupObj.transform.localScale = PopupSize;
 		
 		return popup;
 	}
