@@ -43,9 +43,9 @@ public class CropTooltip : MonoBehaviour
 	public void Init(float seconds, float totalTime, string atlasName, string iconName, string titleKey, int accelerateCostValue)
 	{
 		this.totalTime = totalTime;
-		// The idle timer always starts at 5 seconds, the same value as MAX_TIMER; once it reaches
-		// zero the tooltip closes, but only while auto-close is on.
-		this.timer = 5f;
+		// The idle timer always starts at MAX_TIMER seconds; once it reaches zero the tooltip
+		// closes, but only while auto-close is on.
+		this.timer = MAX_TIMER;
 		this._currentTime = seconds;
 		this.icon.atlas = this.atlasManager.LoadAtlas("Atlases/" + atlasName);
 		this.icon.spriteName = iconName;
