@@ -143,7 +143,7 @@ public class CropTooltip : MonoBehaviour
 	{
 		if (paused)
 		{
-			this.lastPause = new float?(Time.realtimeSinceStartup);
+			this.lastPause = Time.realtimeSinceStartup;
 		}
 		else if (this.lastPause.HasValue)
 		{
