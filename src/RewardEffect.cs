@@ -176,12 +176,12 @@ public class RewardEffect : MonoBehaviour {
 		}
 	}
 
-	public static void DisplayCoinsRewards(int credits, Vector3 center, bool worldCoords = true){
+	public static void DisplayCoinsRewards(int coins, Vector3 center, bool worldCoords = true){
 		CameraManager cameraManager = Context.Instance.GetObject<CameraManager>("cameraManager");
 		HudController hud = Context.Instance.GetObject<HudController>("hudController");
 		Transform layer = worldCoords ? LayerManager.instance.layerTooltips.transform : LayerManager.instance.layerPopups.transform;
 
-			Show(credits.ToString(), center, hud.coins.gameObject, cameraManager.main, layer, EffectId.REWARD_COINS, worldCoords);
+			Show(coins.ToString(), center, hud.coins.gameObject, cameraManager.main, layer, EffectId.REWARD_COINS, worldCoords);
 	}
 
 	public static void DisplayCreditsRewards(int credits, Vector3 center, bool worldCoords = true){
