@@ -68,12 +68,12 @@ public class AmbientSounds : MonoBehaviour
 		currentUpadetingInfoTime = UpadetingInfoTime;
 
 		// Only animal items that define an ambient sound take part.
-		foreach(var page in ItemSettings.GetItemsByTag("animal")) 
+		foreach(var itemDef in ItemSettings.GetItemsByTag("animal")) 
 		{
-			var capability = page.GetCapability<DataViewableDefinition>();
+			var capability = itemDef.GetCapability<DataViewableDefinition>();
 			
 			if(capability.GetValueOf(ItemProperties.AmbientSound) != null){
-				animalCodes.Add(page.Code);
+				animalCodes.Add(itemDef.Code);
 			}
 		}
 
