@@ -39,7 +39,7 @@ public class XPromoRewardsPopUp : Popup
 	private void CreateMissionItems(List<XPromoIn> missionsList)
 	{
 		//		new GameObject instantiation of prefab @goalDisplayer
-		foreach (XPromoIn promoActionList in missionsList)
+		foreach (XPromoIn xPromoIn in missionsList)
 		{
 			GameObject newGoal = UnityEngine.Object.Instantiate(this.goalDisplayer) as GameObject;
 			// Assigning parent keeps the world transform, so scale and position are reset to the
@@ -54,20 +54,20 @@ public class XPromoRewardsPopUp : Popup
 			// "xpromoinfruitninja2"; the bool becomes "true" or "false".
 			var data = new Dictionary<string, System.Object>
 			{
-				{"actionName", ("xPromoIn" + promoActionList.ActionName).ToLower() },
-				{"isLocked", promoActionList.IsLocked.ToString().ToLower() },
-				{"levelUnlocked", promoActionList.LevelUnlocked}
+				{"actionName", ("xPromoIn" + xPromoIn.ActionName).ToLower() },
+				{"isLocked", xPromoIn.IsLocked.ToString().ToLower() },
+				{"levelUnlocked", xPromoIn.LevelUnlocked}
 			};
 
 			goalAction.Refresh(data);
 
 			GameObject lockIcon = newGoal.GetGameObjectByName("lockIcon");
-			lockIcon.SetActive(promoActionList.IsLocked);
+			lockIcon.SetActive(xPromoIn.IsLocked);
 
 			UISprite icon = newGoal.GetItemByName<UISprite>("iconHolder/icon");
 			string iconSpriteName = null;
 			// Any other action name logs an error and leaves the sprite name null.
-			switch (promoActionList.ActionName)
+			switch (xPromoIn.ActionName)
 			{
 			case "FruitNinja1":
 				iconSpriteName = "xpromoFruitNinjaIcon1";
@@ -92,12 +92,12 @@ public class XPromoRewardsPopUp : Popup
 			GameObject checkIcon = btnSend.GetGameObjectByName("checkIcon");
 			GameObject btnSendTxt = btnSend.GetGameObjectByName("btnSendTxt");
 
-			checkIcon.SetActive(promoActionList.WasClaimed);
-			btnSendTxt.SetActive(!promoActionList.WasClaimed);
+			checkIcon.SetActive(xPromoIn.WasClaimed);
+			btnSendTxt.SetActive(!xPromoIn.WasClaimed);
 
 			// The click handler reads the name back from the clicked button, not from the loop
 			// variable.
-			btnSend.GetComponent<DataComponent>().Data.Add("actionName", promoActionList.ActionName);
+			btnSend.GetComponent<DataComponent>().Data.Add("actionName", xPromoIn.ActionName);
 			UIEventListener.Get (btnSend).onClick += (GameObject go) =>
 			{
 				string actionName = (string)go.GetComponent<DataComponent>().Data["actionName"];
@@ -111,7 +111,7 @@ public class XPromoRewardsPopUp : Popup
 				btnSendTxt.SetActive(false);
 			};
 			
-			btnSend.GetComponent<UIButtonDisbale>().Enable(!promoActionList.IsLocked);
+			btnSend.GetComponent<UIButtonDisbale>().Enable(!xPromoIn.IsLocked);
 		}
 		// Runs once, after all rows are parented.
 		goalsLayer.Reposition();
