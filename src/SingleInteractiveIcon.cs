@@ -84,7 +84,7 @@ public class SingleInteractiveIcon : MonoBehaviour{
 		this.icon.transform.localScale *= iconScale;
 
 		// Fades from the current alpha 0 to 1 over 0.3 s, starting after spawnTime.
-		TweenAlpha tween = TweenAlpha.Begin(this.icon.gameObject, MIN_ICON_SIZE, 1);
+		TweenAlpha tween = TweenAlpha.Begin(this.icon.gameObject, 0.3f, 1);
 		tween.delay = this.spawnTime;
 		tween.method = UITweener.Method.EaseIn;
 		tween.eventReceiver = this.gameObject;
