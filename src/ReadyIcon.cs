@@ -44,8 +44,7 @@ public class ReadyIcon : MonoBehaviour{
 		go.transform.localPosition += Vector3.forward*150;
 		
 		float sclRate = icon.GetScaleRate();
-		Vector3 sclVector = new Vector3(sclRate,sclRate,sclRate);
-		go.transform.localScale = sclVector;
+		go.transform.localScale = new Vector3(sclRate,sclRate,sclRate);
 			
 		return icon;
 	}
@@ -67,8 +66,7 @@ public class ReadyIcon : MonoBehaviour{
 
 		float sclRate = GetScaleRate();
 
-		Vector3 sclVector = new Vector3 (sclRate, sclRate, sclRate);
-		transform.localScale = sclVector;
+		transform.localScale = new Vector3 (sclRate, sclRate, sclRate);
 
 		Vector3 pos=this.anchor.position;
 		pos.y=this.height;
@@ -83,15 +81,11 @@ public class ReadyIcon : MonoBehaviour{
 	}
 	
 	private float GetScaleRate () {
-		IsoCamera ic =  (IsoCamera) (cameraManager.main);
-		float zoomRate = ic.zoom;
-		
-		float ratioMin = MIN_ICON_SIZE;
-		float ratioMax = MAX_ICON_SIZE;
+		float zoomRate = ((IsoCamera) cameraManager.main).zoom;
 		
 		// Zoom 0 gives 1.3, zoom 1 gives 0.3 and zoom 0.5 gives 0.8, so the icon shrinks as zoom
 		// grows. Throws if the main camera is not an IsoCamera.
-		return (ratioMin*zoomRate)+(1-zoomRate)*(ratioMax);
+		return (MIN_ICON_SIZE*zoomRate)+(1-zoomRate)*(MAX_ICON_SIZE);
 	}
 	
 

@@ -49,8 +49,7 @@ public class SingleInteractiveIcon : MonoBehaviour{
 		}
 
 		float sclRate = icon.GetScaleRate();
-		Vector3 sclVector = new Vector3(sclRate,sclRate,sclRate);
-		go.transform.localScale = sclVector;
+		go.transform.localScale = new Vector3(sclRate,sclRate,sclRate);
 
 		//Set the Icon transparent
 		Color c = icon.icon.color;
@@ -99,8 +98,7 @@ public class SingleInteractiveIcon : MonoBehaviour{
 	void LateUpdate(){
 		float sclRate = GetScaleRate();
 		
-		Vector3 sclVector = new Vector3(sclRate,sclRate,sclRate);
-		transform.localScale = sclVector;
+		transform.localScale = new Vector3(sclRate,sclRate,sclRate);
 		
 		Vector3 pos = this.anchor.position + Vector3.up*this.height;
 		Camera nguiCamera = UICamera.mainCamera;
@@ -124,10 +122,8 @@ public class SingleInteractiveIcon : MonoBehaviour{
 	
 	private float GetScaleRate () {
 		float zoomRate = ((IsoCamera) cameraManager.main).zoom;
-		float ratioMin = MIN_ICON_SIZE;
-		float ratioMax = MAX_ICON_SIZE;
 		
 		// Zoom 0 gives 1.3 and zoom 1 gives 0.3, so the icon shrinks as zoom grows.
-		return (ratioMin*zoomRate)+(1-zoomRate)*(ratioMax);
+		return (MIN_ICON_SIZE*zoomRate)+(1-zoomRate)*(MAX_ICON_SIZE);
 	}
 }
