@@ -28,7 +28,7 @@ public class ReadyIcon : MonoBehaviour{
 		Camera nguiCamera = Context.Instance.GetObject<Camera>("nguiCamera");
 
 		// Parented under the NGUI camera so the converted UI position lands in its space.
-		go.transform.parent = ((Component)nguiCamera).transform;
+		go.transform.parent = nguiCamera.transform;
 
 		icon.height = height; //Evitamos problemas cuando desactivan el objeto
 		icon.anchor = iconAnchor;
