@@ -1,4 +1,3 @@
-using System;
 using UnityEngine;
 
 /// <summary>
@@ -14,11 +13,11 @@ public class PopupAppearingTween : MonoBehaviour
     {
         add
         {
-            onCompletedHandler = (BasicEventHandler)Delegate.Combine(onCompletedHandler, value);
+            onCompletedHandler += value;
         }
         remove
         {
-            onCompletedHandler = (BasicEventHandler)Delegate.Remove(onCompletedHandler, value);
+            onCompletedHandler -= value;
         }
     }
 
@@ -26,11 +25,11 @@ public class PopupAppearingTween : MonoBehaviour
     {
         add
         {
-            this.onReadyHandler = (BasicEventHandler)Delegate.Combine(this.onReadyHandler, value);
+            this.onReadyHandler += value;
         }
         remove
         {
-            this.onReadyHandler = (BasicEventHandler)Delegate.Remove(this.onReadyHandler, value);
+            this.onReadyHandler -= value;
         }
     }
 
@@ -71,11 +70,11 @@ public class PopupHidingTween : MonoBehaviour
     {
         add
         {
-            onCompletedHandler = (BasicEventHandler)Delegate.Combine(onCompletedHandler, value);
+            onCompletedHandler += value;
         }
         remove
         {
-            onCompletedHandler = (BasicEventHandler)Delegate.Remove(onCompletedHandler, value);
+            onCompletedHandler -= value;
         }
     }
 
