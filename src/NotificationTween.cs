@@ -36,7 +36,7 @@ public class NotificationTween : MonoBehaviour {
 	protected virtual void Update () {
 		elapsedTime += Time.deltaTime;
 		float alpha = elapsedTime/totalTime;
-		float fraction = 0; 
+		float height = 0; 
 		
 		if (alpha >= 1) {
 			alpha = 1;
@@ -46,12 +46,12 @@ public class NotificationTween : MonoBehaviour {
 		// EaseInBounce as PingPong mirrors back. Example: 0.45 s of 0.6 gives 1.5, PingPong 0.5.
 		alpha*=2;
 		if (alpha < 1){
-			fraction = Commons.Geom.Easing.Tween( 0, maxHeight, Mathf.PingPong(alpha, 1), Commons.Geom.Easing.Float.EaseOutQuint );
+			height = Commons.Geom.Easing.Tween( 0, maxHeight, Mathf.PingPong(alpha, 1), Commons.Geom.Easing.Float.EaseOutQuint );
 		}else{
-			fraction = Commons.Geom.Easing.Tween( 0, maxHeight, Mathf.PingPong(alpha, 1), Commons.Geom.Easing.Float.EaseInBounce );
+			height = Commons.Geom.Easing.Tween( 0, maxHeight, Mathf.PingPong(alpha, 1), Commons.Geom.Easing.Float.EaseInBounce );
 		} 
 		
-		transform.localPosition = startPosition+new Vector3(0, fraction, 0);
+		transform.localPosition = startPosition+new Vector3(0, height, 0);
 
 		// EndJump always relaunches, so the jump loops until DisableJump is called.
 		if (alpha >= 2){			
